@@ -1,0 +1,47 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Mirrors the sprite by negating its X scale only when the horizontal direction changes, so it
+/// never flips twice in a row.
+/// </summary>
+[Serializable]
+public class AnimationController : MonoBehaviour
+{
+	public bool movingLeft;
+	public GameObject avatarSprite;
+	public AnimationController()
+	{
+	}
+
+	public virtual void Start()
+	{
+	}
+
+	public virtual void Update()
+	{
+		// Negative horizontal input means moving left; zero input leaves the facing unchanged.
+		if (!(Input.GetAxis("Horizontal") >= 0))
+		{
+			if (!movingLeft)
+			{
+				float flippedX = avatarSprite.transform.localScale.x * -1;
+				Vector3 scale = avatarSprite.transform.localScale;
+				scale.x = flippedX;
+				avatarSprite.transform.localScale = scale;
+			}
+			movingLeft = true;
+		}
+		if (!(Input.GetAxis("Horizontal") <= 0))
+		{
+			if (movingLeft)
+			{
+				float flippedX2 = avatarSprite.transform.localScale.x * -1;
+				Vector3 scale2 = avatarSprite.transform.localScale;
+				scale2.x = flippedX2;
+				avatarSprite.transform.localScale = scale2;
+			}
+			movingLeft = false;
+		}
+	}
+}

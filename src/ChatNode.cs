@@ -1,0 +1,34 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// A plain serializable dialogue node. Its Start and Update are not Unity callbacks because it is
+/// not a MonoBehaviour.
+/// </summary>
+[Serializable]
+public class ChatNode
+{
+	public string chatContent;
+	public ChatNode[] chatResponses;
+	public string[] chatResponse_Player;
+	public ChatNodeAction triggerScript;
+	public ChatNode()
+	{
+	}
+
+	public virtual void Start()
+	{
+		if ((UnityEngine.Object)triggerScript != (UnityEngine.Object)null)
+		{
+			Debug.Log((object)"TRIGGER script");
+		}
+	}
+
+	public virtual void Update()
+	{
+		if ((UnityEngine.Object)triggerScript != (UnityEngine.Object)null)
+		{
+			Debug.Log((object)"TRIGGER script");
+		}
+	}
+}

@@ -1,0 +1,116 @@
+using System;
+using System.Collections;
+using UnityEngine;
+using Object = UnityEngine.Object;
+
+[Serializable]
+public class Spell_Explosion : Spell
+{
+    public GameObject Playa;
+    public float Lifetime;
+
+    public Spell_Explosion() { }
+
+    public override void Start()
+    {
+        Playa = GameObject.Find("AvatarContainer");
+    }
+
+    /// <summary>
+    /// Cost and cast delay both shrink by stat_intelligence out of 100. The cast announcement is
+    /// shown before the mana check, so it also appears when the cast fails.
+    /// </summary>
+    public override IEnumerator CastSpell()
+    {
+        var playa = GameObject.FindGameObjectWithTag("Player");
+        var playaControls = (Controls)playa.GetComponent(typeof(Controls));
+        StartCoroutine(playaControls.DrawStatusUpdate("*" + SpellName + "*"));
+        var manaCostt = ManaCost - ManaCost * (playaControls.stat_intelligence / 100);
+
+        if (playaControls.mana >= manaCostt)
+        {
+            playaControls.mana = playaControls.mana - manaCostt;
+            var castFx = (GameObject)
+                Object.Instantiate(FX_spellCast, playa.transform.position, transform.rotation);
+            castFx.transform.parent = playa.transform;
+            Destroy(castFx, 0.5f);
+
+            // Looked up again at cast time rather than relying on the reference cached in Start.
+            Playa = GameObject.Find("AvatarContainer");
+            var expLoc = Playa.transform.position;
+
+            var exp = (GameObject)Instantiate(ExplosionObject, expLoc, ExplosionObject.transform.rotation);
+            if (exp != null)
+            {
+                // Scale goes from the prefab's size to five times it. At a rate of 20, t reaches 1
+                // after about 0.05 s of frame time, which is about three frames at 60 fps.
+                StartCoroutine(
+                    LerpExplosionScale(exp, exp.transform.localScale, exp.transform.localScale * 5, 20)
+                );
+            }
+
+            // Lifetime may end before the scale-up finishes, which is why LerpExplosionScale
+            // checks for a destroyed object.
+            Destroy(exp, Lifetime);
+
+            playaControls.bAttacking = true;
+            // bAttacking stays true for the reduced cast delay, then is cleared here.
+            yield return new WaitForSeconds(
+                CastSpeed - CastSpeed * (playaControls.stat_intelligence / 100)
+            );
+
+            playaControls.bAttacking = false;
+        }
+        else
+        {
+            StartCoroutine(playaControls.DrawStatusUpdate("Not enough mana"));
+        }
+    }
+
+    // Update is called once per frame
+    public override void Update()
+    {
+        // This grows the spell object itself, not the explosion, by one unit per second on each
+        // axis.
+        transform.localScale +=
+            new Vector3(Time.deltaTime, Time.deltaTime, Time.deltaTime);
+    }
+
+    public override IEnumerator LerpExplosionScale(
+        GameObject @object,
+        Vector3 size1,
+        Vector3 size2,
+        int rate
+    )
+    {
+        var t = 0f;
+        while (t < 1.0)
+        {
+            // Stop once the explosion has been destroyed, so the loop never touches a dead object.
+            if (@object == null)
+            {
+                yield break;
+            }
+
+            // Mathf.Lerp clamps t to 0..1, so overshooting on the last frame lands exactly on
+            // size2.
+            t += Time.deltaTime * rate;
+            @object.transform.localScale = new Vector3(
+                Mathf.Lerp(size1.x, size2.x, t),
+                @object.transform.localScale.y,
+                @object.transform.localScale.z
+            );
+            @object.transform.localScale = new Vector3(
+                @object.transform.localScale.x,
+                Mathf.Lerp(size1.y, size2.y, t),
+                @object.transform.localScale.z
+            );
+            var e = Mathf.Lerp(size1.z, size2.z, t);
+            var vector3 = @object.transform.localScale;
+            vector3.z = e;
+            @object.transform.localScale = vector3;
+
+            yield return null;
+        }
+    }
+}

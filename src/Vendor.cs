@@ -1,0 +1,282 @@
+using System;
+using Boo.Lang.Runtime;
+using UnityEngine;
+using UnityScript.Lang;
+
+[Serializable]
+public class Vendor : MonoBehaviour
+{
+	private Texture2D ToolTipIcon;
+
+	public bool bHasEverything;
+
+	public int VendorGold;
+
+	public Rect windowRect;
+
+	public Rect VendorStockRect;
+
+	public Rect PlayerInventoryRect;
+
+	public GameObject[] Stock;
+
+	public bool bActivated;
+
+	public Vector2 VendorInventoryScrollPosition;
+
+	public Vector2 InventoryScrollPosition;
+
+	public GUISkin mySkin;
+
+	public GameObject player;
+
+	public string myName;
+
+	public string myMerchantType;
+
+	public string myGreeting;
+
+	public GameObject itemInstance;
+
+	public Texture2D MyPortrait;
+
+	public string StockFolder;
+
+	public Vendor()
+	{
+		VendorGold = 20000;
+	}
+
+	public virtual void DrawVendorStock()
+	{
+		Controls controls = (Controls)player.GetComponent(typeof(Controls));
+		GUI.DrawTexture(new Rect((float)24, (float)24, (float)128, (float)128), (Texture)MyPortrait);
+		GUI.Label(new Rect((float)160, (float)16, (float)256, (float)256), RuntimeServices.op_Addition(RuntimeServices.op_Addition(myName, " the "), myMerchantType));
+		GUI.Label(new Rect((float)160, (float)32, (float)512, (float)128), myGreeting, GUI.skin.customStyles[0]);
+		GUI.Label(new Rect((float)160, (float)128, (float)256, (float)256), RuntimeServices.op_Addition((object)VendorGold, "GP"));
+		VendorInventoryScrollPosition = GUI.BeginScrollView(new Rect((float)16, (float)160, (float)(Screen.width / 2 - 128), (float)(Screen.height - 256)), VendorInventoryScrollPosition, new Rect((float)16, (float)16, (float)368, (float)(Stock.Length * 80 + 16)));
+		GUI.skin.box.wordWrap = true;
+
+		// Column count leaves one 64 pixel cell of margin inside the half-screen scroll view.
+		int columns = (Screen.width / 2 - 128) / 64 - 1;
+		int row = 0;
+		int column = 0;
+		GameObject[] stock = Stock;
+		for (int i = 0; i < stock.Length; i++)
+		{
+			// Loaded assets that are not GameObjects become null entries in Stock and are skipped
+			// here without taking a cell.
+			if (stock[i] != null)
+			{
+				Item item = (Item)stock[i].GetComponent(typeof(Item));
+				string tooltip = item.itemName + "\n" + "x" + item.Amount + "\n\n " + item.ArmorAmount + " AR\n " + item.Attack + " ATK\n " + item.bowAttack + " BOW\n " + item.stat_attackSpeed + " SPD\n " + item.stat_bowSpeed + " BOW SPD\n " + item.stat_attackSpeed_inc + " ATK SPD INC\n " + item.stat_bowSpeed_inc + " BOW SPD INC\n " + item.stat_intelligence + " INT\n " + item.stat_spirituality + " SPI\n " + item.stat_charisma + " CHA\n " + item.stat_wisdom + " WIS\n " + item.stat_dexterity + " DEX\n " + item.stat_stamina + " STA\n " + item.GoldValue + "G\n" + item.itemDescription + "\n\n\n";
+				if (GUI.Button(new Rect((float)(16 + 64 * column), (float)(row * 64 + 16), (float)64, (float)64), new GUIContent(string.Empty, tooltip)))
+				{
+					// Bartering lowers the price by skill/200 of the value, e.g. value 100 with
+					// skill 50 gives 100 - 0.25 * 100 = 75.
+					float price = item.GoldValue - controls.skill_bartering / 200 * item.GoldValue;
+					if (!(controls.coins < price))
+					{
+						// The bought item is a new instance, so the stock entry stays available
+						// for later buys.
+						itemInstance = (GameObject)Object.Instantiate((Object)stock[i]);
+						// Gold and coins are ints, so a fractional price is truncated when stored.
+						VendorGold = (int)(VendorGold + price);
+						myGreeting = RuntimeServices.op_Addition(RuntimeServices.op_Addition("I can go as low as ", (object)price), "...");
+						// Each purchase raises bartering by a thousandth of the price paid, so a
+						// 75 coin buy adds 0.075.
+						controls.skill_bartering = controls.skill_bartering + 0.001f * price;
+						controls.coins = (int)(controls.coins - price);
+						controls.InventoryAdd(itemInstance);
+						player.audio.clip = controls.soundFX_Menu_Negative;
+						player.audio.Play();
+					}
+				}
+				GUI.DrawTexture(new Rect((float)(16 + 64 * column), (float)(row * 64 + 16), (float)64, (float)64), item.Icon);
+				column++;
+				if (column >= columns)
+				{
+					column = 0;
+					row++;
+				}
+			}
+		}
+		GUI.EndScrollView();
+
+		GUI.DrawTexture(new Rect((float)(Screen.width - 184), (float)24, (float)128, (float)128), (Texture)controls.PlayerPortrait);
+		GUI.Label(new Rect((float)(Screen.width - 256), (float)16, (float)256, (float)256), controls.playerName);
+		GUI.Label(new Rect((float)(Screen.width - 256), (float)32, (float)256, (float)256), RuntimeServices.op_Addition((object)controls.coins, "GP"));
+		InventoryScrollPosition = GUI.BeginScrollView(new Rect((float)(Screen.width / 2 + 64), (float)160, (float)(Screen.width / 2 - 128), (float)(Screen.height - 256)), InventoryScrollPosition, new Rect((float)16, (float)16, (float)368, (float)(controls.Inventory.Length * 80 + 16)));
+
+		int inventoryColumns = (Screen.width / 2 - 128) / 64 - 1;
+		int inventoryRow = 0;
+		int inventoryColumn = 0;
+		GameObject[] inventory = controls.Inventory;
+		for (int i = 0; i < inventory.Length; i++)
+		{
+			if (inventory[i] != null)
+			{
+				Item item = (Item)inventory[i].GetComponent(typeof(Item));
+				string tooltip = item.itemName + "\n" + "x" + item.Amount + "\n\n " + item.ArmorAmount + " AR\n " + item.Attack + " ATK\n " + item.bowAttack + " BOW\n " + item.stat_attackSpeed + " SPD\n " + item.stat_bowSpeed + " BOW SPD\n " + item.stat_attackSpeed_inc + " ATK SPD INC\n " + item.stat_bowSpeed_inc + " BOW SPD INC\n " + item.stat_intelligence + " INT\n " + item.stat_spirituality + " SPI\n " + item.stat_charisma + " CHA\n " + item.stat_wisdom + " WIS\n " + item.stat_dexterity + " DEX\n " + item.stat_stamina + " STA\n " + item.GoldValue + "G\n" + item.itemDescription + "\n\n\n";
+				// A slot can be sold only if it is stackable and holds at least one full stack, or
+				// at least one unit when the stack size is 1.
+				if (GUI.Button(new Rect((float)(16 + 64 * inventoryColumn), (float)(inventoryRow * 64 + 16), (float)64, (float)64), new GUIContent(string.Empty, tooltip)) && item.bStackable && ((item.Amount >= item.StackAmount && item.StackAmount > 1) || (item.Amount > 0 && item.StackAmount == 1)))
+				{
+					// The offer is the full value plus a random bonus of up to skill/400 of it,
+					// e.g. value 100 with skill 40 offers between 100 and 110.
+					float offer = item.GoldValue + Random.value * controls.skill_bartering / 400 * item.GoldValue;
+					if (!(VendorGold < offer))
+					{
+						// One sale removes a whole stack; the slot is cleared only when the amount
+						// lands exactly on zero.
+						item.Amount = item.Amount - item.StackAmount;
+						if (item.Amount == 0)
+						{
+							controls.Inventory[i] = null;
+						}
+						VendorGold = (int)(VendorGold - offer);
+						myGreeting = RuntimeServices.op_Addition(RuntimeServices.op_Addition("I can give you as much as ", (object)offer), "...");
+						controls.coins = (int)(controls.coins + offer);
+						player.audio.clip = controls.soundFX_Menu_Negative;
+						player.audio.Play();
+					}
+					else
+					{
+						myGreeting = "I'm sorry I can't afford that right now, try again later.";
+					}
+				}
+				// The slot may have been emptied by a sale earlier in this same pass, so it is
+				// checked again before drawing.
+				if (inventory[i] != null)
+				{
+					GUI.DrawTexture(new Rect((float)(16 + 64 * inventoryColumn), (float)(inventoryRow * 64 + 16), (float)64, (float)64), item.Icon);
+					GUI.Label(new Rect((float)(16 + 64 * inventoryColumn), (float)(inventoryRow * 64 + 16), (float)64, (float)64), RuntimeServices.op_Addition((object)item.GoldValue, "G"));
+					GUI.Label(new Rect((float)(16 + 64 * inventoryColumn), (float)(inventoryRow * 64 + 64), (float)64, (float)64), RuntimeServices.op_Addition("x", (object)item.Amount));
+				}
+			}
+			// Empty inventory slots still take a grid cell, so each item keeps its position by
+			// index.
+			inventoryColumn++;
+			if (inventoryColumn >= inventoryColumns)
+			{
+				inventoryColumn = 0;
+				inventoryRow++;
+			}
+		}
+		GUI.EndScrollView();
+
+		if (GUI.Button(new Rect((float)16, (float)(Screen.height - 96), (float)96, (float)32), "Close"))
+		{
+			player.audio.clip = controls.soundFX_Menu_Negative;
+			player.audio.Play();
+			bActivated = false;
+			// Closing unpauses the game; OnGUI set the pause each frame while the shop was open.
+			controls.bPausedGame = false;
+		}
+		// The tooltip is drawn last so it lies over both grids.
+		if (!string.IsNullOrEmpty(GUI.tooltip))
+		{
+			// The mouse y is flipped because input measures from the bottom of the screen and GUI
+			// from the top.
+			float tooltipX = Input.mousePosition.x + 48;
+			float tooltipY = Screen.height - Input.mousePosition.y;
+			// The 256 by 512 box is pushed back inside the right and bottom edges.
+			if (!(tooltipX + 256 <= Screen.width))
+			{
+				tooltipX = Screen.width - 256;
+			}
+			if (!(tooltipY + 512 <= Screen.height))
+			{
+				tooltipY = Screen.height - 512;
+			}
+			GUI.Box(new Rect(tooltipX, tooltipY, (float)256, (float)512), string.Empty);
+			GUI.Label(new Rect(tooltipX + 16, tooltipY + 16, (float)224, (float)464), GUI.tooltip);
+		}
+	}
+
+	public virtual void OnGUI()
+	{
+		if (bActivated)
+		{
+			((Controls)player.GetComponent(typeof(Controls))).bBlockAttack = true;
+			GUI.skin = mySkin;
+			// The window covers the whole screen, set in Start.
+			VendorStockRect = GUI.Window(0, VendorStockRect, new GUI.WindowFunction(id => DrawVendorStock()), "Merchant Stock");
+			((Controls)player.GetComponent(typeof(Controls))).bPausedGame = true;
+		}
+	}
+
+	public virtual void Start()
+	{
+		// The stock window fills the screen as it was sized at start.
+		VendorStockRect = new Rect((float)0, (float)0, (float)Screen.width, (float)Screen.height);
+		PlayerInventoryRect = new Rect((float)478, (float)16, (float)464, (float)512);
+		if (bHasEverything)
+		{
+			// Every asset under the Items resources folder is appended, then any from StockFolder,
+			// so items in both appear twice.
+			object[] items = Resources.LoadAll("Items");
+			for (int num = default(int); num < items.Length; num++)
+			{
+				// Stock grows one element per asset, each append making a new array.
+				Stock = (GameObject[])RuntimeServices.AddArrays(typeof(GameObject), (Array)Stock, (Array)new GameObject[1] { items[num] as GameObject });
+			}
+		}
+		if (!string.IsNullOrEmpty(StockFolder))
+		{
+			object[] folderItems = Resources.LoadAll(StockFolder);
+			for (int num2 = default(int); num2 < folderItems.Length; num2++)
+			{
+				Stock = (GameObject[])RuntimeServices.AddArrays(typeof(GameObject), (Array)Stock, (Array)new GameObject[1] { folderItems[num2] as GameObject });
+			}
+		}
+	}
+
+	public virtual void ToggleActivate()
+	{
+		bActivated = !bActivated;
+	}
+
+	public virtual void OnTriggerEnter(Collider other)
+	{
+		// Opening on entry needs the button to go down in the very frame the trigger is entered.
+		if (((Component)other).tag == "Player" && ((Object)other).name == "AvatarContainer" && Input.GetButtonDown("Activate"))
+		{
+			player = ((Component)other).gameObject;
+			bActivated = true;
+		}
+	}
+
+	public virtual void OnTriggerStay(Collider other)
+	{
+		if (((Component)other).tag == "Player")
+		{
+			// Holding the button while inside the trigger also opens the shop, which covers
+			// presses after entry.
+			if (((Object)other).name == "AvatarContainer" && Input.GetButton("Activate"))
+			{
+				player = ((Component)other).gameObject;
+				bActivated = true;
+			}
+			((Component)other).SendMessage("Notify_ActivateButton", (object)RuntimeServices.op_Addition("Press 'E' to TALK to ", myName));
+		}
+	}
+
+	public virtual void OnTriggerExit(Collider other)
+	{
+		if (((Component)other).tag == "Player")
+		{
+			if (((Object)other).name == "AvatarContainer")
+			{
+				// Leaving the trigger closes the shop without clearing the paused flag, which only
+				// the Close button resets.
+				bActivated = false;
+			}
+			((Component)other).SendMessage("Notify_ActivateButton", (object)string.Empty);
+		}
+	}
+
+	public virtual void Update()
+	{
+	}
+}
