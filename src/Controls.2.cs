@@ -221,11 +221,11 @@ HelpRect = GUI.Window (6, HelpRect, HelpWindow, "Help");
 if(Skills_windowOpen)
 SkillsRect = GUI.Window (6, SkillsRect, SkillsWindow, "Skills");
 if (bReading)
-bookRect = GUI.Window (5, bookRect, windowID => Read(windowID), "Book");
+bookRect = GUI.Window (5, bookRect, windowID => Read(), "Book");
 if(Options_WindowOpen)
-OptionsWindowRect = GUI.Window (3, OptionsWindowRect, windowID => OptionsWindow(windowID), "Options");
+OptionsWindowRect = GUI.Window (3, OptionsWindowRect, windowID => OptionsWindow(), "Options");
 if(Journal_WindowOpen)
-JournalWindowRect = GUI.Window (3, JournalWindowRect, windowID => JournalWindow(windowID), "Journal");
+JournalWindowRect = GUI.Window (3, JournalWindowRect, windowID => JournalWindow(), "Journal");
 if(Spellbook_windowOpen)
 SpellBookRect = GUI.Window (3, SpellBookRect, SpellBookWindow, "Spells");
 if(Recipebook_windowOpen)

@@ -79,9 +79,8 @@ public class Spell : MonoBehaviour
 		Controls playaControls = null;
 		playaControls = (Controls)playa.GetComponent(typeof(Controls));
 		// Intelligence scales the cost down by percent; with ManaCost 20 and intelligence 25 the
-		// cast costs 20 - 20*0.25 = 15. If stat_intelligence is an integer, the division truncates
-		// first, so the value is whole percents.
-		float manaCostt = ManaCost - ManaCost * (playaControls.stat_intelligence / 100);
+		// cast costs 20 - 20*0.25 = 15.
+		float manaCostt = ManaCost - ManaCost * (playaControls.stat_intelligence / 100f);
 		if (bBuff)
 		{
 			// Search by the prefab's runtime type, then match on statusName below, so only a
@@ -113,7 +112,7 @@ public class Spell : MonoBehaviour
 			// On a failed cast the caster is still held in the attacking state for the
 			// intelligence-reduced cast time, so a failure costs the same lockout as a cast.
 			playaControls.bAttacking = true;
-			yield return new WaitForSeconds(CastSpeed - CastSpeed * (playaControls.stat_intelligence / 100));
+			yield return new WaitForSeconds(CastSpeed - CastSpeed * (playaControls.stat_intelligence / 100f));
 			playaControls.bAttacking = false;
 			yield break;
 		}
@@ -134,7 +133,7 @@ public class Spell : MonoBehaviour
 			{
 				StartCoroutine_Auto(playaControls.CenterScreenMessage("Not enough Pearls"));
 				playaControls.bAttacking = true;
-				yield return new WaitForSeconds(CastSpeed - CastSpeed * (playaControls.stat_intelligence / 100));
+				yield return new WaitForSeconds(CastSpeed - CastSpeed * (playaControls.stat_intelligence / 100f));
 				playaControls.bAttacking = false;
 				yield break;
 			}
@@ -150,7 +149,7 @@ public class Spell : MonoBehaviour
 			{
 				StartCoroutine_Auto(playaControls.CenterScreenMessage("Not enough Honey."));
 				playaControls.bAttacking = true;
-				yield return new WaitForSeconds(CastSpeed - CastSpeed * (playaControls.stat_intelligence / 100));
+				yield return new WaitForSeconds(CastSpeed - CastSpeed * (playaControls.stat_intelligence / 100f));
 				playaControls.bAttacking = false;
 				yield break;
 			}
@@ -166,7 +165,7 @@ public class Spell : MonoBehaviour
 			{
 				StartCoroutine_Auto(playaControls.CenterScreenMessage("Not enough Agrimony."));
 				playaControls.bAttacking = true;
-				yield return new WaitForSeconds(CastSpeed - CastSpeed * (playaControls.stat_intelligence / 100));
+				yield return new WaitForSeconds(CastSpeed - CastSpeed * (playaControls.stat_intelligence / 100f));
 				playaControls.bAttacking = false;
 				yield break;
 			}
@@ -176,13 +175,13 @@ public class Spell : MonoBehaviour
 			if (playaControls.Reagent_Eggs > 0)
 			{
 				playaControls.Reagent_Eggs--;
-				playaControls.InventoryRemove("Eggs", 1);
+				playaControls.InventoryRemove("Hen Eggs", 1);
 			}
 			else
 			{
 				StartCoroutine_Auto(playaControls.CenterScreenMessage("Not enough Eggs."));
 				playaControls.bAttacking = true;
-				yield return new WaitForSeconds(CastSpeed - CastSpeed * (playaControls.stat_intelligence / 100));
+				yield return new WaitForSeconds(CastSpeed - CastSpeed * (playaControls.stat_intelligence / 100f));
 				playaControls.bAttacking = false;
 				yield break;
 			}
@@ -192,13 +191,13 @@ public class Spell : MonoBehaviour
 			if (playaControls.Reagent_Allspice > 0)
 			{
 				playaControls.Reagent_Allspice--;
-				playaControls.InventoryRemove("Allspice", 1);
+				playaControls.InventoryRemove("Allspice Berries", 1);
 			}
 			else
 			{
 				StartCoroutine_Auto(playaControls.CenterScreenMessage("Not enough Allspice."));
 				playaControls.bAttacking = true;
-				yield return new WaitForSeconds(CastSpeed - CastSpeed * (playaControls.stat_intelligence / 100));
+				yield return new WaitForSeconds(CastSpeed - CastSpeed * (playaControls.stat_intelligence / 100f));
 				playaControls.bAttacking = false;
 				yield break;
 			}
@@ -214,7 +213,7 @@ public class Spell : MonoBehaviour
 			{
 				StartCoroutine_Auto(playaControls.CenterScreenMessage("Not enough Dirt."));
 				playaControls.bAttacking = true;
-				yield return new WaitForSeconds(CastSpeed - CastSpeed * (playaControls.stat_intelligence / 100));
+				yield return new WaitForSeconds(CastSpeed - CastSpeed * (playaControls.stat_intelligence / 100f));
 				playaControls.bAttacking = false;
 				yield break;
 			}
@@ -230,7 +229,7 @@ public class Spell : MonoBehaviour
 			{
 				StartCoroutine_Auto(playaControls.CenterScreenMessage("Not enough Teeth."));
 				playaControls.bAttacking = true;
-				yield return new WaitForSeconds(CastSpeed - CastSpeed * (playaControls.stat_intelligence / 100));
+				yield return new WaitForSeconds(CastSpeed - CastSpeed * (playaControls.stat_intelligence / 100f));
 				playaControls.bAttacking = false;
 				yield break;
 			}
@@ -246,7 +245,7 @@ public class Spell : MonoBehaviour
 			{
 				StartCoroutine_Auto(playaControls.CenterScreenMessage("Not enough Lodestone."));
 				playaControls.bAttacking = true;
-				yield return new WaitForSeconds(CastSpeed - CastSpeed * (playaControls.stat_intelligence / 100));
+				yield return new WaitForSeconds(CastSpeed - CastSpeed * (playaControls.stat_intelligence / 100f));
 				playaControls.bAttacking = false;
 				yield break;
 			}
@@ -262,7 +261,7 @@ public class Spell : MonoBehaviour
 			{
 				StartCoroutine_Auto(playaControls.CenterScreenMessage("Not enough Valerian Root."));
 				playaControls.bAttacking = true;
-				yield return new WaitForSeconds(CastSpeed - CastSpeed * (playaControls.stat_intelligence / 100));
+				yield return new WaitForSeconds(CastSpeed - CastSpeed * (playaControls.stat_intelligence / 100f));
 				playaControls.bAttacking = false;
 				yield break;
 			}
@@ -408,7 +407,7 @@ public class Spell : MonoBehaviour
 		// The hold after a successful cast uses intelligence/50, twice the reduction used on
 		// failures, and never drops below 0.25 seconds, so a high intelligence cannot make the
 		// lockout zero or negative.
-		yield return new WaitForSeconds(Mathf.Max(0.25f, CastSpeed - CastSpeed * (playaControls.stat_intelligence / 50)));
+		yield return new WaitForSeconds(Mathf.Max(0.25f, CastSpeed - CastSpeed * (playaControls.stat_intelligence / 50f)));
 		playaControls.bAttacking = false;
 	}
 

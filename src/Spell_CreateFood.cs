@@ -9,11 +9,11 @@ public class Spell_CreateFood : Spell {
 	
 	public GameObject playerCharacter;
 	
-	public override void Start () {
+	public void Start () {
 		playerCharacter = GameObject.Find("AvatarContainer");
 	}
 
-	public override void Update () {
+	public void Update () {
 	
 	}
 	
@@ -30,7 +30,7 @@ public class Spell_CreateFood : Spell {
 		
 		// Intelligence reduces the base cost as a percentage, and the same reduction is applied to
 		// the cast time below.
-		float manaCostt = ManaCost-(ManaCost*(playaControls.stat_intelligence/100));
+		float manaCostt = ManaCost-(ManaCost*(playaControls.stat_intelligence/100f));
 		if(playaControls.mana >= manaCostt){
 			playaControls.mana -= manaCostt;
 			
@@ -53,7 +53,7 @@ public class Spell_CreateFood : Spell {
 			
 			// bAttacking stays true for this wait, which blocks further attacks until the cast
 			// time passes.
-			yield return new WaitForSeconds(CastSpeed-(CastSpeed*(playaControls.stat_intelligence/100)));
+			yield return new WaitForSeconds(CastSpeed-(CastSpeed*(playaControls.stat_intelligence/100f)));
 			playaControls.bAttacking = false;
 		} else {
 			StartCoroutine( playaControls.DrawStatusUpdate( "Not enough mana" ) );

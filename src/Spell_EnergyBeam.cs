@@ -19,16 +19,16 @@ public class Spell_EnergyBeam : Spell {
 	private int layerMask = 1 << 9;
 	
 	
-	public override void Start () {
+	public void Start () {
 		
 	}
 
-	public override void Update () {
+	public void Update () {
 	
 	}
 	
 	
-	public override void OnTriggerEnter(Collider other){
+	public void OnTriggerEnter(Collider other){
 		
 	}
 	
@@ -47,7 +47,7 @@ public class Spell_EnergyBeam : Spell {
 			
 			
 			// Get and pay the total mana cost of this spell
-			float manaCostt = ManaCost-(ManaCost*(playaControls.stat_intelligence/100));
+			float manaCostt = ManaCost-(ManaCost*(playaControls.stat_intelligence/100f));
 			if(playaControls.mana >= manaCostt){
 				// Mana is taken before any reagent is checked. If a reagent is missing, the mana
 				// and any reagents already paid above are not given back.
@@ -64,7 +64,7 @@ public class Spell_EnergyBeam : Spell {
 				  } else {
 				  	StartCoroutine( playaControls.CenterScreenMessage( "Not enough Pearls" ) );
 						playaControls.bAttacking = true;
-						yield return new WaitForSeconds(CastSpeed-(CastSpeed*(playaControls.stat_intelligence/100))); 
+						yield return new WaitForSeconds(CastSpeed-(CastSpeed*(playaControls.stat_intelligence/100f))); 
 						playaControls.bAttacking = false;
 						yield break;
 				  }
@@ -78,7 +78,7 @@ public class Spell_EnergyBeam : Spell {
 				  } else {
 				  	StartCoroutine( playaControls.CenterScreenMessage( "Not enough Honey." ) );
 						playaControls.bAttacking = true;
-						yield return new WaitForSeconds(CastSpeed-(CastSpeed*(playaControls.stat_intelligence/100))); 
+						yield return new WaitForSeconds(CastSpeed-(CastSpeed*(playaControls.stat_intelligence/100f))); 
 						playaControls.bAttacking = false;
 						yield break;
 				  }
@@ -92,7 +92,7 @@ public class Spell_EnergyBeam : Spell {
 				  } else {
 				  	StartCoroutine( playaControls.CenterScreenMessage( "Not enough Agrimony." ) );
 						playaControls.bAttacking = true;
-						yield return new WaitForSeconds(CastSpeed-(CastSpeed*(playaControls.stat_intelligence/100))); 
+						yield return new WaitForSeconds(CastSpeed-(CastSpeed*(playaControls.stat_intelligence/100f))); 
 						playaControls.bAttacking = false;
 						yield break;
 				  }
@@ -102,11 +102,11 @@ public class Spell_EnergyBeam : Spell {
 				if(bReagent_Eggs){
 			  	if(playaControls.Reagent_Eggs > 0){
 			  		playaControls.Reagent_Eggs -= 1;
-			  		playaControls.InventoryRemove("Eggs",1);
+			  		playaControls.InventoryRemove("Hen Eggs",1);
 				  } else {
 				  	StartCoroutine( playaControls.CenterScreenMessage( "Not enough Eggs." ) );
 						playaControls.bAttacking = true;
-						yield return new WaitForSeconds(CastSpeed-(CastSpeed*(playaControls.stat_intelligence/100))); 
+						yield return new WaitForSeconds(CastSpeed-(CastSpeed*(playaControls.stat_intelligence/100f))); 
 						playaControls.bAttacking = false;
 						yield break;
 				  }
@@ -116,11 +116,11 @@ public class Spell_EnergyBeam : Spell {
 				if(bReagent_Allspice){
 			  	if(playaControls.Reagent_Allspice > 0){
 			  		playaControls.Reagent_Allspice -= 1;
-			  		playaControls.InventoryRemove("Allspice",1);
+			  		playaControls.InventoryRemove("Allspice Berries",1);
 				  } else {
 				  	StartCoroutine( playaControls.CenterScreenMessage( "Not enough Allspice." ) );
 						playaControls.bAttacking = true;
-						yield return new WaitForSeconds(CastSpeed-(CastSpeed*(playaControls.stat_intelligence/100))); 
+						yield return new WaitForSeconds(CastSpeed-(CastSpeed*(playaControls.stat_intelligence/100f))); 
 						playaControls.bAttacking = false;
 						yield break;
 				  }
@@ -134,7 +134,7 @@ public class Spell_EnergyBeam : Spell {
 				  } else {
 				  	StartCoroutine( playaControls.CenterScreenMessage( "Not enough Dirt." ) );
 						playaControls.bAttacking = true;
-						yield return new WaitForSeconds(CastSpeed-(CastSpeed*(playaControls.stat_intelligence/100))); 
+						yield return new WaitForSeconds(CastSpeed-(CastSpeed*(playaControls.stat_intelligence/100f))); 
 						playaControls.bAttacking = false;
 						yield break;
 				  }
@@ -148,7 +148,7 @@ public class Spell_EnergyBeam : Spell {
 				  } else {
 				  	StartCoroutine( playaControls.CenterScreenMessage( "Not enough Teeth." ) );
 						playaControls.bAttacking = true;
-						yield return new WaitForSeconds(CastSpeed-(CastSpeed*(playaControls.stat_intelligence/100))); 
+						yield return new WaitForSeconds(CastSpeed-(CastSpeed*(playaControls.stat_intelligence/100f))); 
 						playaControls.bAttacking = false;
 						yield break;
 				  }
@@ -162,7 +162,7 @@ public class Spell_EnergyBeam : Spell {
 				  } else {
 				  	StartCoroutine( playaControls.CenterScreenMessage( "Not enough Lodestone." ) );
 						playaControls.bAttacking = true;
-						yield return new WaitForSeconds(CastSpeed-(CastSpeed*(playaControls.stat_intelligence/100))); 
+						yield return new WaitForSeconds(CastSpeed-(CastSpeed*(playaControls.stat_intelligence/100f))); 
 						playaControls.bAttacking = false;
 						yield break;
 				  }
@@ -176,7 +176,7 @@ public class Spell_EnergyBeam : Spell {
 				  } else {
 				  	StartCoroutine( playaControls.CenterScreenMessage( "Not enough Valerian Root." ) );
 						playaControls.bAttacking = true;
-						yield return new WaitForSeconds(CastSpeed-(CastSpeed*(playaControls.stat_intelligence/100))); 
+						yield return new WaitForSeconds(CastSpeed-(CastSpeed*(playaControls.stat_intelligence/100f))); 
 						playaControls.bAttacking = false;
 						yield break;
 				  }
@@ -253,7 +253,7 @@ public class Spell_EnergyBeam : Spell {
 				Destroy(castFx, 0.25f);
 				// The cast time is floored at 0.125 s so high intelligence cannot remove the
 				// attack lockout entirely.
-				yield return new WaitForSeconds(Mathf.Max(0.125f,CastSpeed-(CastSpeed*(playaControls.stat_intelligence/100)))); 
+				yield return new WaitForSeconds(Mathf.Max(0.125f,CastSpeed-(CastSpeed*(playaControls.stat_intelligence/100f)))); 
 				playaControls.bAttacking = false;
 				
 				
@@ -262,7 +262,7 @@ public class Spell_EnergyBeam : Spell {
 			} else {
 				StartCoroutine( playaControls.DrawStatusUpdate( "Not enough mana" ) );
 				playaControls.bAttacking = true;
-				yield return new WaitForSeconds(CastSpeed-(CastSpeed*(playaControls.stat_intelligence/100))); 
+				yield return new WaitForSeconds(CastSpeed-(CastSpeed*(playaControls.stat_intelligence/100f))); 
 				playaControls.bAttacking = false;
 				yield break;
 			}

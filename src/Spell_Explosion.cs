@@ -11,7 +11,7 @@ public class Spell_Explosion : Spell
 
     public Spell_Explosion() { }
 
-    public override void Start()
+    public void Start()
     {
         Playa = GameObject.Find("AvatarContainer");
     }
@@ -25,7 +25,7 @@ public class Spell_Explosion : Spell
         var playa = GameObject.FindGameObjectWithTag("Player");
         var playaControls = (Controls)playa.GetComponent(typeof(Controls));
         StartCoroutine(playaControls.DrawStatusUpdate("*" + SpellName + "*"));
-        var manaCostt = ManaCost - ManaCost * (playaControls.stat_intelligence / 100);
+        var manaCostt = ManaCost - ManaCost * (playaControls.stat_intelligence / 100f);
 
         if (playaControls.mana >= manaCostt)
         {
@@ -56,7 +56,7 @@ public class Spell_Explosion : Spell
             playaControls.bAttacking = true;
             // bAttacking stays true for the reduced cast delay, then is cleared here.
             yield return new WaitForSeconds(
-                CastSpeed - CastSpeed * (playaControls.stat_intelligence / 100)
+                CastSpeed - CastSpeed * (playaControls.stat_intelligence / 100f)
             );
 
             playaControls.bAttacking = false;
@@ -68,7 +68,7 @@ public class Spell_Explosion : Spell
     }
 
     // Update is called once per frame
-    public override void Update()
+    public void Update()
     {
         // This grows the spell object itself, not the explosion, by one unit per second on each
         // axis.
@@ -76,7 +76,7 @@ public class Spell_Explosion : Spell
             new Vector3(Time.deltaTime, Time.deltaTime, Time.deltaTime);
     }
 
-    public override IEnumerator LerpExplosionScale(
+    public IEnumerator LerpExplosionScale(
         GameObject @object,
         Vector3 size1,
         Vector3 size2,

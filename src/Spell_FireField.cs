@@ -8,7 +8,7 @@ public class Spell_FireField : Spell
 {
     public GameObject fireFieldObject;
 
-    public override void Start() { }
+    public void Start() { }
 
     /// <summary>
     /// Moves an object from pos1 to pos2 on X and Z only and leaves Y as it is. At rate 4, the move
@@ -16,7 +16,7 @@ public class Spell_FireField : Spell
     /// dereferenced every frame with no null check, so it must outlive the move. The 15 s Destroy
     /// in CastSpell keeps it alive that long.
     /// </summary>
-    public override IEnumerator LerpFlameMovement(
+    public IEnumerator LerpFlameMovement(
         GameObject @object,
         Vector3 pos1,
         Vector3 pos2,
@@ -48,7 +48,7 @@ public class Spell_FireField : Spell
         StartCoroutine(playaControls.DrawStatusUpdate("*" + SpellName + "*"));
         // The status text is started before the mana check, so it shows even when the cast is
         // refused. The cost is ManaCost reduced by stat_intelligence out of 100.
-        var manaCostt = ManaCost - ManaCost * (playaControls.stat_intelligence / 100);
+        var manaCostt = ManaCost - ManaCost * (playaControls.stat_intelligence / 100f);
         if (playaControls.mana >= manaCostt)
         {
             playaControls.mana = playaControls.mana - manaCostt;
@@ -276,7 +276,7 @@ public class Spell_FireField : Spell
             Destroy(castFx, 0.5f);
 
             yield return new WaitForSeconds(
-                CastSpeed - CastSpeed * (playaControls.stat_intelligence / 100)
+                CastSpeed - CastSpeed * (playaControls.stat_intelligence / 100f)
             );
 
             playaControls.bAttacking = false;

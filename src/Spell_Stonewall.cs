@@ -23,7 +23,7 @@ public class Spell_Stonewall  : Spell {
 		StartCoroutine(playaControls.DrawStatusUpdate("*"+SpellName+"*"));
 		
 		//calculate mana required to cast spell
-		float manaCostt = ManaCost - (ManaCost*(playaControls.stat_intelligence/100));
+		float manaCostt = ManaCost - (ManaCost*(playaControls.stat_intelligence/100f));
 		
 		
 		//do we have enough mana to cast this spell
@@ -86,7 +86,7 @@ public class Spell_Stonewall  : Spell {
 		Destroy(castFx,0.5f);
 
 		// pause player before he can attack again
-		yield return new WaitForSeconds(CastSpeed-(CastSpeed*(playaControls.stat_intelligence/100)));
+		yield return new WaitForSeconds(CastSpeed-(CastSpeed*(playaControls.stat_intelligence/100f)));
 		
 		// let player attack normally after wait
 		playaControls.bAttacking = false;

@@ -15,13 +15,13 @@ public class Spell_Summon  : Spell {
 	/// CastSpell relies on this lookup of the object named "AvatarContainer" for the caster, its
 	/// Controls and its audio source.
 	/// </summary>
-	public override void Start()
+	public void Start()
 	{
 	 playerCharacter = GameObject.Find("AvatarContainer");
 	}
 
 
-	public override void Update () {
+	public void Update () {
 	}
 
 
@@ -34,7 +34,7 @@ public class Spell_Summon  : Spell {
 		StartCoroutine(playaControls.DrawStatusUpdate("*"+SpellName+"*"));
 		
 		//calculate mana required to cast spell
-		float manaCostt = ManaCost - (ManaCost*(playaControls.stat_intelligence/100));
+		float manaCostt = ManaCost - (ManaCost*(playaControls.stat_intelligence/100f));
 		
 		
 		//do we have enough mana to cast this spell
@@ -80,7 +80,7 @@ public class Spell_Summon  : Spell {
 		playerCharacter.audio.Play();
 
 		// pause player before he can attack again
-		yield return new WaitForSeconds(CastSpeed-(CastSpeed*(playaControls.stat_intelligence/100)));
+		yield return new WaitForSeconds(CastSpeed-(CastSpeed*(playaControls.stat_intelligence/100f)));
 		
 		// let player attack normally after wait
 		playaControls.bAttacking = false;

@@ -276,6 +276,27 @@ public partial class TextWindow  : MonoBehaviour {
 	   
 		}
 	
+	/// <summary>
+	/// Types the next letter of text into typedText, no sooner than TypingSpeed seconds after the
+	/// last one (quicker for an NPC with a higher voiceSpeed), and voices it at the NPC's pitch.
+	/// bTypingComplete is set once the whole line is typed.
+	/// </summary>
+	public virtual void TypingAutomation ()
+	{
+		if(Time.time - lastLetterTime < TypingSpeed / NPC_voiceSpeed)
+			return;
+		if(typedTextIndex < text.Length)
+		{
+			typedText += text[typedTextIndex];
+			typedTextIndex++;
+			lastLetterTime = Time.time;
+			audio.clip = dialogueSound;
+			audio.pitch = NPC_pitch;
+			audio.Play();
+		}
+		bTypingComplete = typedTextIndex >= text.Length;
+	}
+	
 	public virtual void DoPlayerProfileWindow (int windowID) {
 
    		

@@ -2,6 +2,8 @@ using System;
 using Boo.Lang.Runtime;
 using UnityEngine;
 using UnityScript.Lang;
+using Object = UnityEngine.Object;
+using Random = UnityEngine.Random;
 
 [Serializable]
 public class Vendor : MonoBehaviour
