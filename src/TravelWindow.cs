@@ -14,13 +14,13 @@ public class TravelWindow : ChatNodeAction
 	public Vector3 Karn_Spawn_Loc;
 	public Vector3 Orecian_Spawn_Loc;
 	
-	public void Start()
+	public override void Start()
 	{
 		// The player is looked up by object name "AvatarContainer", which must exist in the scene.
 		Player = GameObject.Find("AvatarContainer");
 	}
 	
-	public void Update()
+	public override void Update()
 	{ }
 	
 	public void OnGUI()
@@ -76,7 +76,7 @@ public class TravelWindow : ChatNodeAction
 		}
 	}
 	
-	public void ActionStart()
+	public override void ActionStart()
 	{
 		bActivated = true;
 		audio.clip = soundFX_ShipBell;
