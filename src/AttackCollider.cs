@@ -74,7 +74,7 @@ public class AttackCollider : MonoBehaviour
 					// 75.
 					if ((bool)(EnemyAI)((Component)other).GetComponent(typeof(EnemyAI)))
 					{
-						((Component)other).SendMessageUpwards("ApplyDamage", (object)(UnityEngine.Random.value * SpellDamage * ((Controls)((Controls)player.GetComponent(typeof(Controls)))).stat_intelligence * (1 + ((Controls)((Controls)player.GetComponent(typeof(Controls)))).level / 8)));
+						((Component)other).SendMessageUpwards("ApplyDamage", (object)(int)(UnityEngine.Random.value * SpellDamage * ((Controls)((Controls)player.GetComponent(typeof(Controls)))).stat_intelligence * (1 + ((Controls)((Controls)player.GetComponent(typeof(Controls)))).level / 8)));
 					}
 					if ((bool)(Rigidbody)((Component)other).GetComponent(typeof(Rigidbody)))
 					{
@@ -83,7 +83,7 @@ public class AttackCollider : MonoBehaviour
 				}
 				else if ((bool)(EnemyAI)((Component)other).GetComponent(typeof(EnemyAI)))
 				{
-					((Component)other).SendMessageUpwards("ApplyDamage", (object)(((Controls)((Controls)player.GetComponent(typeof(Controls)))).stat_attackPower + ((Controls)((Controls)player.GetComponent(typeof(Controls)))).stat_strength * 2));
+					((Component)other).SendMessageUpwards("ApplyDamage", (object)(int)(((Controls)((Controls)player.GetComponent(typeof(Controls)))).stat_attackPower + ((Controls)((Controls)player.GetComponent(typeof(Controls)))).stat_strength * 2));
 					((Component)(Rigidbody)((Component)other).GetComponent(typeof(Rigidbody))).rigidbody.AddExplosionForce(10f * ((Controls)((Controls)player.GetComponent(typeof(Controls)))).stat_attackPower, transform.position, 10f, 0, ForceMode.Force);
 				}
 				// Status effects are parented to the target so they move with it and are destroyed
@@ -102,7 +102,7 @@ public class AttackCollider : MonoBehaviour
 			// Damageable is hit twice.
 			if (((Component)other).tag != "Player" && ((Component)other).tag != "PlayerProjectile" && (bool)(Damageable)((Component)other).GetComponent(typeof(Damageable)))
 			{
-				((Component)other).SendMessage("ApplyDamage", (object)((Controls)((Controls)player.GetComponent(typeof(Controls)))).stat_attackPower);
+				((Component)other).SendMessage("ApplyDamage", (object)(int)((Controls)((Controls)player.GetComponent(typeof(Controls)))).stat_attackPower);
 				GameObject[] statusEffects2 = StatusEffects;
 				int j = 0;
 				int count2 = statusEffects2.Length;
@@ -116,7 +116,7 @@ public class AttackCollider : MonoBehaviour
 		}
 		else if (((Component)other).tag == "Player")
 		{
-			((Component)other).SendMessage("ApplyDamage", (object)Damage);
+			((Component)other).SendMessage("ApplyDamage", (object)(float)Damage);
 		}
 		if ((bool)destroyEffect)
 		{

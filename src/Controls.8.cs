@@ -46,7 +46,7 @@ public partial class Controls : MonoBehaviour
 			else if ((Inventory_Weapon.GetComponent(typeof(Item)) as Item).Skill == "skill_2hmaces")     { skill_2hmaces += (.4f / Mathf.Max(1 ,skill_2hmaces)); 		experience += (.01f / Mathf.Max(1 ,skill_2hmaces)); }     
 			else if ((Inventory_Weapon.GetComponent(typeof(Item)) as Item).Skill == "skill_polearms")     { skill_polearms += (.4f / Mathf.Max(1 ,skill_polearms)); 	experience += (.01f / Mathf.Max(1 ,skill_polearms)); }    
 			else if ((Inventory_Weapon.GetComponent(typeof(Item)) as Item).Skill == "skill_fencing")     { skill_fencing += (.4f / Mathf.Max(1 ,skill_fencing)); 		experience += (.01f / Mathf.Max(1 ,skill_fencing)); }     
-			else if ((Inventory_Weapon.GetComponent(typeof(Item)) as Item).Skill == "Axes")     { skill_axes += (.4f / Mathf.Max(1 ,skill_axes)); 				experience += (.01f / Mathf.Max(1 ,skill_axes)); }     
+			else if ((Inventory_Weapon.GetComponent(typeof(Item)) as Item).Skill == "skill_axes")     { skill_axes += (.4f / Mathf.Max(1 ,skill_axes)); 				experience += (.01f / Mathf.Max(1 ,skill_axes)); }     
 		}
 		else { skill_unarmed += (.4f / Mathf.Max(1 ,skill_unarmed)); 	experience += (.01f / Mathf.Max(1 ,skill_unarmed)); }     
 

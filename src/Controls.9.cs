@@ -150,7 +150,7 @@ using System.Collections;
 					experience += 0.01f/Mathf.Max(1,skill_fencing);
 				}
 				else
-				if(Inventory_Weapon.GetComponent<Item>().Skill == "Axes")
+				if(Inventory_Weapon.GetComponent<Item>().Skill == "skill_axes")
 				{
 					skill_axes += 0.4f/Mathf.Max(1,skill_axes);
 					experience += 0.01f/Mathf.Max(1,skill_axes);

@@ -210,7 +210,7 @@ public class EnemyAI : MonoBehaviour
 			float distance;
 			for (; i < enemies.Length; i++)
 			{
-				if ((EnemyAI)(EnemyAI)enemies[i].GetComponent(typeof(EnemyAI)) && ((EnemyAI)(EnemyAI)enemies[i].GetComponent(typeof(EnemyAI))).bDead != true)
+				if (enemies[i] != gameObject && (EnemyAI)(EnemyAI)enemies[i].GetComponent(typeof(EnemyAI)) && ((EnemyAI)(EnemyAI)enemies[i].GetComponent(typeof(EnemyAI))).bDead != true)
 				{
 					distance = Vector3.Distance(enemies[i].transform.position, transform.position);
 					if (distance < closestDistance)

@@ -52,7 +52,7 @@ public class Projectile_arrow : MonoBehaviour
 			{
 				// Enemies with EnemyAI take base Damage plus the player's bow power, and the arrow
 				// is parented to them so it sticks.
-				other.SendMessageUpwards("ApplyDamage", Damage + ((Controls)(player.GetComponent(typeof(Controls)))).stat_bowPower);
+				other.SendMessageUpwards("ApplyDamage", (int)(Damage + ((Controls)(player.GetComponent(typeof(Controls)))).stat_bowPower));
 				transform.parent = other.transform;
 			}
 
@@ -77,7 +77,7 @@ public class Projectile_arrow : MonoBehaviour
 			
 			if((Damageable)(other.GetComponent(typeof(Damageable))))
 			{
-				other.SendMessage("ApplyDamage", ((Controls)(player.GetComponent(typeof(Controls)))).stat_bowPower);
+				other.SendMessage("ApplyDamage", (int)((Controls)(player.GetComponent(typeof(Controls)))).stat_bowPower);
 				// Assumes a Rigidbody on the arrow; stopping it keeps it at the impact point.
 				rigidbody.velocity = new Vector3(0, 0 , 0);
 				

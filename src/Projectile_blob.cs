@@ -56,7 +56,7 @@ public class Projectile_blob : MonoBehaviour
 			{
 				// After the player is hit, the check below still runs because the tag is not
 				// Enemy, so it spawns an impact explosion and calls Destroy again.
-				other.SendMessageUpwards("ApplyDamage", Damage);
+				other.SendMessageUpwards("ApplyDamage", (float)Damage);
 				
 				int i = 0;
 				while (i < StatusEffects.Length)

@@ -95,7 +95,7 @@ public class StatusEffect  : MonoBehaviour {
 				// the change is undone.
 				if(this.transform.parent.tag == "Player" || this.transform.parent.tag == "Enemy")
 				{
-			 		this.SendMessageUpwards("ChangeSpeed",MovementSpeedChange_AMT);
+			 		this.SendMessageUpwards("ChangeSpeed",(int)MovementSpeedChange_AMT);
 			 	}
 			}
 			
@@ -119,7 +119,7 @@ public class StatusEffect  : MonoBehaviour {
 		if(bDOT && Time.time > DOT_time_lastTick+DOT_tick)
 		{
 			
-			this.SendMessageUpwards("ApplyDamage",DOT_AMT_perTick);
+			this.SendMessageUpwards("ApplyDamage",this.transform.parent.tag == "Player" ? (object)DOT_AMT_perTick : (object)(int)DOT_AMT_perTick);
 		
 			if(FX_tick) // spawn visual fx thats connected to damage ove rtime
 			{
@@ -169,7 +169,7 @@ public class StatusEffect  : MonoBehaviour {
 			{
 				if(this.transform.parent.tag == "Player" || this.transform.parent.tag == "Enemy")
 				{
-			 		this.SendMessageUpwards("ChangeSpeed",-MovementSpeedChange_AMT);
+			 		this.SendMessageUpwards("ChangeSpeed",-(int)MovementSpeedChange_AMT);
 			 	}
 			}
 	
@@ -186,13 +186,13 @@ public class StatusEffect  : MonoBehaviour {
 			if(bStatChange && bPlayerOwned)
 			{
 					//prevent applying zero points of stat but wasting computational power
-					if(StatChange_strength >0)((Controls)(this.transform.parent.GetComponent(typeof(Controls)))).ChangeStats("strength",-StatChange_strength);
-					if(StatChange_stamina >0)((Controls)(this.transform.parent.GetComponent(typeof(Controls)))).ChangeStats("stamina",-StatChange_stamina);
-					if(StatChange_intelligence>0)((Controls)(this.transform.parent.GetComponent(typeof(Controls)))).ChangeStats("intelligence",-StatChange_intelligence);
-					if(StatChange_dexterity>0)((Controls)(this.transform.parent.GetComponent(typeof(Controls)))).ChangeStats("dexterity",-StatChange_dexterity);
-					if(StatChange_spirit>0)((Controls)(this.transform.parent.GetComponent(typeof(Controls)))).ChangeStats("spirit",-StatChange_spirit);
-					if(StatChange_charisma>0)((Controls)(this.transform.parent.GetComponent(typeof(Controls)))).ChangeStats("charisma",-StatChange_charisma);
-						if(StatChange_wisdom>0)((Controls)(this.transform.parent.GetComponent(typeof(Controls)))).ChangeStats("wisdom",-StatChange_wisdom);
+					if(StatChange_strength != 0)((Controls)(this.transform.parent.GetComponent(typeof(Controls)))).ChangeStats("strength",-StatChange_strength);
+					if(StatChange_stamina != 0)((Controls)(this.transform.parent.GetComponent(typeof(Controls)))).ChangeStats("stamina",-StatChange_stamina);
+					if(StatChange_intelligence != 0)((Controls)(this.transform.parent.GetComponent(typeof(Controls)))).ChangeStats("intelligence",-StatChange_intelligence);
+					if(StatChange_dexterity != 0)((Controls)(this.transform.parent.GetComponent(typeof(Controls)))).ChangeStats("dexterity",-StatChange_dexterity);
+					if(StatChange_spirit != 0)((Controls)(this.transform.parent.GetComponent(typeof(Controls)))).ChangeStats("spirit",-StatChange_spirit);
+					if(StatChange_charisma != 0)((Controls)(this.transform.parent.GetComponent(typeof(Controls)))).ChangeStats("charisma",-StatChange_charisma);
+						if(StatChange_wisdom != 0)((Controls)(this.transform.parent.GetComponent(typeof(Controls)))).ChangeStats("wisdom",-StatChange_wisdom);
 			}
 			
 			
