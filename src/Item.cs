@@ -446,6 +446,11 @@ public class Item : MonoBehaviour
 		player.GetComponent<Controls>().Inventory_HealthPotion = null;
 		}
 
+		if (slot == "bow")
+		{
+			player.GetComponent<Controls>().Inventory_Bow = null;
+		}
+
 		if (slot == "ammo")
 		{
 			player.GetComponent<Controls>().Inventory_Ammo = null;
