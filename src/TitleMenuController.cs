@@ -271,7 +271,7 @@ public partial class TitleMenu : MonoBehaviour {
 			PlayerPrefs.SetFloat("LocationX", 0);
 				PlayerPrefs.SetFloat("LocationY", 0);
 				PlayerPrefs.SetFloat("LocationZ", 0);
-			PlayerPrefs.SetFloat("level",1);
+			PlayerPrefs.SetFloat("Zone",1);
 			Application.LoadLevel(1);
 		} 
 		else
