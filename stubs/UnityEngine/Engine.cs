@@ -186,7 +186,11 @@ namespace UnityEngine
 			{
 				if (!g.inScene || !g.activeInHierarchy) continue;
 				foreach (Component c in g.comps.ToArray())
-					if (c is MonoBehaviour mb && mb.started && mb.on && Object.Alive(mb) && g.inScene && g.activeInHierarchy) Call(mb, message, false, null);
+					if (c is MonoBehaviour mb && mb.started && mb.on && Object.Alive(mb) && g.inScene && g.activeInHierarchy)
+					{
+						Call(mb, message, false, null);
+						if (message == "OnGUI") GUI.DrawWindows();
+					}
 			}
 		}
 

@@ -68,15 +68,6 @@ namespace UnityEngine
 		internal override Vector3 LocalExtents { get { return new Vector3(radius, radius, radius); } }
 	}
 
-	public class CapsuleCollider : Collider
-	{
-		public Vector3 center;
-		public float radius = 0.5f;
-		public float height = 2f;
-		internal override Vector3 LocalCenter { get { return center; } }
-		internal override Vector3 LocalExtents { get { return new Vector3(radius, Math.Max(height * 0.5f, radius), radius); } }
-	}
-
 	public class CharacterController : Collider
 	{
 		public Vector3 center;
