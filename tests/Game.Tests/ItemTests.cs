@@ -1,0 +1,253 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class ItemTests
+{
+	static Controls P { get { return Play.Player; } }
+
+	static Item Owned(string name) { return P.Inventory.Where(i => i).Select(i => (Item)i.GetComponent(typeof(Item))).FirstOrDefault(i => i.itemName == name); }
+
+	// The player owns copies of these items (a state reached by pickups, chests or shops).
+	static void Own(params string[] names)
+	{
+		P.Inventory = P.Inventory.Concat(names.Select(n => (GameObject)UnityEngine.Object.Instantiate(Scenes.Items[n]))).ToArray();
+		Engine.Frame();
+	}
+
+	static void StandAt(string name)
+	{
+		Play.Avatar.transform.position = Play.Find(name).transform.position + new Vector3(0, 0, 0.5f);
+		Play.Wait(0.1f);
+	}
+
+	// The n-th icon button showing that texture (Play.ClickIcon clicks the first).
+	static void ClickIcon(string icon, int n)
+	{
+		var blank = GUI.Drawn.Where(c => (c.Kind == "Button" || c.Kind == "Toggle") && string.IsNullOrEmpty(c.Text)).ToList();
+		var hits = Enumerable.Range(0, blank.Count).Where(b => GUI.Drawn.Any(d => d.Kind == "Texture" && d.Text == icon && Math.Abs(d.Rect.x - blank[b].Rect.x) < 0.5f && Math.Abs(d.Rect.y - blank[b].Rect.y) < 0.5f)).ToList();
+		Assert.True(hits.Count >= n, "no icon button [" + icon + "] " + n);
+		Play.Click("", hits[n - 1] + 1);
+	}
+
+	[Fact]
+	public void PickupsAddItemsReagentsHealthAndCoins()
+	{
+		Play.Scene(1);
+		Play.WalkTo("Signpost");
+		Play.Click("Okay");
+		Play.WalkTo("Hundred Coins");
+		Assert.Equal(111, P.coins);
+		Play.WalkTo("Pearl (pickup)");
+		Assert.NotNull(Owned("Pearl"));
+		Assert.True(P.Reagent_Pearl >= 10);
+		Assert.Equal(5, P.LockPicks);
+		P.health = 50;
+		P.mana = 50;
+		Play.WalkTo("Red Potion");
+		Assert.True(P.health >= 100 && P.mana >= 75);
+		Assert.Null(Play.Find("Red Potion"));
+	}
+
+	[Fact]
+	public void InventoryEquipsUnequipsTheHeadReadsABookAndDrinksPotions()
+	{
+		Play.Scene(1);
+		Own("Iron Sword", "Iron Helm", "Tome of Karn", "Health Potion");
+		float armor = P.armorAmount;
+		Play.Press("Inventory");
+		Play.ClickIcon("Iron Sword");
+		Assert.Equal("Iron Sword", ((Item)P.Inventory_Weapon.GetComponent(typeof(Item))).itemName);
+		Play.ClickIcon("Iron Helm");
+		Assert.Equal(Owned("Iron Helm").gameObject, P.Inventory_Head);
+		Assert.Equal(armor + 40, P.armorAmount);
+		Play.Click(" ");
+		Assert.Equal(P.HairObject, P.Inventory_Head);
+		Assert.Equal(armor, P.armorAmount);
+		Play.ClickIcon("Tome of Karn");
+		Assert.True(P.bReading && Play.Shows("Long ago, three serpents"));
+		Play.Click("Close", 2);
+		Assert.False(P.bReading);
+		Play.ClickIcon("Health Potion");
+		Play.Click("Close");
+		Assert.False(P.bPausedGame);
+		Play.Wait(1);
+		P.health = 50;
+		Play.Press("hotkey_f1");
+		Assert.Equal(76, P.health, 1); // 25 * skill_Eating 1 + 1
+		Assert.Equal(1, Owned("Health Potion").Amount);
+	}
+
+	// Equipping into a filled bow slot unequips it first; that once left the slot filled and recursed.
+	[Fact]
+	public void ASecondBowTakesTheBowSlot()
+	{
+		Play.Scene(1);
+		Own("Hunting Bow", "Hunting Bow");
+		foreach (Item bow in P.Inventory.Where(i => i).Select(i => i.GetComponent<Item>()).Where(i => i.itemName == "Hunting Bow")) bow.Slot = "bow";
+		Play.Press("Inventory");
+		ClickIcon("Hunting Bow", 1);
+		ClickIcon("Hunting Bow", 2);
+		Assert.Equal(P.Inventory.Where(i => i && i.name.StartsWith("Hunting Bow")).Last(), P.Inventory_Bow);
+	}
+
+	[Fact]
+	public void ChestOpensGivesItemsAndCloses()
+	{
+		Play.Scene(1);
+		StandAt("Chest");
+		Play.Press("Activate");
+		Assert.True(Play.Shows("Old Chest") && P.bPausedGame);
+		Play.ClickIcon("Tome of Karn");
+		Assert.NotNull(Owned("Tome of Karn"));
+		Play.Click("Take All ('R')");
+		Assert.NotNull(Owned("Pearl"));
+		Assert.All(Play.Find("Chest").GetComponent<ColliderTriggerContainer>().Inventory, i => Assert.Null(i));
+		Assert.False(P.bPausedGame);
+		Play.Press("Activate");
+		Play.Click("Close");
+		Play.Wait(0.1f);
+		Assert.False(P.bPausedGame || Play.Shows("Take All"));
+	}
+
+	[Fact]
+	public void ALockedChestWantsLockpicksAndJams()
+	{
+		Play.Scene(1);
+		StandAt("Locked Chest");
+		ColliderTriggerContainer chest = Play.Find("Locked Chest").GetComponent<ColliderTriggerContainer>();
+		Play.Press("Activate");
+		Play.Click("Attempt to pick the lock");
+		Play.Wait(0.1f);
+		Assert.True(chest.bLocked && Play.Shows("You are out of lockpicks."));
+		Own("Lockpicks");
+		P.LockPicks = 5;
+		P.skill_lockpicking = -100; // a hand that never opens it
+		for (int i = 0; i < 100 && !chest.bLockJammed; i++) Play.Click("Attempt to pick the lock");
+		Assert.Equal(3, chest.PickFails);
+		Assert.Equal(2, P.LockPicks);
+		Assert.Equal(2, Owned("Lockpicks").Amount);
+		Play.Wait(0.1f);
+		Assert.True(Play.Shows("The lock is jammed") && !Play.Shows("Lockpicking"));
+		Assert.False(P.bPausedGame);
+	}
+
+	[Fact]
+	public void RecipeCraftsFromIngredients()
+	{
+		Play.Scene(1);
+		Own("Agrimony");
+		Play.ClickIcon("Skills icon");
+		Play.Click("Healing Draught");
+		Assert.NotNull(Owned("Health Potion"));
+		Assert.Equal(3, Owned("Agrimony").Amount);
+		Play.Wait(0.1f);
+		Assert.True(Play.Shows("Created Healing Draught"));
+	}
+
+	[Fact]
+	public void RecipeRefusesWithoutSkillOrIngredients()
+	{
+		Play.Scene(1);
+		Own("Iron Ore");
+		Play.ClickIcon("Skills icon");
+		Play.Click("Forge Iron Helm");
+		Assert.Equal("Not enough Blacksmith skill", P.centerScreenMessage);
+		P.skill_blacksmith = 5;
+		Play.Click("Forge Iron Helm");
+		Assert.Equal("Not enough ingredients", P.centerScreenMessage);
+		Assert.Null(Owned("Iron Helm"));
+		Assert.Equal(1, Owned("Iron Ore").Amount);
+	}
+
+	[Fact]
+	public void VendorSellsWithBarteringBuysAStackAndCloses()
+	{
+		Play.Scene(1);
+		Own("Arrows");
+		P.coins = 100;
+		P.skill_bartering = 50;
+		Vendor brann = Play.Find("Brann").GetComponent<Vendor>();
+		StandAt("Brann");
+		Play.Press("Activate");
+		Assert.True(Play.Shows("Merchant Stock") && P.bPausedGame);
+		Play.ClickIcon("Iron Sword");
+		Assert.Equal(55, P.coins); // 60 less a quarter at bartering 50
+		Assert.Equal(2045, brann.VendorGold);
+		Assert.NotNull(Owned("Iron Sword"));
+		ClickIcon("Arrows", 2); // the player's stack, right of the stock
+		Assert.Null(Owned("Arrows"));
+		Assert.InRange(P.coins, 65, 66); // 10 and up to a further eighth
+		Assert.InRange(brann.VendorGold, 2033, 2035);
+		Play.Click("Close");
+		Play.Wait(0.1f);
+		Assert.False(P.bPausedGame || Play.Shows("Merchant Stock"));
+	}
+
+	[Fact]
+	public void SpellVendorTeachesForGold()
+	{
+		Play.Scene(1);
+		P.coins = 100;
+		StandAt("Ilsa");
+		Play.Press("Activate");
+		Play.ClickIcon("Explosion");
+		Assert.Equal(10, P.coins);
+		Assert.Equal(5090, Play.Find("Ilsa").GetComponent<VendorSpells>().VendorGold);
+		Assert.Contains(P.SpellBook, s => s && s.GetComponent<Spell>().SpellName == "Explosion");
+		Play.Wait(0.1f);
+		Assert.True(Play.Shows("Learned Explosion"));
+		Play.Click("Close");
+		Play.Wait(0.1f);
+		Assert.False(Play.Shows("Merchant Stock"));
+	}
+
+	[Fact]
+	public void SpellVendorRefusesAKnownOrDearSpell()
+	{
+		Play.Scene(1);
+		P.coins = 100;
+		VendorSpells ilsa = Play.Find("Ilsa").GetComponent<VendorSpells>();
+		StandAt("Ilsa");
+		Play.Press("Activate");
+		Play.ClickIcon("Heal");
+		Assert.Equal("You already know that spell.", ilsa.myGreeting);
+		Play.ClickIcon("Summon Wolf");
+		Assert.Equal("You can't afford that spell.", ilsa.myGreeting);
+		Assert.Equal(100, P.coins);
+		Assert.Equal(5000, ilsa.VendorGold);
+		Assert.Equal(1, P.SpellBook.Count(s => s && s.GetComponent<Spell>().SpellName == "Heal"));
+	}
+
+	[Fact]
+	public void SaveWritesTheKeysAndQuickLoadRestoresThem()
+	{
+		Play.Scene(1);
+		Own("Iron Sword");
+		Play.Press("Inventory");
+		Play.ClickIcon("Iron Sword");
+		Play.Click("Close");
+		P.level = 2;
+		StandAt("Bed");
+		Play.Press("Activate");
+		Play.Click("Sleep (Save & Restore)");
+		Assert.Equal(1f, PlayerPrefs.GetFloat("Zone"));
+		Assert.Equal(-100f, PlayerPrefs.GetFloat("LocationX"));
+		Assert.Equal(2f, PlayerPrefs.GetFloat("PlayerLevel"));
+		Assert.Equal(1, PlayerPrefs.GetInt("Iron Sword"));
+		Assert.Equal("Iron Sword", PlayerPrefs.GetString("hand_Slot"));
+		Assert.Equal(1, PlayerPrefs.GetInt("Heal"));
+		Assert.Equal("Short Hair", PlayerPrefs.GetString("Hair"));
+		Play.Wait(5);
+		StandAt("Brann");
+		Own("Pearl");
+		Play.Press("Inventory");
+		Play.Click("Quick Load");
+		Play.Wait(0.5f);
+		Assert.Equal(-100f, Play.Avatar.transform.position.x);
+		Assert.Equal(2, P.level);
+		Assert.Equal("Iron Sword", ((Item)P.Inventory_Weapon.GetComponent(typeof(Item))).itemName);
+		Assert.Null(Owned("Pearl"));
+	}
+}
