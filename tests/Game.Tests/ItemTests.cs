@@ -54,7 +54,7 @@ public class ItemTests
 	public void InventoryEquipsUnequipsTheHeadReadsABookAndDrinksPotions()
 	{
 		Play.Scene(1);
-		Own("Iron Sword", "Iron Helm", "Tome of Karn", "Health Potion");
+		Own("Iron Sword", "Iron Helm", "Tome of Karn", "Health Potion", "Mana Potion");
 		float armor = P.armorAmount;
 		Play.Press("Inventory");
 		Play.ClickIcon("Iron Sword");
@@ -70,13 +70,19 @@ public class ItemTests
 		Play.Click("Close", 2);
 		Assert.False(P.bReading);
 		Play.ClickIcon("Health Potion");
+		Play.ClickIcon("Mana Potion");
 		Play.Click("Close");
 		Assert.False(P.bPausedGame);
 		Play.Wait(1);
 		P.health = 50;
 		Play.Press("hotkey_f1");
-		Assert.Equal(76, P.health, 1); // 25 * skill_Eating 1 + 1
+		Assert.InRange(P.health, 76, 76.1f); // 25 * skill_Eating 1 + 1, and a frame's regeneration
 		Assert.Equal(1, Owned("Health Potion").Amount);
+		Play.Wait(1);
+		P.mana = 50;
+		float gain = 25 * P.skill_Eating + 1; // eating skill grew with the last draught
+		Play.Click("F2");
+		Assert.InRange(P.mana, 50 + gain, 50.1f + gain);
 	}
 
 	// Equipping into a filled bow slot unequips it first; that once left the slot filled and recursed.
