@@ -572,7 +572,7 @@ public static class Scenes
 		GameObject book = Obj("Recipe Book", Vector3.zero);
 		GameObject avatar = Player(Obj("AvatarContainer", PlayerStart), 0, new[] {
 			Recipe(book, "Healing Draught", "HandyCraft", 0, Items["Health Potion"], (Items["Agrimony"], 2)),
-			Recipe(book, "Berry Bread", "skill_handyCraft", 0, Items["Bread"], (Items["Berries"], 1)),
+			Recipe(book, "Berry Bread", "HandyCraft", 0, Items["Bread"], (Items["Berries"], 1)),
 			Recipe(book, "Forge Iron Helm", "Blacksmith", 5, Items["Iron Helm"], (Items["Iron Ore"], 3)),
 		});
 		Obj("RessurectSpot", At(1), "RessurectSpot");

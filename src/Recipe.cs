@@ -79,7 +79,7 @@ public class Recipe : MonoBehaviour {
 			
 			// Skill gain shrinks as skill rises: at skill 4 a craft adds 0.1/4 = 0.025, and below
 			// 1 it adds a flat 0.1.
-			if (AssociatedSkill == "skill_handyCraft"){
+			if (AssociatedSkill == "HandyCraft"){
 				PlayerControls.skill_handyCraft = PlayerControls.skill_handyCraft + (0.1f / Mathf.Max(1f, PlayerControls.skill_handyCraft));
 				PlayerControls.experience = PlayerControls.experience + (0.01f * PlayerControls.skill_handyCraft);
 			}

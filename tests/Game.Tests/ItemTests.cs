@@ -66,6 +66,7 @@ public class ItemTests
 		Assert.Equal(P.HairObject, P.Inventory_Head);
 		Assert.Equal(armor, P.armorAmount);
 		Play.ClickIcon("Tome of Karn");
+		Play.Wait(0.1f);
 		Assert.True(P.bReading && Play.Shows("Long ago, three serpents"));
 		Play.Click("Close", 2);
 		Assert.False(P.bReading);
@@ -148,6 +149,7 @@ public class ItemTests
 		Play.Click("Healing Draught");
 		Assert.NotNull(Owned("Health Potion"));
 		Assert.Equal(3, Owned("Agrimony").Amount);
+		Assert.Equal(0.1f, P.skill_handyCraft, 3);
 		Play.Wait(0.1f);
 		Assert.True(Play.Shows("Created Healing Draught"));
 	}
