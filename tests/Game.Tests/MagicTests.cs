@@ -16,12 +16,8 @@ public class MagicTests
 		Play.Press("Inventory");
 	}
 
-	static Spell Learn(string spell)
-	{
-		GameObject s = (GameObject)Object.Instantiate(Scenes.Spells[spell]);
-		Assert.True(Play.Player.SpellAdd(s));
-		return s.GetComponent<Spell>();
-	}
+	// Given as the spell vendor gives it: a copy added to the book.
+	static void Learn(string spell) { Assert.True(Play.Player.SpellAdd((GameObject)Object.Instantiate(Scenes.Spells[spell]))); }
 
 	// Spellbook -> the spell's icon -> the book's slot button (drawn after the HUD's) -> Close.
 	static void Bind(string spell, string slot)
@@ -36,8 +32,6 @@ public class MagicTests
 	static void Fire(float hold = 0.6f) { Input.SetButton("Fire1", true); Engine.Frame(); Input.SetButton("Fire1", false); Play.Wait(hold); }
 
 	static GameObject Burning() { return Scenes.Spells["Fire Field"].GetComponent<Spell_FireField>().fireFieldObject.GetComponent<AttackCollider>().StatusEffects[0]; }
-
-	static GameObject[] New(System.Collections.Generic.List<GameObject> before) { return Engine.SceneObjects.Except(before).ToArray(); }
 
 	[Fact]
 	public void SpellBookBindsSlotsAndHotkeysAndHudPickTheQuickSpell()
