@@ -24,7 +24,7 @@ public static class Scenes
 	static Texture2D[] portraits;
 	static GameObject[] hairs;
 	static GameObject fxHit, fxDust, fxSpawn, fxCast, fxHeal, fxLevelUp, fxBlood, grave, gold;
-	static GameObject arrow, bolt, blobSpit, venomSpit, homingOrb, ringNode, slimeTrail, burst, flame, stoneWall, wolf, breadLoot, oreLoot, berryLoot;
+	static GameObject arrow, bolt, blobSpit, venomSpit, homingOrb, ringNode, slimeTrail, burst, flame, stoneWall, wolf, breadLoot, oreLoot, berryLoot, logLoot;
 	static GameObject stoneskin, burning, slowed;
 
 	// Called by Application.LoadLevel through Engine.SceneBuilder. Makes the prefabs first if none are registered
@@ -245,10 +245,12 @@ public static class Scenes
 		Item berries = NewItem("Items/Food", "Berries", "Consumable", "", 3, 1, "Wild berries.");
 		berries.bStackable = true; berries.Consume_healthEffect = 3;
 		NewItem("Items/Materials", "Iron Ore", "Material", "", 1, 6, "Raw ore.").bStackable = true;
+		NewItem("Items/Materials", "Log", "Material", "", 1, 2, "A cut log.").bStackable = true;
 
 		breadLoot = Pickup(Engine.Prefab("Bread Loaf"), Items["Bread"], true);
 		oreLoot = Pickup(Engine.Prefab("Ore Chunk"), Items["Iron Ore"], true);
 		berryLoot = Pickup(Engine.Prefab("Berry Cluster"), Items["Berries"], true);
+		logLoot = Pickup(Engine.Prefab("Log Pile"), Items["Log"], true);
 
 		// Creatures made at run time: the spawner's slime and the summoned wolf.
 		SlimePrefab = Engine.Prefab("Slime");
@@ -257,6 +259,7 @@ public static class Scenes
 		wolf.tag = "Untagged"; // a companion, so the player's swings and arrows (which look for "Enemy") pass it by
 		EnemyAI w = Enemy(wolf, "Wolf", 50, 6, 5f);
 		w.bFriendlyAI = true; w.bFollowPlayer = true; w.bDamagePlayer = false; w.bTeleCatchUp = true; w.EyesightDistance = 16;
+		w.MaxWanderDistance = 1000; // the leash from where it was summoned (EnemyAI.cs:276) would hold it back from following
 
 		// Spells: the base kinds (heal, cure, teleport, buff) and one of each special kind.
 		Register(Heal(Engine.Prefab("Heal")));
@@ -657,9 +660,10 @@ public static class Scenes
 		RotateObject orbit = Add<RotateObject>(firefly);
 		orbit.rotateSpeed = 60; orbit.Orbit_Center = crystal.transform; orbit.Orbit_Radius = 3;
 
-		// Resources just north of the line (face up and swing): ore to mine with the maul, a bush to pick.
+		// Resources just north of the line (face up and swing): ore to mine with the maul, a bush to pick, a tree to chop.
 		Resource("Ore Rock", new Vector3(-132, 1, 7.5f), "Mining", 3, oreLoot);
 		Resource("Berry Bush", new Vector3(-138, 1, 7.5f), "Harvesting", 2, berryLoot);
+		Resource("Tree", new Vector3(-128, 1, 7.5f), "Lumberjacking", 2, logLoot);
 
 		// The hostile end of the road.
 		GameObject snail = Obj("Slime", At(-150));
