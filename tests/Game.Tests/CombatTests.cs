@@ -60,6 +60,11 @@ public class CombatTests
 		Assert.True(corpse.enabled);
 		Assert.Equal(slime.coins, ((Item)corpse.Inventory[0].GetComponent(typeof(Item))).Amount);
 		Assert.Equal(1, quest.KillCount);
+		int coins = P.coins;
+		Play.WalkTo(slime.transform.position, 1f);
+		Play.Press("Activate");
+		Play.Click("Take All ('R')");
+		Assert.Equal(coins + slime.coins, P.coins);
 	}
 
 	[Fact]
@@ -170,7 +175,7 @@ public class CombatTests
 	}
 
 	[Fact]
-	public void ResourcesAreMinedAndChoppedWithTheirTools()
+	public void ResourcesAreMinedChoppedAndHarvested()
 	{
 		Arm("Woodcutter's Axe", "Miner's Maul");
 		SwingUpAt("Ore Rock");
@@ -184,6 +189,9 @@ public class CombatTests
 		Assert.True(P.skill_Lumberjacking > 0);
 		Assert.True(P.skill_axes > 0);
 		Assert.True(Engine.SceneObjects.Count(g => g.name == "Log Pile(Clone)") >= 2);
+		SwingUpAt("Berry Bush");
+		Assert.True(P.skill_Harvesting > 0);
+		Assert.Contains(P.Inventory, g => g && ((Item)g.GetComponent(typeof(Item))).itemName == "Berries"); // dropped at the player's feet
 	}
 
 	[Fact]
@@ -210,8 +218,8 @@ public class CombatTests
 		Play.Wait(3);
 		Assert.True(Vector3.Distance(wolf.transform.position, Play.Avatar.transform.position) < 8);
 		Play.WalkTo(new Vector3(-120, 1, Scenes.LineZ));
-		EnemyAI slime = Nearest("Slime");
-		for (int i = 0; i < 3000 && !slime.bDead; i++) Engine.Frame();
-		Assert.True(slime.bDead);
+		System.Func<bool> slain = () => Engine.SceneObjects.Any(g => AI(g) && AI(g).bDead); // the unarmed player strikes none
+		for (int i = 0; i < 3000 && !slain(); i++) Engine.Frame();
+		Assert.True(slain());
 	}
 }
