@@ -19,6 +19,7 @@ public static class Program
   click TEXT [N]                          the N-th button with that text, next frame (click """" 2: the 2nd with no text)
   click [ICON] [N]                        the icon button showing that texture on the last screen, e.g. click [Iron Sword]
   type TEXT                               text for the next text field
+  slider VALUE [VALUE...]                 values for the next sliders drawn, in order, e.g. slider 0.5 (the Options volume)
   wait SECONDS                            run the game
   screen                                  what the last frame drew
   look                                    things near the player and the player's state
@@ -78,6 +79,13 @@ public static class Program
 				break;
 			}
 			case "type": GUI.QueueText(Unquote(rest)); break;
+			case "slider":
+			{
+				string[] vs = rest.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+				if (vs.Length == 0 || !vs.All(t => float.TryParse(t, NumberStyles.Float, Inv, out float _))) return false;
+				foreach (string t in vs) GUI.QueueSlider(float.Parse(t, NumberStyles.Float, Inv));
+				break;
+			}
 			case "wait":
 			{
 				if (!float.TryParse(rest, NumberStyles.Float, Inv, out float s)) return false;
