@@ -24,11 +24,6 @@ namespace UnityEngine
 	public class GUISkin
 	{
 		public GUIStyle box = new GUIStyle();
-		public GUIStyle label = new GUIStyle();
-		public GUIStyle button = new GUIStyle();
-		public GUIStyle toggle = new GUIStyle();
-		public GUIStyle textField = new GUIStyle();
-		public GUIStyle window = new GUIStyle();
 		public GUIStyle[] customStyles = new GUIStyle[0];
 	}
 
