@@ -79,7 +79,8 @@ public partial class TextWindow  : MonoBehaviour {
 		NPC_pitch = ((NPC)npc.GetComponent(typeof(NPC))).voicePitch;
 		NPC_voiceSpeed = ((NPC)npc.GetComponent(typeof(NPC))).voiceSpeed;
 		
-		npcDialogueArray = ((NPC)npc.GetComponent(typeof(NPC))).textArray;
+		// A copy: choosing an answer overwrites element 0, and the NPC's own tree must stay whole.
+		npcDialogueArray = (ChatNode[])((NPC)npc.GetComponent(typeof(NPC))).textArray.Clone();
 		
 		chat_active = true;
 		npcDialogueArray_index = 0;
