@@ -101,14 +101,13 @@ public class ZonePad : MonoBehaviour
 		}
 	}
 	
-	public virtual IEnumerator LerpMusicVolume(int newVolume)
+	public virtual IEnumerator LerpMusicVolume(float newVolume)
 	{
 
 		GameObject LevelMusic = GameObject.Find("LevelMusic");
 		float t = 0;
-		// Integer division: any newVolume below 4 gives rate 0, so t never grows and the loop
-		// never ends, and each call lerps only a fraction toward the target.
-		int rate = newVolume/4;
+		// A newVolume of 0 gives rate 0, so that fade never ends and leaves the volume as it is.
+		float rate = newVolume/4;
 		while( t < 1)
 		{
 			t += Time.deltaTime * rate;
@@ -239,7 +238,7 @@ public class ZonePad : MonoBehaviour
 							other.transform.position = zonePad.transform.position;
 			
 					 	if (bMusicChange)
-							StartCoroutine(LerpMusicVolume((int)VolChange));
+							StartCoroutine(LerpMusicVolume(VolChange));
 					
 							// LIGHTEN
 							StartCoroutine(LerpAmbientLightColor(RenderSettings.ambientLight, new Color(0.5f,0.5f,0.5f), 2));

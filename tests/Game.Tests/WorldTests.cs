@@ -24,6 +24,23 @@ public class WorldTests
 
 	static bool Has(string item) { return Play.Player.Inventory.Any(i => i && ((Item)i.GetComponent(typeof(Item))).itemName == item); }
 
+	// With the sword picked up on the road in hand, walks up to the nearest live enemy of that name and swings until the quest has its kills.
+	static void Slay(string name, Quest quest)
+	{
+		Play.Press("Inventory");
+		Play.ClickIcon("Iron Sword");
+		Play.Press("Inventory");
+		for (int i = 0; i < 100 && quest.KillCount < quest.KillGoal; i++)
+		{
+			GameObject foe = Engine.SceneObjects.Where(g => g.activeInHierarchy && g.name.StartsWith(name) && g.GetComponent<EnemyAI>() && !g.GetComponent<EnemyAI>().bDead)
+				.OrderBy(g => Vector3.Distance(g.transform.position, Play.Avatar.transform.position)).First();
+			Play.WalkTo(foe.transform.position, 1.2f);
+			Input.SetButton("Fire1", true);
+			Play.Wait(0.5f);
+			Input.SetButton("Fire1", false);
+		}
+	}
+
 	[Fact]
 	public void TalkTypesTheLineAndFollowsTheTree()
 	{
@@ -104,6 +121,80 @@ public class WorldTests
 		Play.Wait(0.1f);
 		Assert.Null(Play.Find("Elder Maren"));
 		Assert.False(Chat.chat_active);
+	}
+
+	[Fact]
+	public void QuestCountsKillsAndHandsOutItsReward()
+	{
+		ToElder();
+		Talk();
+		Play.Click("1) Is there work for me?");
+		Play.Click("3) (End)");
+		Quest quest = (Quest)Play.Find("Quest: Slime Trouble").GetComponent(typeof(Quest));
+		int coins = Play.Player.coins;
+		Slay("Slime", quest);
+		Play.Wait(0.1f);
+		Assert.Equal(2, quest.KillCount);
+		Assert.True(quest.QuestComplete);
+		Assert.True(Play.Shows("Quest Complete"));
+		Assert.Equal(coins + 25, Play.Player.coins);
+		Play.ClickIcon("Mana Potion");
+		Play.Wait(0.02f);
+		Play.ClickIcon("Iron Helm");
+		Assert.True(Has("Mana Potion") && Has("Iron Helm"));
+		Play.Click("Close");
+		Play.Wait(0.02f);
+		Assert.False(Play.Shows("Quest Complete"));
+	}
+
+	[Fact]
+	public void TravelMapSavesAndLandsAtTheDock()
+	{
+		ToElder();
+		Talk();
+		Play.Click("2) What can you do for me?");
+		Play.Wait(3);
+		Play.Click("1) Heal me.");
+		Play.Wait(3);
+		Play.Click("2) Show me the sea roads.");
+		Assert.False(Chat.chat_active);
+		Assert.True(Play.Shows("World"));
+		float x = Mathf.RoundToInt(Play.Avatar.transform.position.x);
+		Play.Click("Orecian Coast");
+		Play.Wait(0.5f);
+		Assert.Equal(2, Application.loadedLevel);
+		Assert.Equal(new Vector3(206, 2103, -613), Play.Avatar.transform.position);
+		Assert.Equal(x, PlayerPrefs.GetFloat("LocationX"));
+		Assert.Equal(0, PlayerPrefs.GetInt("LoadCustomLocation"));
+	}
+
+	[Fact]
+	public void ZonePadPicksTheLockThenMovesThePlayer()
+	{
+		Play.Scene(1);
+		Play.WalkTo("Signpost");
+		Play.Click("Okay");
+		Play.WalkTo("Gate");
+		ZonePad gate = (ZonePad)Play.Find("Gate").GetComponent(typeof(ZonePad));
+		Vector3 at = Play.Avatar.transform.position;
+		Play.Press("Activate");
+		Play.Wait(1);
+		Assert.Equal(at, Play.Avatar.transform.position);
+		Assert.True(Play.Shows("Lockpicking Gate"));
+		for (int i = 0; i < 20 && gate.bLocked; i++) Play.Click("Attempt to pick the lock");
+		Play.Press("Activate");
+		Play.Wait(0.2f);
+		Assert.True(Play.Player.bFreezeControls);
+		Assert.True(RenderSettings.ambientLight.r < 0.15f);
+		Play.Wait(1);
+		Assert.Equal(Play.Find("Grove Gate").transform.position, Play.Avatar.transform.position);
+		Assert.False(Play.Player.bFreezeControls);
+		Assert.Equal(new Color(0.5f, 0.5f, 0.5f), RenderSettings.ambientLight);
+		AudioSource music = Play.Find("LevelMusic").audio;
+		Assert.Equal("Grove Theme", music.clip.name);
+		Assert.True(Play.Find("AvatarRain").GetComponent<ParticleSystem>().isPlaying);
+		Play.Wait(9);
+		Assert.Equal(0.5f, music.volume, 2);
 	}
 
 	[Fact]
