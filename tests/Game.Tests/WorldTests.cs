@@ -198,6 +198,45 @@ public class WorldTests
 	}
 
 	[Fact]
+	public void SignShowsItsTextAndHoldsThePlayerUntilOkay()
+	{
+		Play.Scene(1);
+		Play.WalkTo("Signpost");
+		Assert.True(Play.Shows("Karn Road. East: the Elder's green"));
+		Assert.True(Play.Player.bFreezeControls);
+		Vector3 at = Play.Avatar.transform.position;
+		Play.WalkTo("Elder Maren");
+		Assert.Equal(at, Play.Avatar.transform.position);
+		Play.Click("Okay");
+		Play.Wait(0.02f);
+		Assert.False(Play.Shows("Karn Road."));
+		Play.WalkTo("Elder Maren", 3);
+		Assert.NotEqual(at, Play.Avatar.transform.position);
+		// Read once: walking back past it shows nothing.
+		Play.WalkTo("Signpost");
+		Assert.False(Play.Shows("Karn Road.") || Play.Player.bFreezeControls);
+	}
+
+	[Fact]
+	public void WaterDrownsThePlayerAndAnEnemy()
+	{
+		Play.Scene(1);
+		Play.WalkTo("Signpost");
+		Play.Click("Okay");
+		Play.WalkTo("Lake");
+		Assert.True(Play.Player.bDead);
+		Assert.True(Play.Shows("You have drowned."));
+		Play.Wait(3);
+		Assert.True(Play.Shows("You have died."));
+		Assert.NotNull(Play.Find("Gravestone(Clone)"));
+		// A slime carried into the lake dies there.
+		EnemyAI slime = (EnemyAI)Play.Find("Slime").GetComponent(typeof(EnemyAI));
+		slime.transform.position = Play.Find("Lake").transform.position;
+		Play.Wait(0.1f);
+		Assert.True(slime.bDead);
+	}
+
+	[Fact]
 	public void BedSleepSavesAndRestores()
 	{
 		Play.Scene(1);
