@@ -24,7 +24,8 @@ public class WorldTests
 
 	static bool Has(string item) { return Play.Player.Inventory.Any(i => i && ((Item)i.GetComponent(typeof(Item))).itemName == item); }
 
-	// With the sword picked up on the road in hand, walks up to the nearest live enemy of that name and swings until the quest has its kills.
+	// With the sword picked up on the road in hand, walks up to the nearest live enemy of that name
+	// and swings, until the quest has its kills.
 	static void Slay(string name, Quest quest)
 	{
 		Play.Press("Inventory");
@@ -54,8 +55,12 @@ public class WorldTests
 		Play.Wait(3);
 		Assert.True(Play.Shows("Welcome to Karn, traveller. I am Elder Maren."));
 		Assert.True(Play.Shows("1) Is there work for me?") && Play.Shows("2) What can you do for me?"));
+		// The bubble over the Elder cycles every 2 s.
 		NPC npc = (NPC)Play.Find("Elder Maren").GetComponent(typeof(NPC));
-		Assert.True(npc.OverHeadMessages.Any(m => GUI.Drawn.Any(c => c.Kind == "Box" && c.Text == m)));
+		string bubble = npc.OverHeadMessages.First(m => GUI.Drawn.Any(c => c.Kind == "Box" && c.Text == m));
+		Play.Wait(2.1f);
+		Assert.False(Play.Shows(bubble));
+		Assert.True(npc.OverHeadMessages.Any(m => Play.Shows(m)));
 		Play.Press("hotkey_2");
 		Play.Wait(3);
 		Assert.True(Play.Shows("I can mend your wounds, record your deeds or show you the sea roads."));
