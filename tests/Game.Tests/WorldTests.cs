@@ -95,9 +95,7 @@ public class WorldTests
 		Play.Click("1) Show me the merchant's wares.");
 		Assert.True(((Vendor)Play.Find("Brann").GetComponent(typeof(Vendor))).bActivated);
 		Assert.True(Play.Shows("Merchant Stock"));
-		// The shop's "Close" leaves the game paused here (Vendor.OnGUI pauses again after its window); "Fire3" unpauses.
 		Play.Click("Close");
-		Play.Press("Fire3");
 		Play.Click("3) (End)");
 
 		int coins = Play.Player.coins;
