@@ -165,17 +165,21 @@ public class MagicTests
 	{
 		Play.Scene(1);
 		Controls c = Play.Player;
-		int strength = c.stat_strength;
+		int strength = c.stat_strength, dexterity = c.stat_dexterity;
 		float speed = c.speed;
+		// A lowered stat comes back on expiry as a raised one does.
+		((Spell)Scenes.Spells["Stoneskin"].GetComponent(typeof(Spell))).StatusEffect_buff.GetComponent<StatusEffect>().StatChange_dexterity = -1;
 		Cast("Stoneskin", "2");
 		Play.Wait(0.1f);
 		Assert.Equal(strength + 2, c.stat_strength);
+		Assert.Equal(dexterity - 1, c.stat_dexterity);
 		c.health = 100;
 		Play.Wait(3f); // heals 2 a second
 		Assert.InRange(c.health, 105f, 110f);
 
 		Play.Wait(7.5f); // Stoneskin's 10 seconds are over
 		Assert.Equal(strength, c.stat_strength);
+		Assert.Equal(dexterity, c.stat_dexterity);
 
 		// Venom as a spitter's shot leaves it: slower, and 1 a second of damage, for 3 seconds.
 		GameObject venom = Play.Find("Spitter").GetComponent<EnemyAI>().projectile.GetComponent<Projectile_blob>().StatusEffects[0];
