@@ -35,10 +35,7 @@ public class CombatTests
 	{
 		for (int i = 0; i < 10 && !enemy.bDead; i++)
 		{
-			Play.WalkTo(enemy.transform.position, 1.2f);
-			Input.SetButton("Fire1", true);
-			Play.Wait(0.6f);
-			Input.SetButton("Fire1", false);
+			Play.Swing(enemy.transform.position);
 		}
 	}
 

@@ -1,4 +1,3 @@
-using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -20,15 +19,6 @@ public class ItemTests
 	{
 		Play.Avatar.transform.position = Play.Find(name).transform.position + new Vector3(0, 0, 0.5f);
 		Play.Wait(0.1f);
-	}
-
-	// The n-th icon button showing that texture (Play.ClickIcon clicks the first).
-	static void ClickIcon(string icon, int n)
-	{
-		var blank = GUI.Drawn.Where(c => (c.Kind == "Button" || c.Kind == "Toggle") && string.IsNullOrEmpty(c.Text)).ToList();
-		var hits = Enumerable.Range(0, blank.Count).Where(b => GUI.Drawn.Any(d => d.Kind == "Texture" && d.Text == icon && Math.Abs(d.Rect.x - blank[b].Rect.x) < 0.5f && Math.Abs(d.Rect.y - blank[b].Rect.y) < 0.5f)).ToList();
-		Assert.True(hits.Count >= n, "no icon button [" + icon + "] " + n);
-		Play.Click("", hits[n - 1] + 1);
 	}
 
 	[Fact]
@@ -94,8 +84,8 @@ public class ItemTests
 		Own("Hunting Bow", "Hunting Bow");
 		foreach (Item bow in P.Inventory.Where(i => i).Select(i => i.GetComponent<Item>()).Where(i => i.itemName == "Hunting Bow")) bow.Slot = "bow";
 		Play.Press("Inventory");
-		ClickIcon("Hunting Bow", 1);
-		ClickIcon("Hunting Bow", 2);
+		Play.ClickIcon("Hunting Bow", 1);
+		Play.ClickIcon("Hunting Bow", 2);
 		Assert.Equal(P.Inventory.Where(i => i && i.name.StartsWith("Hunting Bow")).Last(), P.Inventory_Bow);
 	}
 
@@ -184,7 +174,7 @@ public class ItemTests
 		Assert.Equal(55, P.coins); // 60 less a quarter at bartering 50
 		Assert.Equal(2045, brann.VendorGold);
 		Assert.NotNull(Owned("Iron Sword"));
-		ClickIcon("Arrows", 2); // the player's stack, right of the stock
+		Play.ClickIcon("Arrows", 2); // the player's stack, right of the stock
 		Assert.Null(Owned("Arrows"));
 		Assert.InRange(P.coins, 65, 66); // 10 and up to a further eighth
 		Assert.InRange(brann.VendorGold, 2033, 2035);

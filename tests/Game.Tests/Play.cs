@@ -35,13 +35,22 @@ public static class Play
 		Assert.True(GUI.Unmatched.Count == 0, "no control \"" + text + "\" to click");
 	}
 
-	// The icon button showing that texture (an item or spell icon), as the host's `click [ICON]`.
-	public static void ClickIcon(string icon)
+	// The n-th icon button showing that texture (an item or spell icon), as the host's `click [ICON] N`.
+	public static void ClickIcon(string icon, int n = 1)
 	{
 		var blank = GUI.Drawn.Where(c => (c.Kind == "Button" || c.Kind == "Toggle") && string.IsNullOrEmpty(c.Text)).ToList();
-		int i = blank.FindIndex(b => GUI.Drawn.Any(d => d.Kind == "Texture" && d.Text == icon && Math.Abs(d.Rect.x - b.Rect.x) < 0.5f && Math.Abs(d.Rect.y - b.Rect.y) < 0.5f));
-		Assert.True(i >= 0, "no icon button [" + icon + "]");
-		Click("", i + 1);
+		var hits = Enumerable.Range(0, blank.Count).Where(b => GUI.Drawn.Any(d => d.Kind == "Texture" && d.Text == icon && Math.Abs(d.Rect.x - blank[b].Rect.x) < 0.5f && Math.Abs(d.Rect.y - blank[b].Rect.y) < 0.5f)).ToList();
+		Assert.True(hits.Count >= n, "no icon button [" + icon + "] " + n);
+		Click("", hits[n - 1] + 1);
+	}
+
+	// Walks up to the enemy and swings the weapon in hand (Fire1 held) for half a second.
+	public static void Swing(Vector3 at)
+	{
+		WalkTo(at, 1.2f);
+		Input.SetButton("Fire1", true);
+		Wait(0.5f);
+		Input.SetButton("Fire1", false);
 	}
 
 	public static bool Shows(string text) { return GUI.Drawn.Any(c => c.Text != null && c.Text.Contains(text)); }

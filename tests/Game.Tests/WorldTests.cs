@@ -35,10 +35,7 @@ public class WorldTests
 		{
 			GameObject foe = Engine.SceneObjects.Where(g => g.activeInHierarchy && g.name.StartsWith(name) && g.GetComponent<EnemyAI>() && !g.GetComponent<EnemyAI>().bDead)
 				.OrderBy(g => Vector3.Distance(g.transform.position, Play.Avatar.transform.position)).First();
-			Play.WalkTo(foe.transform.position, 1.2f);
-			Input.SetButton("Fire1", true);
-			Play.Wait(0.5f);
-			Input.SetButton("Fire1", false);
+			Play.Swing(foe.transform.position);
 		}
 	}
 
