@@ -175,9 +175,7 @@ public class Item : MonoBehaviour
 				bEquipped = true;
 				AdjustStats();
 			} else {
-				// Unequip is called on this item, so its own stats are reverted, not those of the
-				// item already in the slot.
-				Unequip("ring");
+				player.GetComponent<Controls>().Inventory_Ring.GetComponent<Item>().Unequip("ring");
 				Equip();
 			}	
 		}
@@ -191,7 +189,7 @@ public class Item : MonoBehaviour
 				bEquipped = true;
 				AdjustStats();
 			} else {
-				Unequip("necklace");
+				player.GetComponent<Controls>().Inventory_Necklace.GetComponent<Item>().Unequip("necklace");
 				Equip();
 			}	
 		}
@@ -206,7 +204,7 @@ public class Item : MonoBehaviour
 				bEquipped = true;
 				AdjustStats();
 			} else {
-				Unequip("legs");
+				player.GetComponent<Controls>().Inventory_Legs.GetComponent<Item>().Unequip("legs");
 				Equip();
 			}
 		}
@@ -220,7 +218,7 @@ public class Item : MonoBehaviour
 				bEquipped = true;
 				AdjustStats();
 			} else {
-				Unequip("shield");
+				player.GetComponent<Controls>().Inventory_Shield.GetComponent<Item>().Unequip("shield");
 				Equip();
 			}
 		}
@@ -236,7 +234,7 @@ public class Item : MonoBehaviour
 				bEquipped = true;
 				AdjustStats();
 			} else {
-				Unequip("head");
+				player.GetComponent<Controls>().Inventory_Head.GetComponent<Item>().Unequip("head");
 				Equip();
 			}
 		}
@@ -250,7 +248,7 @@ public class Item : MonoBehaviour
 				bEquipped = true;
 				AdjustStats();
 			} else {
-				Unequip("chest");
+				player.GetComponent<Controls>().Inventory_Chest.GetComponent<Item>().Unequip("chest");
 				Equip();
 			}
 		}
@@ -264,7 +262,7 @@ public class Item : MonoBehaviour
 				bEquipped = true;
 				AdjustStats();
 			} else {
-				Unequip("hand");
+				player.GetComponent<Controls>().Inventory_Weapon.GetComponent<Item>().Unequip("hand");
 				Equip();
 			}
 		}
@@ -278,7 +276,7 @@ public class Item : MonoBehaviour
 				bEquipped = true;
 				AdjustStats();
 			} else {
-				Unequip("boots");
+				player.GetComponent<Controls>().Inventory_Boots.GetComponent<Item>().Unequip("boots");
 				Equip();
 			}
 		}
@@ -292,7 +290,7 @@ public class Item : MonoBehaviour
 				bEquipped = true;
 				AdjustStats();
 			} else {
-				Unequip("bow");
+				player.GetComponent<Controls>().Inventory_Bow.GetComponent<Item>().Unequip("bow");
 				Equip();
 			}
 		}
@@ -307,7 +305,7 @@ public class Item : MonoBehaviour
 				bEquipped = true;
 				AdjustStats();
 			} else {
-				Unequip("ammo");
+				player.GetComponent<Controls>().Inventory_Ammo.GetComponent<Item>().Unequip("ammo");
 				Equip();
 			}
 		}
@@ -321,7 +319,7 @@ public class Item : MonoBehaviour
 				bEquipped = true;
 				AdjustStats();
 			} else {
-				Unequip("shirt");
+				player.GetComponent<Controls>().Inventory_Clothes_Chest.GetComponent<Item>().Unequip("shirt");
 				Equip();
 			}
 		}
@@ -335,7 +333,7 @@ public class Item : MonoBehaviour
 		AdjustStats();
 		 } else
 		{
-		Unequip("healthPotion");
+		player.GetComponent<Controls>().Inventory_HealthPotion.GetComponent<Item>().Unequip("healthPotion");
 		Equip();
 		}
 		}
@@ -349,7 +347,7 @@ public class Item : MonoBehaviour
 		AdjustStats();
 		 } else
 		{
-		Unequip("manaPotion");
+		player.GetComponent<Controls>().Inventory_ManaPotion.GetComponent<Item>().Unequip("manaPotion");
 		Equip();
 		}
 		}

@@ -147,6 +147,11 @@ public virtual  void OnLevelWasLoaded (int level){//load the Player Header in th
 	GetComponent<Controls>().mana=75;
 		
 	if(PlayerPrefs.GetFloat("PlayerHealth")>=75)
+	GetComponent<Controls>().health=(PlayerPrefs.GetFloat("PlayerHealth"));
+	else
+	GetComponent<Controls>().health=75;
+		
+	if(PlayerPrefs.GetFloat("PlayerHealth")>=75)
 	GetComponent<Controls>().healthMax=((int)(PlayerPrefs.GetFloat("PlayerHealth")));
 	else
 	GetComponent<Controls>().healthMax=75;
@@ -201,6 +206,7 @@ public virtual  void OnLevelWasLoaded (int level){//load the Player Header in th
 		// Items with no saved count read as 0 and their clone is destroyed.
 		if(PlayerPrefs.GetInt(ObjectClone.GetComponent<Item>().itemName)>0)//if we have one
 		{
+		ObjectClone.GetComponent<Item>().Amount=PlayerPrefs.GetInt(ObjectClone.GetComponent<Item>().itemName);//with the saved amount
 		GetComponent<Controls>().InventoryAdd(ObjectClone);//add it to the inventory
 		if(PlayerPrefs.GetString(ObjectClone.GetComponent<Item>().Slot+"_Slot")==ObjectClone.GetComponent<Item>().itemName)//equip it if it was saved in its slot
 		ObjectClone.GetComponent<Item>().Equip();

@@ -131,7 +131,7 @@ public class CombatTests
 	public void RangedAttacksHurtThePlayer()
 	{
 		Play.Scene(1);
-		float full = P.health;
+		float full = P.health = P.healthMax;
 		Assert.Equal(5f, HurtAt(new Vector3(-185, 1, 20)), 1);
 		P.health = full;
 		Assert.Equal(4f, HurtAt(new Vector3(-215, 1, 20)), 1);

@@ -222,9 +222,11 @@ public class ItemTests
 	public void SaveWritesTheKeysAndQuickLoadRestoresThem()
 	{
 		Play.Scene(1);
-		Own("Iron Sword");
+		Own("Iron Sword", "Oak Staff", "Arrows");
+		Owned("Arrows").Amount = 40;
 		Play.Press("Inventory");
-		Play.ClickIcon("Iron Sword");
+		Play.ClickIcon("Oak Staff");
+		Play.ClickIcon("Iron Sword"); // over the staff, which leaves the slot
 		Play.Click("Close");
 		P.level = 2;
 		StandAt("Bed");
@@ -240,9 +242,12 @@ public class ItemTests
 		Play.Wait(5);
 		StandAt("Brann");
 		Own("Pearl");
+		P.health = 20;
 		Play.Press("Inventory");
 		Play.Click("Quick Load");
 		Play.Wait(0.5f);
+		Assert.Equal(40, Owned("Arrows").Amount);
+		Assert.Equal(P.healthMax, P.health);
 		Assert.Equal(-100f, Play.Avatar.transform.position.x);
 		Assert.Equal(2, P.level);
 		Assert.Equal("Iron Sword", ((Item)P.Inventory_Weapon.GetComponent(typeof(Item))).itemName);

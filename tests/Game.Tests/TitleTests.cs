@@ -42,6 +42,7 @@ public class TitleTests
 			Play.Player.level = 3;
 			Play.Player.stat_wisdom = 6;
 			Play.Player.SpellAdd(Scenes.Spells["Explosion"]);
+			Engine.Frame(); // the maximums follow the level
 			Play.Player.SaveControls.SaveGame();
 			Vector3 saved = Play.Avatar.transform.position;
 
@@ -59,6 +60,7 @@ public class TitleTests
 			Controls hero = Play.Player;
 			Assert.Equal(3, hero.level);
 			Assert.Equal(6, hero.stat_wisdom);
+			Assert.Equal(hero.healthMax, hero.health);
 			Assert.Equal(Mathf.RoundToInt(saved.x), Play.Avatar.transform.position.x, 1);
 			Assert.Contains(hero.Inventory, i => i && ((Item)i.GetComponent(typeof(Item))).itemName == "Iron Sword");
 			Assert.Contains(hero.SpellBook, s => s && ((Spell)s.GetComponent(typeof(Spell))).SpellName == "Explosion");
