@@ -506,9 +506,6 @@ public partial class Controls : MonoBehaviour {
             if(item.GetComponent<Item>().itemName == "Lodestone")		Reagent_Lodestone           += 10;
             if(item.GetComponent<Item>().itemName == "Valerian Root")	Reagent_ValerianRoot        += 10;
 
-			// The loop does not break after a match. When a non-stackable item matches several
-			// owned copies, it is appended once per match, so the same object can appear in the
-			// array more than once.
 			foreach (GameObject it in Inventory){//Loop All Items
 
                 if (it != null && it.GetComponent<Item>().itemName == item.GetComponent<Item>().itemName){//If Item Already Owned, Stack
@@ -519,6 +516,7 @@ public partial class Controls : MonoBehaviour {
 						Destroy(item);
 					} else Inventory = (GameObject[])Boo.Lang.Runtime.RuntimeServices.AddArrays(typeof(GameObject), Inventory, new GameObject[]{item});
 					itemAdded =true;
+					break;
 				}
 			}
 

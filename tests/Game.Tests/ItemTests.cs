@@ -163,7 +163,7 @@ public class ItemTests
 	public void VendorSellsWithBarteringBuysAStackAndCloses()
 	{
 		Play.Scene(1);
-		Own("Arrows");
+		Own("Arrows", "Iron Sword", "Iron Sword");
 		P.coins = 100;
 		P.skill_bartering = 50;
 		Vendor brann = Play.Find("Brann").GetComponent<Vendor>();
@@ -173,7 +173,7 @@ public class ItemTests
 		Play.ClickIcon("Iron Sword");
 		Assert.Equal(55, P.coins); // 60 less a quarter at bartering 50
 		Assert.Equal(2045, brann.VendorGold);
-		Assert.NotNull(Owned("Iron Sword"));
+		Assert.Equal(3, P.Inventory.Count(i => i && ((Item)i.GetComponent(typeof(Item))).itemName == "Iron Sword"));
 		Play.ClickIcon("Arrows", 2); // the player's stack, right of the stock
 		Assert.Null(Owned("Arrows"));
 		Assert.InRange(P.coins, 65, 66); // 10 and up to a further eighth
