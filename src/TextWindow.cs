@@ -349,12 +349,11 @@ public partial class TextWindow  : MonoBehaviour {
     			
     		}
     		
-							// Skip only marks typing done. It does not fill typedText the way
-							// Fire1 does.
 							if( Input.GetButtonDown("hotkey_4") ||GUI.Button(new Rect(	Screen.height/3+32,
 			      					196,  Screen.width-(Screen.height/3+64),  64 ), "4) (Skip)",mySkin.customStyles[3]))
 							      	{
 							      		bTypingComplete = true;
+							      		typedText = text;
 							      	}
 			      	
 		// End closes the chat at once, whatever the typing state.

@@ -68,6 +68,7 @@ public class WorldTests
 		Play.Press("Activate");
 		Play.Click("4) (Skip)");
 		Play.Wait(0.02f);
+		Assert.True(Play.Shows("Welcome to Karn, traveller. I am Elder Maren."));
 		Assert.True(Play.Shows("1) Is there work for me?"));
 		Play.Click("1) Is there work for me?");
 		Play.Wait(3);
