@@ -77,17 +77,22 @@ public class MagicTests
 		Assert.Same(Play.Avatar.transform, buff.transform.parent);
 		Assert.Equal(strength + 2, c.stat_strength);
 
-		// A harmful effect listed as a spell lists it: Cure clears its slot and keeps the buff's.
-		GameObject burn = (GameObject)Object.Instantiate(Burning());
-		burn.transform.parent = Play.Avatar.transform;
-		burn.GetComponent<StatusEffect>().SpellCreatedFrom = buff.SpellCreatedFrom;
-		c.ActiveSpellBuffs = c.ActiveSpellBuffs.Concat(new[] { burn }).ToArray();
+		// Venom as the spitter's shot leaves it: Cure ends it, so the slow is undone and the damage stops; the buff stays.
+		float speed = c.speed;
+		GameObject venom = (GameObject)Object.Instantiate(Play.Find("Spitter").GetComponent<EnemyAI>().projectile.GetComponent<Projectile_blob>().StatusEffects[0]);
+		venom.transform.parent = Play.Avatar.transform;
+		Play.Wait(0.1f);
+		Assert.Equal(speed - 1, c.speed);
 		Learn("Cure");
 		Bind("Cure", "3");
 		Play.Press("hotkey_3");
 		Fire();
-		Assert.Null(c.ActiveSpellBuffs.Last());
-		Assert.Contains(buff.gameObject, c.ActiveSpellBuffs);
+		Assert.False(venom);
+		Assert.Equal(speed, c.speed);
+		float health = c.health;
+		Play.Wait(1.5f);
+		Assert.True(c.health >= health);
+		Assert.True(buff);
 
 		Learn("Blink");
 		Bind("Blink", "4");
