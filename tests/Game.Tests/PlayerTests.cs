@@ -75,6 +75,10 @@ public class PlayerTests
 		Play.Wait(2);
 		Play.Click("1) Is there work for me?");
 		Play.Wait(3);
+		Play.Press("Skills");
+		Play.Press("Skills"); // closed by its key, play goes on
+		Play.Wait(0.1f);
+		Assert.Equal(1f, Time.timeScale);
 		Play.Press("Journal");
 		Assert.True(Play.Shows("Elder Maren: Slimes plague the road east."));
 		Play.Press("Skills");
