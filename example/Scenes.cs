@@ -256,8 +256,8 @@ public static class Scenes
 		SlimePrefab = Engine.Prefab("Slime");
 		Enemy(SlimePrefab, "Slime", 30, 4, 8).bPersistent = false;
 		wolf = Engine.Prefab("Wolf");
-		wolf.tag = "Untagged"; // a companion, so the player's swings and arrows (which look for "Enemy") pass it by
 		EnemyAI w = Enemy(wolf, "Wolf", 50, 6, 5f);
+		wolf.tag = "Untagged"; // a companion, so the player's swings and arrows (which look for "Enemy") pass it by
 		w.bFriendlyAI = true; w.bFollowPlayer = true; w.bDamagePlayer = false; w.bTeleCatchUp = true; w.EyesightDistance = 16;
 		w.MaxWanderDistance = 1000; // the leash from where it was summoned (EnemyAI.cs:276) would hold it back from following
 

@@ -162,6 +162,11 @@ public class MagicTests
 		GameObject food = Cast("Create Food", "7").Single(g => g.name == "Bread Loaf(Clone)");
 		Assert.Equal(at + new Vector3(-5, 4, 0), food.transform.position);
 		Assert.True(Play.Player.mana < mana - 60, "six casts paid");
+		Play.Wait(0.6f);
+		Play.Player.mana = 100;
+		Play.Press("hotkey_3"); // the player's blast passes the companion by
+		Fire(1.2f);
+		Assert.Equal(wolf.healthMax, wolf.health);
 		Assert.Empty(Engine.Errors);
 	}
 
