@@ -196,7 +196,7 @@ public class StatusEffect  : MonoBehaviour {
 			}
 			
 			
-		// Destroying the object ends all ticking. Expire is reached only from Update.
+		// Destroying the object ends all ticking.
 		Destroy(this.gameObject);	
 	}
 }
