@@ -451,7 +451,6 @@ public static class Scenes
 		// The HUD's icon buttons have no text; their icons are named so a listing of the screen tells them apart.
 		c.Icon_Spellbook = Tex("Spellbook icon"); c.Icon_Skills = Tex("Skills icon"); c.Icon_Inventory = Tex("Inventory icon");
 		c.Icon_Options = Tex("Options icon"); c.Icon_Help = Tex("Help icon"); c.Icon_Map = Tex("Map icon");
-		c.speed = 2.5f; // the code applies speed twice (Controls.7.cs): 6.25 units a second
 		c.health = 150;
 		c.mana = 150;
 		c.stat_stamina_current = 150;

@@ -445,21 +445,17 @@ public partial class Controls : MonoBehaviour
 			}
 			//Run
 			if (!bFreezeControls)
-				if (Input.GetButton("Sprint")) {
-					if (xInput != 0 || yInput != 0)
-						if (stat_stamina_current > 0)
+				if (Input.GetButton("Sprint") && (xInput != 0 || yInput != 0) && stat_stamina_current > 0)
 					{
-						// moveDirection already includes speed, so the factor is applied twice.
-						// With speed 4 a sprint covers 4 * 6 = 24 units per second and drains 4 /
-						// 2 = 2 stamina per second.
-						controller.Move(moveDirection * Time.deltaTime * (speed + 2));
+						// moveDirection already includes speed, so it is scaled up to speed + 2.
+						// With speed 4 a sprint covers 6 units per second and drains 4 / 2 = 2
+						// stamina per second.
+						controller.Move(moveDirection * Time.deltaTime * (speed + 2) / speed);
 						stat_stamina_current -= Time.deltaTime * (speed/2);
 						// Athletics grows by 0.001 per second of sprinting.
 						skill_athletics += Time.deltaTime / 1000;
 					}
-					
-				}
-					else controller.Move(moveDirection * Time.deltaTime * speed);
+					else controller.Move(moveDirection * Time.deltaTime);
 		}
 	}
 	
@@ -527,8 +523,8 @@ public partial class Controls : MonoBehaviour
 				if ( (bool) Inventory_Ammo && !(Time.time < (LastBowAttackTime + stat_bowSpeed)) )
 				{
 				LastBowAttackTime = Time.time;
-					// Amount must be above 1 to fire, so a stack never fires its last arrow.
-					if (((Item)Inventory_Ammo.GetComponent(typeof(Item))).Amount > 1)
+					// Amount must be above 0 to fire, so the last arrow of a stack fires too.
+					if (((Item)Inventory_Ammo.GetComponent(typeof(Item))).Amount > 0)
 					{
 						GameObject ln_Cam = GameObject.Find("Main Camera");
 						

@@ -15,15 +15,20 @@ public class PlayerTests
 		Input.SetAxis("Horizontal", -1); // screen left is +x
 		Play.Wait(1);
 		float walked = Play.Avatar.transform.position.x - start.x;
-		Assert.InRange(walked, 5.5f, 7f); // speed 2.5, applied twice by the code: 6.25 a second
+		Assert.InRange(walked, 5.5f, 6.5f); // speed 6 a second
 		Assert.Equal(start.z, Play.Avatar.transform.position.z, 3);
 
 		float stamina = p.stat_stamina_current, x = Play.Avatar.transform.position.x;
 		Input.SetButton("Sprint", true);
 		Play.Wait(1);
-		Assert.True(Play.Avatar.transform.position.x - x > walked * 1.5f);
+		Assert.InRange(Play.Avatar.transform.position.x - x, 7.5f, 8.5f); // speed + 2
 		Assert.True(p.stat_stamina_current < stamina);
 		Assert.True(p.skill_athletics > 0);
+		// Sprint held with no stamina left: at least a walk.
+		p.stat_stamina_current = 0;
+		x = Play.Avatar.transform.position.x;
+		Play.Wait(1);
+		Assert.True(Play.Avatar.transform.position.x - x > 5.5f);
 		Input.SetButton("Sprint", false);
 		Input.SetAxis("Horizontal", 0);
 
