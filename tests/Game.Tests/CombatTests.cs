@@ -79,6 +79,10 @@ public class CombatTests
 		Assert.True(P.skill_archery > 0);
 		Assert.True(slime.health < slime.healthMax);
 		Assert.True(P.experience > xp);
+		// The quiver is shot empty, one arrow a second (stat_bowSpeed): its last arrow flies too.
+		Item ammo = (Item)P.Inventory_Ammo.GetComponent(typeof(Item));
+		for (int i = 0; i < 25 && ammo.Amount > 0; i++) { Play.Press("Fire1"); Play.Wait(P.stat_bowSpeed); }
+		Assert.Equal(0, ammo.Amount);
 	}
 
 	[Fact]
