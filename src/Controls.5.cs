@@ -214,7 +214,7 @@ public partial class Controls:MonoBehaviour {
 		{
 			GUI.DrawTexture(new Rect(536,224,64,64), Inventory_HealthPotion.GetComponent<Item>().Icon);
 			GUI.Label(new Rect(536,224,304,32), "x"+Inventory_HealthPotion.GetComponent<Item>().Amount);
-			if(new Rect(InventoryWindowRect.xMin+536,Screen.height-InventoryWindowRect.yMin-96-(4*32),64,64).Contains(Input.mousePosition)){
+			if(new Rect(InventoryWindowRect.xMin+536,Screen.height-InventoryWindowRect.yMin-96-(3*64),64,64).Contains(Input.mousePosition)){
 			
 			GUI.tooltip=Inventory_HealthPotion.GetComponent<Item>().itemName+"\nx"+Inventory_HealthPotion.GetComponent<Item>().Amount+"\n\n "+Inventory_HealthPotion.GetComponent<Item>().ArmorAmount+" AR\n "+Inventory_HealthPotion.GetComponent<Item>().Attack+" ATK\n "+Inventory_HealthPotion.GetComponent<Item>().bowAttack+" BOW\n "+Inventory_HealthPotion.GetComponent<Item>().stat_attackSpeed+" SPD\n "+Inventory_HealthPotion.GetComponent<Item>().stat_attackSpeed_inc+" ATK SPD INC\n "+Inventory_HealthPotion.GetComponent<Item>().stat_intelligence+" INT\n "+Inventory_HealthPotion.GetComponent<Item>().stat_spirituality+" SPI\n "+Inventory_HealthPotion.GetComponent<Item>().stat_charisma+" CHA\n "+Inventory_HealthPotion.GetComponent<Item>().stat_wisdom+" WIS\n "+Inventory_HealthPotion.GetComponent<Item>().stat_dexterity+" DEX\n "+Inventory_HealthPotion.GetComponent<Item>().stat_stamina+" STA\n "+Inventory_HealthPotion.GetComponent<Item>().itemDescription;
 			

@@ -62,6 +62,9 @@ public class ItemTests
 		Assert.False(P.bReading);
 		Play.ClickIcon("Health Potion");
 		Play.ClickIcon("Mana Potion");
+		Input.SetMouse(P.InventoryWindowRect.xMin + 568, Screen.height - P.InventoryWindowRect.yMin - 256); // over the health potion's slot
+		Engine.Frame();
+		Assert.True(Play.Shows("Health Potion\nx2"));
 		Play.Click("Close");
 		Assert.False(P.bPausedGame);
 		Play.Wait(1);
