@@ -27,13 +27,13 @@ public partial class Controls : MonoBehaviour
 		GUI.DrawTexture( new Rect(32 + 164, 16+16, 32, 32),Icon_Options);
 		
 		// In orthographic mode the two zoom buttons set camOrthoSize to the max or min limit.
-		// Otherwise they set a fixed field of view of 10 or 20 degrees.
+		// Otherwise they set a fixed field of view of 20 or 10 degrees.
 		if (GUI.Button(new Rect(80+16, 16+16, 128, 32), "1x Zoom View")) {
 			if (cam.isOrthoGraphic){
 				camOrthoSize = camOrthoSizeMax;
 			}
 			else{
-				cam.fieldOfView = 10;
+				cam.fieldOfView = 20;
 			}
 		}
 		
@@ -43,7 +43,7 @@ public partial class Controls : MonoBehaviour
 				camOrthoSize = camOrthoSizeMin;
 			}
 			else{
-				cam.fieldOfView = 20;
+				cam.fieldOfView = 10;
 			}
 		}
 		
