@@ -212,22 +212,20 @@ if(LastHealTextDisplayTime + 2 > Time.time)
 drawHealingText((int)LastHealAmount);
 if(LevelUp_WindowOpen)
 LevelUpRect = GUI.Window (3, LevelUpRect, LevelUpWindow, "Level Up");
-// Several windows share id 3 and others share id 6. If two windows with the same id are open in
-// the same pass, IMGUI treats them as one window for focus and dragging.
 if(Inventory_WindowOpen)
-InventoryWindowRect = GUI.Window (3, InventoryWindowRect, InventoryWindow, "Inventory");
+InventoryWindowRect = GUI.Window (8, InventoryWindowRect, InventoryWindow, "Inventory");
 if(Help_windowOpen)
 HelpRect = GUI.Window (6, HelpRect, HelpWindow, "Help");
 if(Skills_windowOpen)
-SkillsRect = GUI.Window (6, SkillsRect, SkillsWindow, "Skills");
+SkillsRect = GUI.Window (9, SkillsRect, SkillsWindow, "Skills");
 if (bReading)
 bookRect = GUI.Window (5, bookRect, windowID => Read(), "Book");
 if(Options_WindowOpen)
-OptionsWindowRect = GUI.Window (3, OptionsWindowRect, windowID => OptionsWindow(), "Options");
+OptionsWindowRect = GUI.Window (10, OptionsWindowRect, windowID => OptionsWindow(), "Options");
 if(Journal_WindowOpen)
-JournalWindowRect = GUI.Window (3, JournalWindowRect, windowID => JournalWindow(), "Journal");
+JournalWindowRect = GUI.Window (11, JournalWindowRect, windowID => JournalWindow(), "Journal");
 if(Spellbook_windowOpen)
-SpellBookRect = GUI.Window (3, SpellBookRect, SpellBookWindow, "Spells");
+SpellBookRect = GUI.Window (12, SpellBookRect, SpellBookWindow, "Spells");
 if(Recipebook_windowOpen)
 RecipebookRect = GUI.Window(7, RecipebookRect, RecipebookWindow, "Recipe List");
 // The toggle's returned value is written back, which is how a click changes bConsoleActive.
@@ -247,12 +245,12 @@ if(!string.IsNullOrEmpty(GUI.tooltip))
 {
 var tt_x= Input.mousePosition.x + 48;
 var tt_y= Screen.height - Input.mousePosition.y;
-// Clamps the box by a 512-pixel margin though the box is only 256 wide; at a 1280-wide screen with
-// the mouse at x 900, tt_x is 948 and is pulled back to 768.
-if (!(tt_x + 512 <= Screen.width))
-tt_x = Screen.width - 512;
-if (!(tt_y + 512 <= Screen.height))
-tt_y = Screen.height - 512;
+// Clamps the 256-pixel box to the screen; at a 1280-wide screen with the mouse at x 1100, tt_x is
+// 1148 and is pulled back to 1024.
+if (!(tt_x + 256 <= Screen.width))
+tt_x = Screen.width - 256;
+if (!(tt_y + 256 <= Screen.height))
+tt_y = Screen.height - 256;
 GUI.Box(new Rect(tt_x, tt_y, 256, 256), "");
 GUI.Label(new Rect(tt_x + 16, tt_y + 16, 224, 224), GUI.tooltip);
 }
