@@ -21,10 +21,10 @@ public partial class Controls : MonoBehaviour
 	
 	
 	public virtual void  drawHealingText ( int healAmount  ){
-		// The first four labels, nudged left and right, form a border; the last, in
+		// The first four labels, nudged up, down, left and right, form a border; the last, in
 		// HealDisplayGUIStyleb, draws on top of them.
-		GUI.Label(new Rect(Screen.width/2-255, Screen.height/2-400, 512, 512), "+" + healAmount, HealDisplayGUIStyle);
-		GUI.Label(new Rect(Screen.width/2-255, Screen.height/2-400, 512, 512), "+" + healAmount, HealDisplayGUIStyle);
+		GUI.Label(new Rect(Screen.width/2-255, Screen.height/2-401, 512, 512), "+" + healAmount, HealDisplayGUIStyle);
+		GUI.Label(new Rect(Screen.width/2-255, Screen.height/2-399, 512, 512), "+" + healAmount, HealDisplayGUIStyle);
 		GUI.Label(new Rect(Screen.width/2-253, Screen.height/2-400, 512, 512), "+" + healAmount, HealDisplayGUIStyle);
 		GUI.Label(new Rect(Screen.width/2-257, Screen.height/2-400, 512, 512), "+" + healAmount, HealDisplayGUIStyle);
 		GUI.Label(new Rect(Screen.width/2-255, Screen.height/2-400, 512, 512), "+" + healAmount, HealDisplayGUIStyleb);
@@ -42,11 +42,11 @@ public partial class Controls : MonoBehaviour
  		float closestDist = 0.0f;
  		foreach (GameObject target in targets){
             // Despite its name this is just the distance to the current target; each enemy within
-            // 100 units is drawn, not only the closest.
+            // 100 units and in front of the camera is drawn, not only the closest.
             closestDist = Vector3.Distance(target.transform.position, transform.position);	
             Vector3 screenPos = cam.camera.WorldToScreenPoint(target.transform.position);
 
-            if(closestDist <= 100){
+            if(closestDist <= 100 && screenPos.z > 0){
 				if(target.GetComponent(typeof(EnemyAI)) && ((EnemyAI)target.GetComponent(typeof(EnemyAI))).bShowGUIPlacard==true){	
 					// draw enemy name and health bar
 		     		float healthBarLength = (((EnemyAI)target.GetComponent(typeof(EnemyAI))).health/((EnemyAI)target.GetComponent(typeof(EnemyAI))).healthMax)*128;
@@ -109,7 +109,7 @@ public partial class Controls : MonoBehaviour
             closestDist = Vector3.Distance(target.transform.position, transform.position);	
             Vector3 screenPos = cam.camera.WorldToScreenPoint(target.transform.position);
 
-            if(closestDist <= 32){
+            if(closestDist <= 32 && screenPos.z > 0){
 	   	     if(target.GetComponent(typeof(NPC))){
 		        GUI.Label(new Rect(screenPos.x-127, Screen.height-screenPos.y+62, 256, 32), ((NPC)target.GetComponent(typeof(NPC))).myName, hudStyle2);
 		        GUI.Label(new Rect(screenPos.x-129, Screen.height-screenPos.y+62, 256, 32), ((NPC)target.GetComponent(typeof(NPC))).myName, hudStyle2);
