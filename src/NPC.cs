@@ -64,7 +64,7 @@ public class NPC : MonoBehaviour
 		GUI.skin = mySkin;
 		if(cam)
 		{
-			if(Vector3.Distance(transform.position, Player.transform.position) < ChatBubbleDistance)
+			if(Vector3.Distance(transform.position, Player.transform.position) < ChatBubbleDistance && cam.WorldToScreenPoint(transform.position).z > 0)
 			{
 				// GUI space has y pointing down while screen space has y pointing up, so y is
 				// flipped with Screen.height; the 128x160 box is centred horizontally and raised
