@@ -40,7 +40,7 @@ public partial class Controls : MonoBehaviour
 			// as the skill rises. For example, at skill 10 a swing adds 0.04 skill and 0.001
 			// experience. The Max keeps the divisor at 1 or more for skills below 1. The skill is
 			// chosen by the exact string on the item.
-			if ((Inventory_Weapon.GetComponent(typeof(Item)) as Item).Skill == "skill_1hswords")     { skill_1hswords += (.025f / Mathf.Max(1 ,skill_1hswords)); experience += (.01f / Mathf.Max(1 ,skill_1hswords)); }     
+			if ((Inventory_Weapon.GetComponent(typeof(Item)) as Item).Skill == "skill_1hswords")     { skill_1hswords += (.4f / Mathf.Max(1 ,skill_1hswords)); experience += (.01f / Mathf.Max(1 ,skill_1hswords)); }     
 			else if ((Inventory_Weapon.GetComponent(typeof(Item)) as Item).Skill == "skill_2hswords")     { skill_2hswords += (.4f / Mathf.Max(1 ,skill_2hswords)); 	experience += (.01f / Mathf.Max(1 ,skill_2hswords)); }	
 			else if ((Inventory_Weapon.GetComponent(typeof(Item)) as Item).Skill == "skill_1hmaces")     { skill_1hmaces += (.4f / Mathf.Max(1 ,skill_1hmaces)); 		experience += (.01f / Mathf.Max(1 ,skill_1hmaces)); }     
 			else if ((Inventory_Weapon.GetComponent(typeof(Item)) as Item).Skill == "skill_2hmaces")     { skill_2hmaces += (.4f / Mathf.Max(1 ,skill_2hmaces)); 		experience += (.01f / Mathf.Max(1 ,skill_2hmaces)); }     

@@ -112,9 +112,8 @@ using System.Collections;
 				if(Inventory_Weapon.GetComponent<Item>().Skill == "skill_1hswords")
 				{
 					// Gains shrink as the skill grows. Below 1 the full amount applies; at a skill
-					// of 4, a 0.4 gain becomes 0.1. One-handed swords gain a sixteenth as fast as
-					// the others.
-					skill_1hswords += 0.025f/Mathf.Max(1,skill_1hswords);
+					// of 4, a 0.4 gain becomes 0.1.
+					skill_1hswords += 0.4f/Mathf.Max(1,skill_1hswords);
 					// Experience uses the same divisor, so practised skills give less experience
 					// per swing.
 					experience += 0.01f/Mathf.Max(1,skill_1hswords);
