@@ -177,10 +177,15 @@ public class ColliderTriggerContainer : MonoBehaviour
 	
 	public void OnTriggerExit(Collider other) 
 	{	// On exit
-		// Any collider leaving the trigger closes the window, not only the player.
-		bActive = false;
+		// Only the player leaving the trigger closes the window, and it lifts the pause if it was open.
 		if(other.GetComponent(typeof(Controls)))
 		{
+			if(bActive)
+			{
+				(other.GetComponent(typeof(Controls)) as Controls).bPausedGame = false;
+				(other.GetComponent(typeof(Controls)) as Controls).bOpenedContainer = false;
+			}
+			bActive = false;
 			(other.GetComponent(typeof(Controls)) as Controls).bBlockAttack = false;
 			(other.GetComponent(typeof(Controls)) as Controls).Notify_ActivateButton(string.Empty);
 		}

@@ -109,6 +109,12 @@ public class ItemTests
 		Play.Click("Close");
 		Play.Wait(0.1f);
 		Assert.False(P.bPausedGame || Play.Shows("Take All"));
+		// Carried off with the window open: the pause lifts and the next container opens.
+		Play.Press("Activate");
+		StandAt("Locked Chest");
+		Assert.False(P.bPausedGame || Play.Shows("Take All"));
+		Play.Press("Activate");
+		Assert.True(Play.Shows("Lockpicking Locked Chest"));
 	}
 
 	[Fact]
