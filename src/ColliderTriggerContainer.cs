@@ -85,10 +85,9 @@ public class ColliderTriggerContainer : MonoBehaviour
 						RareInventory[J] = null;
 					else
 					{
-						// Each rare item that survives overwrites slot 1, 2, 3 and so on of
-						// Inventory, in order, so a rare drop replaces whatever tiered item sat
-						// there. Slot 0 is never written here.
-						Inventory[RareLootAmt] = RareInventory[J];
+						// Each rare item that survives is appended to Inventory, after the tiered
+						// items.
+						Inventory = Inventory.Concat(new GameObject[]{RareInventory[J]}).ToArray();
 						RareLootAmt++;
 					}
 				}
