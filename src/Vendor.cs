@@ -124,9 +124,9 @@ public class Vendor : MonoBehaviour
 				// at least one unit when the stack size is 1.
 				if (GUI.Button(new Rect((float)(16 + 64 * inventoryColumn), (float)(inventoryRow * 64 + 16), (float)64, (float)64), new GUIContent(string.Empty, tooltip)) && item.bStackable && ((item.Amount >= item.StackAmount && item.StackAmount > 1) || (item.Amount > 0 && item.StackAmount == 1)))
 				{
-					// The offer is the full value plus a random bonus of up to skill/400 of it,
-					// e.g. value 100 with skill 40 offers between 100 and 110.
-					float offer = item.GoldValue + Random.value * controls.skill_bartering / 400 * item.GoldValue;
+					// The offer is half of the full value plus a random bonus of up to skill/400 of
+					// it, e.g. value 100 with skill 40 offers between 50 and 55.
+					float offer = (item.GoldValue + Random.value * controls.skill_bartering / 400 * item.GoldValue) / 2;
 					if (!(VendorGold < offer))
 					{
 						// One sale removes a whole stack; the slot is cleared only when the amount

@@ -185,8 +185,13 @@ public class ItemTests
 		Assert.Equal(3, P.Inventory.Count(i => i && ((Item)i.GetComponent(typeof(Item))).itemName == "Iron Sword"));
 		Play.ClickIcon("Arrows", 2); // the player's stack, right of the stock
 		Assert.Null(Owned("Arrows"));
-		Assert.InRange(P.coins, 65, 66); // 10 and up to a further eighth
-		Assert.InRange(brann.VendorGold, 2033, 2035);
+		Assert.Equal(60, P.coins); // half of 10 and up to a further eighth
+		Assert.InRange(brann.VendorGold, 2039, 2040);
+		int coins = P.coins; // bought and sold straight back: a loss
+		Play.ClickIcon("Arrows");
+		Play.ClickIcon("Arrows", 2);
+		Assert.Null(Owned("Arrows"));
+		Assert.True(P.coins < coins);
 		Play.Click("Close");
 		Play.Wait(0.1f);
 		Assert.False(P.bPausedGame || Play.Shows("Merchant Stock"));
