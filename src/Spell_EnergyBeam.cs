@@ -226,6 +226,8 @@ public class Spell_EnergyBeam : Spell {
 					rot.z = 0;
 					bolt2.transform.rotation = rot;
 					bolt2.rigidbody.velocity = (bolt2.transform.forward + (i*bolt2.transform.right/4))*projectileSpeed;
+					Destroy(bolt, ProjectileLifetime);
+					Destroy(bolt2, ProjectileLifetime);
 					i +=1;
 				}
 				GameObject bolt3;
@@ -242,8 +244,6 @@ public class Spell_EnergyBeam : Spell {
 				// Skill gain shrinks as skill rises. At skill 4 it adds 0.1, and below 1 it always
 				// adds the full 0.4.
 				playaControls.skill_destructionMagic += 0.4f/Mathf.Max(1,playaControls.skill_destructionMagic);
-			    Destroy(bolt, ProjectileLifetime);
-			    Destroy(bolt2, ProjectileLifetime);
 			    Destroy(bolt3, ProjectileLifetime);
 				
 				playaControls.bAttacking = true;
