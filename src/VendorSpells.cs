@@ -75,6 +75,7 @@ public class VendorSpells : Vendor
 							else
 							{
 								myGreeting = ("You already know that spell.");
+								Destroy(itemInstance);
 							}								
 						}
 						else
