@@ -218,11 +218,13 @@ public virtual  void OnLevelWasLoaded (int level){//load the Player Header in th
 	for(var s = 0; s<SpellArray.Length;s++)//for all the Spell
 	if(SpellArray[s])
 	{
-		// Spell clones are kept even when the spell is not owned.
+		// Spell clones are destroyed when the spell is not owned.
 		ObjectClone= Instantiate(SpellArray[s], transform.position, transform.rotation) as GameObject;
 		if(ObjectClone.GetComponent<Spell>())
 		if(PlayerPrefs.GetInt(ObjectClone.GetComponent<Spell>().SpellName)>0)//if we have one
 		GetComponent<Controls>().SpellAdd(ObjectClone);//add it to the spell book
+		else
+		Destroy(ObjectClone);//delete it if we don't have it
 	}
 	
 	
