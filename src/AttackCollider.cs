@@ -84,7 +84,10 @@ public class AttackCollider : MonoBehaviour
 				else if ((bool)(EnemyAI)((Component)other).GetComponent(typeof(EnemyAI)))
 				{
 					((Component)other).SendMessageUpwards("ApplyDamage", (object)(int)(((Controls)((Controls)player.GetComponent(typeof(Controls)))).stat_attackPower + ((Controls)((Controls)player.GetComponent(typeof(Controls)))).stat_strength * 2));
-					((Component)(Rigidbody)((Component)other).GetComponent(typeof(Rigidbody))).rigidbody.AddExplosionForce(10f * ((Controls)((Controls)player.GetComponent(typeof(Controls)))).stat_attackPower, transform.position, 10f, 0, ForceMode.Force);
+					if ((bool)(Rigidbody)((Component)other).GetComponent(typeof(Rigidbody)))
+					{
+						((Component)(Rigidbody)((Component)other).GetComponent(typeof(Rigidbody))).rigidbody.AddExplosionForce(10f * ((Controls)((Controls)player.GetComponent(typeof(Controls)))).stat_attackPower, transform.position, 10f, 0, ForceMode.Force);
+					}
 				}
 				// Status effects are parented to the target so they move with it and are destroyed
 				// with it.
