@@ -101,9 +101,9 @@ public class AttackCollider : MonoBehaviour
 					i++;
 				}
 			}
-			// Damageable objects are handled apart from enemies, so an enemy that also has
-			// Damageable is hit twice.
-			if (((Component)other).tag != "Player" && ((Component)other).tag != "PlayerProjectile" && (bool)(Damageable)((Component)other).GetComponent(typeof(Damageable)))
+			// Damageable objects are handled apart from enemies; an enemy with EnemyAI that also
+			// has Damageable already took the hit above, which reaches every ApplyDamage.
+			if (((Component)other).tag != "Player" && ((Component)other).tag != "PlayerProjectile" && (bool)(Damageable)((Component)other).GetComponent(typeof(Damageable)) && !(((Component)other).tag == "Enemy" && (bool)(EnemyAI)((Component)other).GetComponent(typeof(EnemyAI))))
 			{
 				((Component)other).SendMessage("ApplyDamage", (object)(int)((Controls)((Controls)player.GetComponent(typeof(Controls)))).stat_attackPower);
 				GameObject[] statusEffects2 = StatusEffects;

@@ -56,8 +56,8 @@ public class Projectile_arrow : MonoBehaviour
 				transform.parent = other.transform;
 			}
 
-			// Enemies get every status effect here. One that is also Damageable gets the effects a
-			// second time below, along with a second hit of bow power only.
+			// Enemies get every status effect here. One with EnemyAI that is also Damageable is
+			// passed by below, as the hit above reaches every ApplyDamage.
 			int i = 0;
 			while (i < StatusEffects.Length)
 			{
@@ -75,7 +75,7 @@ public class Projectile_arrow : MonoBehaviour
 				GameObject.Destroy(go, 0.5f);
 			}
 			
-			if((Damageable)(other.GetComponent(typeof(Damageable))))
+			if((Damageable)(other.GetComponent(typeof(Damageable))) && !(other.tag == "Enemy" && (EnemyAI)(other.GetComponent(typeof(EnemyAI)))))
 			{
 				other.SendMessage("ApplyDamage", (int)((Controls)(player.GetComponent(typeof(Controls)))).stat_bowPower);
 				// Assumes a Rigidbody on the arrow; stopping it keeps it at the impact point.
