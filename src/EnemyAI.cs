@@ -139,13 +139,12 @@ public class EnemyAI : MonoBehaviour
 		// AdjustedLevel adds the player's level from Controls at spawn time to this enemy's own
 		// Level; later changes to the player's level do not rescale an enemy that already exists.
 		AdjustedLevel = Level + ((Controls)(Controls)player.GetComponent(typeof(Controls))).level;
-		// AdjustedLevel / 2 is integer division, so the result is truncated before the multiply:
-		// AdjustedLevel 5 gives a factor of 2, and AdjustedLevel 1 gives 0, which leaves health,
-		// healthMax and damage at zero. It runs once, after player is found, so the player's
-		// Controls must exist by Start.
-		health *= AdjustedLevel / 2;
-		healthMax *= AdjustedLevel / 2;
-		damage *= AdjustedLevel / 2;
+		// Each value is multiplied by AdjustedLevel before the integer division by 2, so
+		// AdjustedLevel 5 gives 2.5 times and AdjustedLevel 1 half of the inspector value. It runs
+		// once, after player is found, so the player's Controls must exist by Start.
+		health = health * AdjustedLevel / 2;
+		healthMax = healthMax * AdjustedLevel / 2;
+		damage = damage * AdjustedLevel / 2;
 	}
 
 	/// <summary>
