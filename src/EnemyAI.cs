@@ -117,7 +117,9 @@ public class EnemyAI : MonoBehaviour
 		player = GameObject.Find("AvatarContainer");
 		// eyeBalls is a child transform used only to aim: LookAt turns it toward a target, and its
 		// forward vector becomes moveDirection without rotating the sprite itself.
-		eyeBalls = (Transform)Instantiate(new GameObject().transform, transform.position, transform.rotation);
+		GameObject eyeTemplate = new GameObject();
+		eyeBalls = (Transform)Instantiate(eyeTemplate.transform, transform.position, transform.rotation);
+		Destroy(eyeTemplate);
 		eyeBalls.transform.parent = gameObject.transform;
 		// The aim object carries the "Enemy" tag, so it is also returned by
 		// FindGameObjectsWithTag("Enemy"). The friendly scan skips it because it has no EnemyAI.
