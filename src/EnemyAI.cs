@@ -211,7 +211,7 @@ public class EnemyAI : MonoBehaviour
 			float distance;
 			for (; i < enemies.Length; i++)
 			{
-				if (enemies[i] != gameObject && (EnemyAI)(EnemyAI)enemies[i].GetComponent(typeof(EnemyAI)) && ((EnemyAI)(EnemyAI)enemies[i].GetComponent(typeof(EnemyAI))).bDead != true)
+				if (enemies[i] != gameObject && (EnemyAI)(EnemyAI)enemies[i].GetComponent(typeof(EnemyAI)) && ((EnemyAI)(EnemyAI)enemies[i].GetComponent(typeof(EnemyAI))).bDead != true && ((EnemyAI)(EnemyAI)enemies[i].GetComponent(typeof(EnemyAI))).bFriendlyAI != true)
 				{
 					distance = Vector3.Distance(enemies[i].transform.position, transform.position);
 					if (distance < closestDistance)
