@@ -42,12 +42,10 @@ public class EnemySpawn : MonoBehaviour
 		}
         
         // Spawning is only considered while the player is within triggerDist; a one-shot spawner
-        // latches spawned here so it will not fire again until Deactivate clears it.
+        // latches spawned when it releases a wave, so it will not fire again until Deactivate
+        // clears it.
         if(!spawned && !(Vector3.Distance(transform.position, player.transform.position) >= triggerDist))
         {
-			if(!bLooping)
-			spawned = true;
-			
 			// This branch is taken while the loop delay has not yet elapsed or the lifetime cap is
 			// hit; only the very first spawn (LastSpawnTime still 0) gets through it.
 			if(LastSpawnTime >= Time.time - SpawnLoopDelay || Spawns >= MaxLifeTimeSpawns)
@@ -59,14 +57,16 @@ public class EnemySpawn : MonoBehaviour
 				RaycastHit hit;
 				// The ray aims from the spawner at the player; the wave is released only when the
 				// first collider hit is tagged "Player", so walls block spawning.
-				Physics.Raycast(ray.origin, ray.direction, out hit);
+				if(Physics.Raycast(ray.origin, ray.direction, out hit))
 				print(hit.collider.tag);
 				Vector3 extendRay = (ray.origin + (ray.direction * 500.0f));
 
 				Debug.DrawLine(ray.origin, extendRay);
 
-				if(hit.collider.tag == "Player")
+				if(hit.collider && hit.collider.tag == "Player")
 				{
+					if(!bLooping)
+					spawned = true;
 					Spawns++;
 					LastSpawnTime = Time.time;
 					StartCoroutine(Spawn());
@@ -81,14 +81,16 @@ public class EnemySpawn : MonoBehaviour
 				myEyes.transform.LookAt(player.transform.position);
 				Ray ray2 = new Ray(myEyes.transform.position, myEyes.transform.forward);
 				RaycastHit hit2;
-				Physics.Raycast(ray2.origin, ray2.direction, out hit2);
+				if(Physics.Raycast(ray2.origin, ray2.direction, out hit2))
 				print(hit2.collider.tag);
 				Vector3 extendRay2 = (ray2.origin + (ray2.direction * 500.0f));
 
 				Debug.DrawLine(ray2.origin, extendRay2);
 
-				if(hit2.collider.tag == "Player")
+				if(hit2.collider && hit2.collider.tag == "Player")
 				{
+					if(!bLooping)
+					spawned = true;
 					Spawns++;
 					LastSpawnTime = Time.time;
 					StartCoroutine(Spawn());

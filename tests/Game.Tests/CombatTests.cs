@@ -153,7 +153,12 @@ public class CombatTests
 		Play.Avatar.transform.position = new Vector3(-172, 1, 18);
 		Play.Wait(2);
 		Assert.Equal(0, spawned());
+		// A stone wall (as the spell raises one) between the nest and the player holds the wave back until it falls.
+		GameObject wall = (GameObject)Object.Instantiate(((Spell_Stonewall)Scenes.Spells["Stone Wall"].GetComponent(typeof(Spell_Stonewall))).stoneWallObject, new Vector3(-172, 1, 8), Quaternion.identity);
 		Play.WalkTo(new Vector3(-172, 1, 12));
+		Play.Wait(0.5f);
+		Assert.Equal(0, spawned());
+		Object.Destroy(wall);
 		Play.Wait(0.5f);
 		Assert.Equal(1, spawned());
 		Play.Wait(1);
