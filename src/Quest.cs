@@ -59,7 +59,7 @@ public class Quest : MonoBehaviour {
 	public virtual void  Update (){
 		
 		// KILL QUESTS
-		if ( (KillCount >= KillGoal) && (!QuestComplete) ){
+		if ( bQuestType_kill && (KillCount >= KillGoal) && (!QuestComplete) ){
 			QuestComplete = true;
 			Complete();
 		}
