@@ -61,14 +61,16 @@ public class TextureAnimation1x2 : MonoBehaviour {
 	public void PlayOnce (int frames)
 	{
 		int uIndex = index %uvAnimationTileX;
-		int vIndex = index /uvAnimationTileY;
+		int vIndex = index /uvAnimationTileX;
 		
-		// Only runs while the column is past half of frames. With frames = 2, that means column 1
-		// or higher.
-		while(uIndex > (frames/2))
+		// Only runs when the column is past half of frames. With frames = 2, that means column 2
+		// or higher. Time does not move within one call, so it shows the clock's frame once.
+		if(uIndex > (frames/2))
 		{
 			index = (int)(Time.time * framesPerSecond);
 			index = index % (uvAnimationTileX * uvAnimationTileY);
+			uIndex = index %uvAnimationTileX;
+			vIndex = index /uvAnimationTileX;
 			
 			Vector2 size = new Vector2(1.0f / uvAnimationTileX, 1.0f / uvAnimationTileY);
 			Vector2 offset = new Vector2(uIndex * size.x, ((1.0f - size.y) - vIndex * size.y));
