@@ -17,7 +17,7 @@ public class RotateObject : MonoBehaviour {
 		if (Orbit_Center){
 			transform.RotateAround(Orbit_Center.position, transform.up, Time.deltaTime * rotateSpeed);
 		}else{
-			transform.RotateAroundLocal(transform.forward, Time.deltaTime * rotateSpeed);			
+			transform.Rotate(Vector3.forward, Time.deltaTime * rotateSpeed);			
 		}
 	}
 

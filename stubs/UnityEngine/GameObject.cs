@@ -295,6 +295,6 @@ namespace UnityEngine
 		}
 
 		// Turns about an axis given in the transform's own space; angle in degrees.
-		public void RotateAroundLocal(Vector3 axis, float angle) { lrot = lrot * Quaternion.AngleAxis(angle, axis); }
+		public void Rotate(Vector3 axis, float angle) { lrot = lrot * Quaternion.AngleAxis(angle, axis); }
 	}
 }

@@ -128,7 +128,6 @@ public class PlayerTests
 		Transform mill = Play.Find("Windmill").transform, firefly = Play.Find("Firefly").transform, eel = Play.Find("Eel").transform;
 		float torchWas = torch.intensity, crystalWas = crystal.intensity, eelWas = eel.localPosition.x;
 		Color colourWas = crystal.color;
-		Quaternion millWas = mill.rotation;
 		Vector3 fireflyWas = firefly.position;
 		Assert.False(steps.audio.isPlaying);
 
@@ -152,7 +151,9 @@ public class PlayerTests
 		Assert.NotEqual(torchWas, torch.intensity);
 		Assert.NotEqual(crystalWas, crystal.intensity);
 		Assert.NotEqual(colourWas, crystal.color);
-		Assert.NotEqual(millWas, mill.rotation);
+		float millAt = mill.eulerAngles.z;
+		Play.Wait(1);
+		Assert.Equal(45f, mill.eulerAngles.z - millAt, 1); // 45 degrees a second about its own forward axis
 		Assert.NotEqual(fireflyWas, firefly.position);
 		Assert.NotEqual(eelWas, eel.localPosition.x);
 		Assert.True(Play.Shows("50.00FPS"));
