@@ -50,9 +50,9 @@ public class Projectile_FrogLord : MonoBehaviour
 		// LookAt replaces the spin set above in the same frame, so the projectile always faces the
 		// player.
 		transform.LookAt(Player.transform);
-		// ProjectilePath is the forward vector captured at Start, applied in local space after
-		// LookAt, so the projectile homes in. Its speed is per frame, not per second.
-		transform.Translate(ProjectilePath * ProjectileSpeed);
+		// The local forward axis after LookAt points at the player, so the projectile homes in.
+		// Its speed is per frame, not per second.
+		transform.Translate(Vector3.forward * ProjectileSpeed);
 		//Destroy the projectile after life time expiration
 		if (startTime <= Time.time - lifeTime)
 		{

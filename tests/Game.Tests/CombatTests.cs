@@ -138,6 +138,8 @@ public class CombatTests
 		float full = P.health = P.healthMax;
 		Assert.Equal(5f, HurtAt(new Vector3(-185, 1, 20)), 1);
 		P.health = full;
+		Play.Avatar.transform.position = new Vector3(-215, 1, 50); // beyond the orbs' reach while the turret turns
+		Play.Wait(25);
 		Assert.Equal(4f, HurtAt(new Vector3(-215, 1, 20)), 1);
 		P.health = full;
 		Assert.Equal(8f, HurtAt(new Vector3(-260, 1, 21)), 1);
