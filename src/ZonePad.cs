@@ -78,8 +78,8 @@ public class ZonePad : MonoBehaviour
 		if (!WeatherObject)
 			WeatherObject = GameObject.Find("AvatarRain");
 		
-		// Re-enables the pad one second after the last use; ResetTime is not read here.
-		if (Time.time >= (lastDeactivateTime + 1))
+		// Re-enables the pad ResetTime seconds after the last use.
+		if (Time.time >= (lastDeactivateTime + ResetTime))
 		{
 			bActive = true;
 		}
