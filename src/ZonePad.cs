@@ -106,8 +106,8 @@ public class ZonePad : MonoBehaviour
 
 		GameObject LevelMusic = GameObject.Find("LevelMusic");
 		float t = 0;
-		// A newVolume of 0 gives rate 0, so that fade never ends and leaves the volume as it is.
-		float rate = newVolume/4;
+		// The louder end of the fade sets its pace, so a fade out to 0 ends too.
+		float rate = Mathf.Max(newVolume, LevelMusic.audio.volume)/4;
 		while( t < 1)
 		{
 			t += Time.deltaTime * rate;
@@ -146,6 +146,11 @@ public class ZonePad : MonoBehaviour
 			
 			float rand = Random.value;
 			float skill = ((Controls)player.GetComponent(typeof(Controls))).skill_lockpicking;
+				if (bLockJammed)
+				{
+					StartCoroutine(((Controls)player.GetComponent(typeof(Controls))).CenterScreenMessage("The lock is jammed"));
+					return;
+				}
 				if (((Controls)player.GetComponent(typeof(Controls))).LockPicks <= 0)
 				{
 					StartCoroutine(((Controls)player.GetComponent(typeof(Controls))).CenterScreenMessage("You are out of lockpicks."));

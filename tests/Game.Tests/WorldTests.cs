@@ -183,19 +183,38 @@ public class WorldTests
 		Assert.Equal(at, Play.Avatar.transform.position);
 		Assert.True(Play.Shows("Lockpicking Gate"));
 		for (int i = 0; i < 20 && gate.bLocked; i++) Play.Click("Attempt to pick the lock");
+		AudioSource music = Play.Find("LevelMusic").audio;
 		Play.Press("Activate");
 		Play.Wait(0.2f);
 		Assert.True(Play.Player.bFreezeControls);
 		Assert.True(RenderSettings.ambientLight.r < 0.15f);
+		Assert.True(music.volume < 1); // the old tune fades out
 		Play.Wait(1);
 		Assert.Equal(Play.Find("Grove Gate").transform.position, Play.Avatar.transform.position);
 		Assert.False(Play.Player.bFreezeControls);
 		Assert.Equal(new Color(0.5f, 0.5f, 0.5f), RenderSettings.ambientLight);
-		AudioSource music = Play.Find("LevelMusic").audio;
 		Assert.Equal("Grove Theme", music.clip.name);
 		Assert.True(Play.Find("AvatarRain").GetComponent<ParticleSystem>().isPlaying);
 		Play.Wait(9);
 		Assert.Equal(0.5f, music.volume, 2);
+	}
+
+	// A lock jammed by failed picks stays shut, however good the next hand.
+	[Fact]
+	public void AJammedGateStaysLocked()
+	{
+		Play.Scene(1);
+		Play.WalkTo("Signpost");
+		Play.Click("Okay");
+		Play.WalkTo("Gate");
+		ZonePad gate = (ZonePad)Play.Find("Gate").GetComponent(typeof(ZonePad));
+		Play.Press("Activate");
+		Play.Player.skill_lockpicking = -100;
+		for (int i = 0; i < 100 && !gate.bLockJammed; i++) Play.Click("Attempt to pick the lock");
+		Play.Player.skill_lockpicking = 1000;
+		Play.Click("Attempt to pick the lock");
+		Play.Wait(0.1f);
+		Assert.True(gate.bLocked && Play.Shows("The lock is jammed"));
 	}
 
 	[Fact]
