@@ -127,6 +127,7 @@ public class NPC : MonoBehaviour
 					((TextWindow)(other.gameObject.GetComponent(typeof(TextWindow)))).SetChatPartnerProfile(myProfilePicture, myProfilePicture2);
 				}
 
+				bActivatedBefore = true;
 				if(ExclamationMark)
 				{
 					((MeshFilter)(ExclamationMark.GetComponent(typeof(MeshFilter)))).mesh = null;
@@ -165,9 +166,8 @@ public class NPC : MonoBehaviour
 			}
 		}
 
-		// An open vendor window is toggled shut when anything leaves the trigger, not just the
-		// player.
-		if((Vendor)(this.GetComponent(typeof(Vendor))))
+		// An open vendor window is toggled shut when the player leaves the trigger.
+		if(other.gameObject.tag == "Player" && (Vendor)(this.GetComponent(typeof(Vendor))))
 		{
 			if(((Vendor)(this.GetComponent(typeof(Vendor)))).bActivated)
 			{
