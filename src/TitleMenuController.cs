@@ -282,11 +282,12 @@ public partial class TitleMenu : MonoBehaviour {
 	
 	public void DrawHairQuad(Rect position, Color color)
 	{
-		// A new 1x1 texture is made on every call to show one solid colour.
+		// A new 1x1 texture is made on every call to show one solid colour, and destroyed once drawn.
 		Texture2D texture = new Texture2D(1,1);
 		texture.SetPixel(0,0,color);
 		texture.Apply();
 		GUI.DrawTexture(position, texture);
+		Destroy(texture);
 	}
 	
 	public void Update()
