@@ -84,6 +84,7 @@ public partial class Controls : MonoBehaviour
 			// vector stays zero after Vector3.Normalize.
 			Vector3 moveDirection = new Vector3 (-Input.GetAxis("Horizontal"), 0, - Input.GetAxis("Vertical"));
 			moveDirection = transform.TransformDirection(Vector3.Normalize(moveDirection));
+			Vector3 heading = moveDirection;
 			
 			// Gravity is subtracted after the speed scaling. Because of that, it is not multiplied
 			// by speed here.
@@ -447,10 +448,10 @@ public partial class Controls : MonoBehaviour
 			if (!bFreezeControls)
 				if (Input.GetButton("Sprint") && (xInput != 0 || yInput != 0) && stat_stamina_current > 0)
 					{
-						// moveDirection already includes speed, so it is scaled up to speed + 2.
-						// With speed 4 a sprint covers 6 units per second and drains 4 / 2 = 2
-						// stamina per second.
-						controller.Move(moveDirection * Time.deltaTime * (speed + 2) / speed);
+						// moveDirection already includes speed, so 2 more along the heading make
+						// speed + 2. With speed 4 a sprint covers 6 units per second and drains 4 /
+						// 2 = 2 stamina per second.
+						controller.Move((moveDirection + heading * 2) * Time.deltaTime);
 						stat_stamina_current -= Time.deltaTime * (speed/2);
 						// Athletics grows by 0.001 per second of sprinting.
 						skill_athletics += Time.deltaTime / 1000;
