@@ -185,7 +185,7 @@ public class ItemTests
 		Assert.Equal(3, P.Inventory.Count(i => i && ((Item)i.GetComponent(typeof(Item))).itemName == "Iron Sword"));
 		Play.ClickIcon("Arrows", 2); // the player's stack, right of the stock
 		Assert.Null(Owned("Arrows"));
-		Assert.Equal(60, P.coins); // half of 10 and up to a further eighth
+		Assert.Equal(60, P.coins); // half of 10 and up to an eighth more
 		Assert.InRange(brann.VendorGold, 2039, 2040);
 		int coins = P.coins; // bought and sold straight back: a loss
 		Play.ClickIcon("Arrows");
