@@ -10,24 +10,24 @@ public partial class Controls : global::UnityEngine.MonoBehaviour
         // The content height is SpellBook.Length * 80 + 16, so every array slot reserves an
         // 80-pixel row even when null; with 5 slots the content is 416 high and exactly fills the
         // 416-pixel view, so scrolling starts only from the sixth slot.
-        InventoryScrollPosition = global::UnityEngine.GUI.BeginScrollView(new global::UnityEngine.Rect(((float)(16)), ((float)(16)), ((float)(512)), ((float)(416))), InventoryScrollPosition, new global::UnityEngine.Rect(((float)(16)), ((float)(16)), ((float)(512)), ((float)((this.SpellBook.Length * 80) + 16))));
+        InventoryScrollPosition = global::UnityEngine.GUI.BeginScrollView(new global::UnityEngine.Rect(16, 16, 512, 416), InventoryScrollPosition, new global::UnityEngine.Rect(16, 16, 512, ((this.SpellBook.Length * 80) + 16)));
         global::UnityEngine.GUI.skin.box.wordWrap = true;
-        foreach (global::UnityEngine.GameObject s in this.SpellBook)
+        foreach (global::UnityEngine.GameObject spell in this.SpellBook)
         {
-            if (s != null)
+            if (spell != null)
             {
-                global::UnityEngine.GUI.Label(new global::UnityEngine.Rect(((float)(96)), ((float)((((i - 1) * 80) + 16))), ((float)(128)), ((float)(64))), ((Spell)s.GetComponent(typeof(Spell))).SpellName);
-                global::UnityEngine.GUI.Label(new global::UnityEngine.Rect(((float)(234)), ((float)((((i - 1) * 80) + 16))), ((float)(256)), ((float)(64))), ((Spell)s.GetComponent(typeof(Spell))).SpellDescription);
+                global::UnityEngine.GUI.Label(new global::UnityEngine.Rect(96, (((i - 1) * 80) + 16), 128, 64), ((Spell)spell.GetComponent(typeof(Spell))).SpellName);
+                global::UnityEngine.GUI.Label(new global::UnityEngine.Rect(234, (((i - 1) * 80) + 16), 256, 64), ((Spell)spell.GetComponent(typeof(Spell))).SpellDescription);
                 // The button has no caption and the icon is drawn over it afterwards, so the click
                 // area and the visible icon share the same 64x64 rectangle.
-                if (global::UnityEngine.GUI.Button(new global::UnityEngine.Rect(((float)(16)), ((float)((((i - 1) * 80) + 16))), ((float)(64)), ((float)(64))), string.Empty))
+                if (global::UnityEngine.GUI.Button(new global::UnityEngine.Rect(16, (((i - 1) * 80) + 16), 64, 64), string.Empty))
                 {
-                    this.SpellBook_selectedSpell = s;
+                    this.SpellBook_selectedSpell = spell;
                     this.audio.clip = this.soundFX_Menu_Equip;
                     this.audio.Play();
                 }
 
-                global::UnityEngine.GUI.DrawTexture(new global::UnityEngine.Rect(((float)(16)), ((float)((((i - 1) * 80) + 16))), ((float)(64)), ((float)(64))), ((global::UnityEngine.Texture)(((Spell)s.GetComponent(typeof(Spell))).Icon)));
+                global::UnityEngine.GUI.DrawTexture(new global::UnityEngine.Rect(16, (((i - 1) * 80) + 16), 64, 64), ((Spell)spell.GetComponent(typeof(Spell))).Icon);
             }
 
             // The row counter advances for null entries too, so an empty slot leaves a blank row
@@ -38,108 +38,108 @@ public partial class Controls : global::UnityEngine.MonoBehaviour
         global::UnityEngine.GUI.EndScrollView();
         // The seven slot buttons exist only while a spell is held, so a click with nothing
         // selected cannot assign anything.
-        if (!!this.SpellBook_selectedSpell)
+        if (this.SpellBook_selectedSpell)
         {
             // Slot buttons step down by 64 pixels from y 16 to y 400, matching the icon rows drawn
             // below; binding clears the selection so one pick fills only one slot.
-            if (global::UnityEngine.GUI.Button(new global::UnityEngine.Rect(((float)(500)), ((float)(16)), ((float)(96)), ((float)(64))), "1"))
+            if (global::UnityEngine.GUI.Button(new global::UnityEngine.Rect(500, 16, 96, 64), "1"))
             {
                 this.QuickSpell1 = ((Spell)this.SpellBook_selectedSpell.GetComponent(typeof(Spell)));
-                this.SpellBook_selectedSpell = ((global::UnityEngine.GameObject)(null));
+                this.SpellBook_selectedSpell = null;
             }
 
-            if (global::UnityEngine.GUI.Button(new global::UnityEngine.Rect(((float)(500)), ((float)(80)), ((float)(96)), ((float)(64))), "2"))
+            if (global::UnityEngine.GUI.Button(new global::UnityEngine.Rect(500, 80, 96, 64), "2"))
             {
                 this.QuickSpell2 = ((Spell)this.SpellBook_selectedSpell.GetComponent(typeof(Spell)));
-                this.SpellBook_selectedSpell = ((global::UnityEngine.GameObject)(null));
+                this.SpellBook_selectedSpell = null;
             }
 
-            if (global::UnityEngine.GUI.Button(new global::UnityEngine.Rect(((float)(500)), ((float)(144)), ((float)(96)), ((float)(64))), "3"))
+            if (global::UnityEngine.GUI.Button(new global::UnityEngine.Rect(500, 144, 96, 64), "3"))
             {
                 this.QuickSpell3 = ((Spell)this.SpellBook_selectedSpell.GetComponent(typeof(Spell)));
-                this.SpellBook_selectedSpell = ((global::UnityEngine.GameObject)(null));
+                this.SpellBook_selectedSpell = null;
             }
 
-            if (global::UnityEngine.GUI.Button(new global::UnityEngine.Rect(((float)(500)), ((float)(208)), ((float)(96)), ((float)(64))), "4"))
+            if (global::UnityEngine.GUI.Button(new global::UnityEngine.Rect(500, 208, 96, 64), "4"))
             {
                 this.QuickSpell4 = ((Spell)this.SpellBook_selectedSpell.GetComponent(typeof(Spell)));
-                this.SpellBook_selectedSpell = ((global::UnityEngine.GameObject)(null));
+                this.SpellBook_selectedSpell = null;
             }
 
-            if (global::UnityEngine.GUI.Button(new global::UnityEngine.Rect(((float)(500)), ((float)(272)), ((float)(96)), ((float)(64))), "5"))
+            if (global::UnityEngine.GUI.Button(new global::UnityEngine.Rect(500, 272, 96, 64), "5"))
             {
                 this.QuickSpell5 = ((Spell)this.SpellBook_selectedSpell.GetComponent(typeof(Spell)));
-                this.SpellBook_selectedSpell = ((global::UnityEngine.GameObject)(null));
+                this.SpellBook_selectedSpell = null;
             }
 
-            if (global::UnityEngine.GUI.Button(new global::UnityEngine.Rect(((float)(500)), ((float)(336)), ((float)(96)), ((float)(64))), "6"))
+            if (global::UnityEngine.GUI.Button(new global::UnityEngine.Rect(500, 336, 96, 64), "6"))
             {
                 this.QuickSpell6 = ((Spell)this.SpellBook_selectedSpell.GetComponent(typeof(Spell)));
-                this.SpellBook_selectedSpell = ((global::UnityEngine.GameObject)(null));
+                this.SpellBook_selectedSpell = null;
             }
 
-            if (global::UnityEngine.GUI.Button(new global::UnityEngine.Rect(((float)(500)), ((float)(400)), ((float)(96)), ((float)(64))), "7"))
+            if (global::UnityEngine.GUI.Button(new global::UnityEngine.Rect(500, 400, 96, 64), "7"))
             {
                 this.QuickSpell7 = ((Spell)this.SpellBook_selectedSpell.GetComponent(typeof(Spell)));
-                this.SpellBook_selectedSpell = ((global::UnityEngine.GameObject)(null));
+                this.SpellBook_selectedSpell = null;
             }
         }
 
         // The empty-slot texture is always drawn first and the bound spell icon on top of it, so
         // an unbound slot still shows a frame.
-        global::UnityEngine.GUI.DrawTexture(new global::UnityEngine.Rect(((float)(532)), ((float)(16)), ((float)(64)), ((float)(64))), ((global::UnityEngine.Texture)(this.Icon_null)));
-        if (!!this.QuickSpell1)
+        global::UnityEngine.GUI.DrawTexture(new global::UnityEngine.Rect(532, 16, 64, 64), this.Icon_null);
+        if (this.QuickSpell1)
         {
-            global::UnityEngine.GUI.DrawTexture(new global::UnityEngine.Rect(((float)(532)), ((float)(16)), ((float)(64)), ((float)(64))), ((global::UnityEngine.Texture)(((Spell)this.QuickSpell1.GetComponent(typeof(Spell))).Icon)));
-            global::UnityEngine.GUI.Label(new global::UnityEngine.Rect(((float)(600)), ((float)(16)), ((float)(304)), ((float)(32))), ((Spell)this.QuickSpell1.GetComponent(typeof(Spell))).SpellName);
+            global::UnityEngine.GUI.DrawTexture(new global::UnityEngine.Rect(532, 16, 64, 64), ((Spell)this.QuickSpell1.GetComponent(typeof(Spell))).Icon);
+            global::UnityEngine.GUI.Label(new global::UnityEngine.Rect(600, 16, 304, 32), ((Spell)this.QuickSpell1.GetComponent(typeof(Spell))).SpellName);
         }
 
-        global::UnityEngine.GUI.DrawTexture(new global::UnityEngine.Rect(((float)(532)), ((float)(80)), ((float)(64)), ((float)(64))), ((global::UnityEngine.Texture)(this.Icon_null)));
-        if (!!this.QuickSpell2)
+        global::UnityEngine.GUI.DrawTexture(new global::UnityEngine.Rect(532, 80, 64, 64), this.Icon_null);
+        if (this.QuickSpell2)
         {
-            global::UnityEngine.GUI.DrawTexture(new global::UnityEngine.Rect(((float)(532)), ((float)(80)), ((float)(64)), ((float)(64))), ((global::UnityEngine.Texture)(((Spell)this.QuickSpell2.GetComponent(typeof(Spell))).Icon)));
-            global::UnityEngine.GUI.Label(new global::UnityEngine.Rect(((float)(600)), ((float)(80)), ((float)(304)), ((float)(32))), ((Spell)this.QuickSpell2.GetComponent(typeof(Spell))).SpellName);
+            global::UnityEngine.GUI.DrawTexture(new global::UnityEngine.Rect(532, 80, 64, 64), ((Spell)this.QuickSpell2.GetComponent(typeof(Spell))).Icon);
+            global::UnityEngine.GUI.Label(new global::UnityEngine.Rect(600, 80, 304, 32), ((Spell)this.QuickSpell2.GetComponent(typeof(Spell))).SpellName);
         }
 
-        global::UnityEngine.GUI.DrawTexture(new global::UnityEngine.Rect(((float)(532)), ((float)(144)), ((float)(64)), ((float)(64))), ((global::UnityEngine.Texture)(this.Icon_null)));
-        if (!!this.QuickSpell3)
+        global::UnityEngine.GUI.DrawTexture(new global::UnityEngine.Rect(532, 144, 64, 64), this.Icon_null);
+        if (this.QuickSpell3)
         {
-            global::UnityEngine.GUI.DrawTexture(new global::UnityEngine.Rect(((float)(532)), ((float)(144)), ((float)(64)), ((float)(64))), ((global::UnityEngine.Texture)(((Spell)this.QuickSpell3.GetComponent(typeof(Spell))).Icon)));
-            global::UnityEngine.GUI.Label(new global::UnityEngine.Rect(((float)(600)), ((float)(144)), ((float)(304)), ((float)(32))), ((Spell)this.QuickSpell3.GetComponent(typeof(Spell))).SpellName);
+            global::UnityEngine.GUI.DrawTexture(new global::UnityEngine.Rect(532, 144, 64, 64), ((Spell)this.QuickSpell3.GetComponent(typeof(Spell))).Icon);
+            global::UnityEngine.GUI.Label(new global::UnityEngine.Rect(600, 144, 304, 32), ((Spell)this.QuickSpell3.GetComponent(typeof(Spell))).SpellName);
         }
 
-        global::UnityEngine.GUI.DrawTexture(new global::UnityEngine.Rect(((float)(532)), ((float)(208)), ((float)(64)), ((float)(64))), ((global::UnityEngine.Texture)(this.Icon_null)));
-        if (!!this.QuickSpell4)
+        global::UnityEngine.GUI.DrawTexture(new global::UnityEngine.Rect(532, 208, 64, 64), this.Icon_null);
+        if (this.QuickSpell4)
         {
-            global::UnityEngine.GUI.DrawTexture(new global::UnityEngine.Rect(((float)(532)), ((float)(208)), ((float)(64)), ((float)(64))), ((global::UnityEngine.Texture)(((Spell)this.QuickSpell4.GetComponent(typeof(Spell))).Icon)));
-            global::UnityEngine.GUI.Label(new global::UnityEngine.Rect(((float)(600)), ((float)(208)), ((float)(304)), ((float)(32))), ((Spell)this.QuickSpell4.GetComponent(typeof(Spell))).SpellName);
+            global::UnityEngine.GUI.DrawTexture(new global::UnityEngine.Rect(532, 208, 64, 64), ((Spell)this.QuickSpell4.GetComponent(typeof(Spell))).Icon);
+            global::UnityEngine.GUI.Label(new global::UnityEngine.Rect(600, 208, 304, 32), ((Spell)this.QuickSpell4.GetComponent(typeof(Spell))).SpellName);
         }
 
-        global::UnityEngine.GUI.DrawTexture(new global::UnityEngine.Rect(((float)(532)), ((float)(272)), ((float)(64)), ((float)(64))), ((global::UnityEngine.Texture)(this.Icon_null)));
-        if (!!this.QuickSpell5)
+        global::UnityEngine.GUI.DrawTexture(new global::UnityEngine.Rect(532, 272, 64, 64), this.Icon_null);
+        if (this.QuickSpell5)
         {
-            global::UnityEngine.GUI.DrawTexture(new global::UnityEngine.Rect(((float)(532)), ((float)(272)), ((float)(64)), ((float)(64))), ((global::UnityEngine.Texture)(((Spell)this.QuickSpell5.GetComponent(typeof(Spell))).Icon)));
-            global::UnityEngine.GUI.Label(new global::UnityEngine.Rect(((float)(600)), ((float)(272)), ((float)(304)), ((float)(32))), ((Spell)this.QuickSpell5.GetComponent(typeof(Spell))).SpellName);
+            global::UnityEngine.GUI.DrawTexture(new global::UnityEngine.Rect(532, 272, 64, 64), ((Spell)this.QuickSpell5.GetComponent(typeof(Spell))).Icon);
+            global::UnityEngine.GUI.Label(new global::UnityEngine.Rect(600, 272, 304, 32), ((Spell)this.QuickSpell5.GetComponent(typeof(Spell))).SpellName);
         }
 
-        global::UnityEngine.GUI.DrawTexture(new global::UnityEngine.Rect(((float)(532)), ((float)(336)), ((float)(64)), ((float)(64))), ((global::UnityEngine.Texture)(this.Icon_null)));
-        if (!!this.QuickSpell6)
+        global::UnityEngine.GUI.DrawTexture(new global::UnityEngine.Rect(532, 336, 64, 64), this.Icon_null);
+        if (this.QuickSpell6)
         {
-            global::UnityEngine.GUI.DrawTexture(new global::UnityEngine.Rect(((float)(532)), ((float)(336)), ((float)(64)), ((float)(64))), ((global::UnityEngine.Texture)(((Spell)this.QuickSpell6.GetComponent(typeof(Spell))).Icon)));
-            global::UnityEngine.GUI.Label(new global::UnityEngine.Rect(((float)(600)), ((float)(336)), ((float)(304)), ((float)(32))), ((Spell)this.QuickSpell6.GetComponent(typeof(Spell))).SpellName);
+            global::UnityEngine.GUI.DrawTexture(new global::UnityEngine.Rect(532, 336, 64, 64), ((Spell)this.QuickSpell6.GetComponent(typeof(Spell))).Icon);
+            global::UnityEngine.GUI.Label(new global::UnityEngine.Rect(600, 336, 304, 32), ((Spell)this.QuickSpell6.GetComponent(typeof(Spell))).SpellName);
         }
 
-        global::UnityEngine.GUI.DrawTexture(new global::UnityEngine.Rect(((float)(532)), ((float)(400)), ((float)(64)), ((float)(64))), ((global::UnityEngine.Texture)(this.Icon_null)));
-        if (!!this.QuickSpell7)
+        global::UnityEngine.GUI.DrawTexture(new global::UnityEngine.Rect(532, 400, 64, 64), this.Icon_null);
+        if (this.QuickSpell7)
         {
-            global::UnityEngine.GUI.DrawTexture(new global::UnityEngine.Rect(((float)(532)), ((float)(400)), ((float)(64)), ((float)(64))), ((global::UnityEngine.Texture)(((Spell)this.QuickSpell7.GetComponent(typeof(Spell))).Icon)));
-            global::UnityEngine.GUI.Label(new global::UnityEngine.Rect(((float)(600)), ((float)(400)), ((float)(304)), ((float)(32))), ((Spell)this.QuickSpell7.GetComponent(typeof(Spell))).SpellName);
+            global::UnityEngine.GUI.DrawTexture(new global::UnityEngine.Rect(532, 400, 64, 64), ((Spell)this.QuickSpell7.GetComponent(typeof(Spell))).Icon);
+            global::UnityEngine.GUI.Label(new global::UnityEngine.Rect(600, 400, 304, 32), ((Spell)this.QuickSpell7.GetComponent(typeof(Spell))).SpellName);
         }
 
         // Closing plays the negative sound and, when the window was open, clears the pause flag;
         // when the book was open the sound is started twice in the same frame, and the second call
         // restarts it.
-        if (global::UnityEngine.GUI.Button(new global::UnityEngine.Rect(((float)(16)), ((float)(464)), ((float)(96)), ((float)(32))), "Close"))
+        if (global::UnityEngine.GUI.Button(new global::UnityEngine.Rect(16, 464, 96, 32), "Close"))
         {
             if (this.Spellbook_windowOpen)
             {
@@ -154,19 +154,19 @@ public partial class Controls : global::UnityEngine.MonoBehaviour
         }
 
         // The slot numbers are drawn after the icons so they stay visible on top of them.
-        global::UnityEngine.GUI.Label(new global::UnityEngine.Rect(((float)(532)), ((float)(16)), ((float)(100)), ((float)(50))), "1");
-        global::UnityEngine.GUI.Label(new global::UnityEngine.Rect(((float)(532)), ((float)(80)), ((float)(100)), ((float)(50))), "2");
-        global::UnityEngine.GUI.Label(new global::UnityEngine.Rect(((float)(532)), ((float)(144)), ((float)(100)), ((float)(50))), "3");
-        global::UnityEngine.GUI.Label(new global::UnityEngine.Rect(((float)(532)), ((float)(208)), ((float)(100)), ((float)(50))), "4");
-        global::UnityEngine.GUI.Label(new global::UnityEngine.Rect(((float)(532)), ((float)(272)), ((float)(100)), ((float)(50))), "5");
-        global::UnityEngine.GUI.Label(new global::UnityEngine.Rect(((float)(532)), ((float)(336)), ((float)(100)), ((float)(50))), "6");
-        global::UnityEngine.GUI.Label(new global::UnityEngine.Rect(((float)(532)), ((float)(400)), ((float)(100)), ((float)(50))), "7");
+        global::UnityEngine.GUI.Label(new global::UnityEngine.Rect(532, 16, 100, 50), "1");
+        global::UnityEngine.GUI.Label(new global::UnityEngine.Rect(532, 80, 100, 50), "2");
+        global::UnityEngine.GUI.Label(new global::UnityEngine.Rect(532, 144, 100, 50), "3");
+        global::UnityEngine.GUI.Label(new global::UnityEngine.Rect(532, 208, 100, 50), "4");
+        global::UnityEngine.GUI.Label(new global::UnityEngine.Rect(532, 272, 100, 50), "5");
+        global::UnityEngine.GUI.Label(new global::UnityEngine.Rect(532, 336, 100, 50), "6");
+        global::UnityEngine.GUI.Label(new global::UnityEngine.Rect(532, 400, 100, 50), "7");
         // Drawn last so the held spell icon sits above everything else; GUI y runs downward while
         // Input.mousePosition.y runs upward, so the y is flipped with Screen.height, e.g. a mouse
         // y of 100 on a 768-high screen gives 668.
-        if (!!this.SpellBook_selectedSpell)
+        if (this.SpellBook_selectedSpell)
         {
-            global::UnityEngine.GUI.DrawTexture(new global::UnityEngine.Rect(((float)(global::UnityEngine.Input.mousePosition.x)), ((float)(((float)(global::UnityEngine.Screen.height)) - ((float)(global::UnityEngine.Input.mousePosition.y)))), ((float)(64)), ((float)(64))), ((global::UnityEngine.Texture)(((Spell)this.SpellBook_selectedSpell.GetComponent(typeof(Spell))).Icon)));
+            global::UnityEngine.GUI.DrawTexture(new global::UnityEngine.Rect(global::UnityEngine.Input.mousePosition.x, global::UnityEngine.Screen.height - global::UnityEngine.Input.mousePosition.y, 64, 64), ((Spell)this.SpellBook_selectedSpell.GetComponent(typeof(Spell))).Icon);
         }
     }
 
@@ -176,46 +176,46 @@ public partial class Controls : global::UnityEngine.MonoBehaviour
     /// </summary>
     public virtual void drawLevelUp()
     {
-        global::UnityEngine.GUI.Label(new global::UnityEngine.Rect(((float)(32)), ((float)(256)), ((float)(416)), ((float)(64))), (((((("Congratulations on Level " + this.level) + ". You have ") + this.StatPoints) + " Stat points left."))));
-        global::UnityEngine.GUI.Box(new global::UnityEngine.Rect(((float)(166)), ((float)(32)), ((float)(128)), ((float)(32))), (((this.stat_strength + " Strength"))));
+        global::UnityEngine.GUI.Label(new global::UnityEngine.Rect(32, 256, 416, 64), (((((("Congratulations on Level " + this.level) + ". You have ") + this.StatPoints) + " Stat points left."))));
+        global::UnityEngine.GUI.Box(new global::UnityEngine.Rect(166, 32, 128, 32), (((this.stat_strength + " Strength"))));
         // The button is evaluated first so it is always drawn, and the StatPoints != 0 check then
         // blocks spending once no points remain; a negative count would still pass this check.
-        if (global::UnityEngine.GUI.Button(new global::UnityEngine.Rect(((float)(294)), ((float)(32)), ((float)(32)), ((float)(32))), "+") && this.StatPoints != 0)
+        if (global::UnityEngine.GUI.Button(new global::UnityEngine.Rect(294, 32, 32, 32), "+") && this.StatPoints != 0)
         {
             this.StatPoints--;
             this.stat_strength++;
         }
 
-        global::UnityEngine.GUI.Box(new global::UnityEngine.Rect(((float)(166)), ((float)(64)), ((float)(128)), ((float)(32))), (((this.stat_dexterity + " Dexterity"))));
-        if (global::UnityEngine.GUI.Button(new global::UnityEngine.Rect(((float)(294)), ((float)(64)), ((float)(32)), ((float)(32))), "+") && this.StatPoints != 0)
+        global::UnityEngine.GUI.Box(new global::UnityEngine.Rect(166, 64, 128, 32), (((this.stat_dexterity + " Dexterity"))));
+        if (global::UnityEngine.GUI.Button(new global::UnityEngine.Rect(294, 64, 32, 32), "+") && this.StatPoints != 0)
         {
             this.StatPoints--;
             this.stat_dexterity++;
         }
 
-        global::UnityEngine.GUI.Box(new global::UnityEngine.Rect(((float)(166)), ((float)(96)), ((float)(128)), ((float)(32))), (((this.stat_intelligence + " Intelligence"))));
-        if (global::UnityEngine.GUI.Button(new global::UnityEngine.Rect(((float)(294)), ((float)(96)), ((float)(32)), ((float)(32))), "+") && this.StatPoints != 0)
+        global::UnityEngine.GUI.Box(new global::UnityEngine.Rect(166, 96, 128, 32), (((this.stat_intelligence + " Intelligence"))));
+        if (global::UnityEngine.GUI.Button(new global::UnityEngine.Rect(294, 96, 32, 32), "+") && this.StatPoints != 0)
         {
             this.StatPoints--;
             this.stat_intelligence++;
         }
 
-        global::UnityEngine.GUI.Box(new global::UnityEngine.Rect(((float)(166)), ((float)(128)), ((float)(128)), ((float)(32))), (((this.stat_spirituality + " Spirituality"))));
-        if (global::UnityEngine.GUI.Button(new global::UnityEngine.Rect(((float)(294)), ((float)(128)), ((float)(32)), ((float)(32))), "+") && this.StatPoints != 0)
+        global::UnityEngine.GUI.Box(new global::UnityEngine.Rect(166, 128, 128, 32), (((this.stat_spirituality + " Spirituality"))));
+        if (global::UnityEngine.GUI.Button(new global::UnityEngine.Rect(294, 128, 32, 32), "+") && this.StatPoints != 0)
         {
             this.StatPoints--;
             this.stat_spirituality++;
         }
 
-        global::UnityEngine.GUI.Box(new global::UnityEngine.Rect(((float)(166)), ((float)(160)), ((float)(128)), ((float)(32))), (((this.stat_charisma + " Charisma"))));
-        if (global::UnityEngine.GUI.Button(new global::UnityEngine.Rect(((float)(294)), ((float)(160)), ((float)(32)), ((float)(32))), "+") && this.StatPoints != 0)
+        global::UnityEngine.GUI.Box(new global::UnityEngine.Rect(166, 160, 128, 32), (((this.stat_charisma + " Charisma"))));
+        if (global::UnityEngine.GUI.Button(new global::UnityEngine.Rect(294, 160, 32, 32), "+") && this.StatPoints != 0)
         {
             this.StatPoints--;
             this.stat_charisma++;
         }
 
-        global::UnityEngine.GUI.Box(new global::UnityEngine.Rect(((float)(166)), ((float)(192)), ((float)(128)), ((float)(32))), (((this.stat_wisdom + " Wisdom"))));
-        if (global::UnityEngine.GUI.Button(new global::UnityEngine.Rect(((float)(294)), ((float)(192)), ((float)(32)), ((float)(32))), "+") && this.StatPoints != 0)
+        global::UnityEngine.GUI.Box(new global::UnityEngine.Rect(166, 192, 128, 32), (((this.stat_wisdom + " Wisdom"))));
+        if (global::UnityEngine.GUI.Button(new global::UnityEngine.Rect(294, 192, 32, 32), "+") && this.StatPoints != 0)
         {
             this.StatPoints--;
             this.stat_wisdom++;
@@ -223,7 +223,7 @@ public partial class Controls : global::UnityEngine.MonoBehaviour
 
         // Placed 48 pixels above the bottom of LevelUpRect, so the close button follows that
         // rectangle's height; closing also unpauses the game even if points are left.
-        if (global::UnityEngine.GUI.Button(new global::UnityEngine.Rect(((float)(16)), ((float)(((float)(LevelUpRect.height)) - 48)), ((float)(128)), ((float)(32))), "Close"))
+        if (global::UnityEngine.GUI.Button(new global::UnityEngine.Rect(16, LevelUpRect.height - 48, 128, 32), "Close"))
         {
             this.LevelUp_WindowOpen = false;
             this.bPausedGame = false;
@@ -237,13 +237,13 @@ public partial class Controls : global::UnityEngine.MonoBehaviour
     public virtual void DrawBuffs()
     {
         int n = 0;
-        foreach (global::UnityEngine.GameObject gameObject in this.ActiveSpellBuffs)
+        foreach (global::UnityEngine.GameObject buff in this.ActiveSpellBuffs)
         {
             // Entries that are null or lack a StatusEffect are skipped without advancing n, so the
             // row has no gaps; the icon comes from the Spell on the effect's source object.
-            if (!!gameObject && !!((global::UnityEngine.Object)gameObject.GetComponent(typeof(StatusEffect))))
+            if (buff && buff.GetComponent(typeof(StatusEffect)))
             {
-                global::UnityEngine.GUI.DrawTexture(new global::UnityEngine.Rect(((float)(64 + (n * 32))), ((float)(96)), ((float)(32)), ((float)(32))), ((global::UnityEngine.Texture)(((Spell)((StatusEffect)gameObject.GetComponent(typeof(StatusEffect))).SpellCreatedFrom.GetComponent(typeof(Spell))).Icon)));
+                global::UnityEngine.GUI.DrawTexture(new global::UnityEngine.Rect((64 + (n * 32)), 96, 32, 32), ((Spell)((StatusEffect)buff.GetComponent(typeof(StatusEffect))).SpellCreatedFrom.GetComponent(typeof(Spell))).Icon);
                 n++;
             }
         }
