@@ -8,8 +8,6 @@ public partial class Controls:MonoBehaviour {
 		GUI.Box(new Rect(530,16,256,InventoryWindowRect.height-96), "");
 		GUI.Box(new Rect(16,16,352,InventoryWindowRect.height-96), "");
 		
-		int i=1;
- 		
 		// The content rect is 80 px per inventory entry plus 16, while rows are only 64 px high
 		// and hold 5 entries. The scroll range therefore always covers the grid, with spare space
 		// below it.
@@ -23,17 +21,10 @@ public partial class Controls:MonoBehaviour {
 		// The grid is 5 columns wide. column and row advance only for non-null entries, so empty
 		// array slots leave no gaps in the grid.
 		int columns=5;
-		int rows=0;
 		int column=0;
 		int row=0;
-		Texture icon;
 		
 		for (int a=0;a<Inventory.Length;a++) if (Inventory[a]){
-			
-			bool bEq=Inventory[a].GetComponent<Item>().bEquipped;
-			string invText;
-			
-			if (Inventory[a].GetComponent<Item>().bEquipped){invText="(*)";}else{invText="";}
 			
 			// The button's label is empty and all item text goes into the GUIContent tooltip.
 			// IMGUI copies that into GUI.tooltip while the button is hovered, and the block at the
@@ -60,12 +51,10 @@ public partial class Controls:MonoBehaviour {
 			// object after the click above has been handled.
 			if(Inventory[a])
 			{
-				icon=Inventory[a].GetComponent<Item>().Icon;
-				GUI.DrawTexture(new Rect(16+(64*column),(row*64)+(4*4),64,64),icon);
+				GUI.DrawTexture(new Rect(16+(64*column),(row*64)+(4*4),64,64),Inventory[a].GetComponent<Item>().Icon);
 				GUI.Label(new Rect(16+(64*column),(row*64)+64,64,64), "x"+Inventory[a].GetComponent<Item>().Amount);	
 			}
 			
-			i++;
     		column++;
     		if (column>=columns){column=0;row++;}
 		}
@@ -238,7 +227,7 @@ public partial class Controls:MonoBehaviour {
 		
 		// The bar's fill width is scaled to the 128 px frame. For example, 50 of 200 XP gives 32
 		// px. ExperienceNextLevel must be nonzero here.
-		float xpBarXpos=(128*experience)/ExperienceNextLevel;
+		float xpBarWidth=(128*experience)/ExperienceNextLevel;
 		
 		// Stats panel between the grid and the equipment area. Every row below is 16 px further
 		// down, and values are offset 64 px (gold 96 px) to the right of their captions.
@@ -289,7 +278,7 @@ public partial class Controls:MonoBehaviour {
 		// The frame is one pixel wider and taller than the 128x8 fill, so it stays visible around
 		// the bar when the bar is full.
 		GUI.Box(new Rect(16+369,16+(16*16),128,10), "");
-		GUI.DrawTexture(new Rect(16+370,16+(16*16),xpBarXpos,8),img_xpBar);
+		GUI.DrawTexture(new Rect(16+370,16+(16*16),xpBarWidth,8),img_xpBar);
 		GUI.Label(new Rect(16+370,16+(17*16),128,22), "XP: "+Mathf.RoundToInt(experience)+"/"+ExperienceNextLevel);
 		
 		if(GUI.Button(new Rect(16,InventoryWindowRect.height-48,96,32),"Close")){

@@ -23,13 +23,11 @@ using System.Collections;
 					audio.Play();
 					// The effect is parented so it follows the player, then raised by one unit on
 					// z and y. It is destroyed after four seconds.
-					GameObject FX_instance1 = (GameObject) Instantiate (FX_levelUp, transform.position, transform.rotation);
-					FX_instance1.transform.parent = transform;
-					float r = FX_instance1.transform.position.z + 1.0f;
-					FX_instance1.transform.position = new Vector3(FX_instance1.transform.position.x, FX_instance1.transform.position.y, r);
-					float r2 = FX_instance1.transform.position.y + 1.0f;
-					FX_instance1.transform.position = new Vector3(FX_instance1.transform.position.x, r2, FX_instance1.transform.position.z);
-					Destroy (FX_instance1, 4.0f);
+					GameObject FX_lvl = (GameObject) Instantiate (FX_levelUp, transform.position, transform.rotation);
+					FX_lvl.transform.parent = transform;
+					FX_lvl.transform.position = new Vector3(FX_lvl.transform.position.x, FX_lvl.transform.position.y, FX_lvl.transform.position.z + 1.0f);
+					FX_lvl.transform.position = new Vector3(FX_lvl.transform.position.x, FX_lvl.transform.position.y + 1.0f, FX_lvl.transform.position.z);
+					Destroy (FX_lvl, 4.0f);
 					// The level has already been raised, so reaching level 3 adds 9 health, one
 					// point per 0.05 s, taking about 0.45 s.
 					for(int i = 0; i < level*level; i++ ){

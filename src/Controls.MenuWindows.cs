@@ -291,15 +291,15 @@ public partial class Controls : MonoBehaviour
 		GUI.skin.box.wordWrap = true;
 		int j;
 		string items;
-		foreach (GameObject gameObject1 in Recipebook) {
-			if (gameObject1 != null) {
+		foreach (GameObject recipe in Recipebook) {
+			if (recipe != null) {
 				// The icon comes from the Item component on the recipe's CraftedItem. Each recipe
 				// object needs a Recipe component whose crafted item carries an Item component.
-				GUI.DrawTexture( new Rect(16, ((i - 1) * 80) + 16, 64, 64), ((gameObject1.GetComponent(typeof(Recipe)) as Recipe).CraftedItem.GetComponent(typeof(Item)) as Item).Icon);
+				GUI.DrawTexture( new Rect(16, ((i - 1) * 80) + 16, 64, 64), ((recipe.GetComponent(typeof(Recipe)) as Recipe).CraftedItem.GetComponent(typeof(Item)) as Item).Icon);
 				// Craft runs once per click while the window is open. This method checks nothing
 				// before calling it.
-				if (GUI.Button(new Rect(80, ((i - 1) * 80) + 16, 96, 64), (gameObject1.GetComponent(typeof(Recipe)) as Recipe).RecipeName)){
-					(gameObject1.GetComponent(typeof(Recipe)) as Recipe).Craft();
+				if (GUI.Button(new Rect(80, ((i - 1) * 80) + 16, 96, 64), (recipe.GetComponent(typeof(Recipe)) as Recipe).RecipeName)){
+					(recipe.GetComponent(typeof(Recipe)) as Recipe).Craft();
 				}
 				// The ingredient text restarts for every recipe. Starting from null, the first +=
 				// gives just the appended text, and each entry ends with ", ".
@@ -307,14 +307,14 @@ public partial class Controls : MonoBehaviour
 				j = 0;
 				// IngredientsAmount is read by the same index as Ingredients, so it needs at least
 				// as many entries as Ingredients.
-				foreach (GameObject ingredient in (gameObject1.GetComponent(typeof(Recipe)) as Recipe).Ingredients) {
-					items += (ingredient.GetComponent(typeof(Item)) as Item).itemName + "(x" + (gameObject1.GetComponent(typeof(Recipe)) as Recipe).IngredientsAmount[j] + ")" + ", ";
+				foreach (GameObject ingredient in (recipe.GetComponent(typeof(Recipe)) as Recipe).Ingredients) {
+					items += (ingredient.GetComponent(typeof(Item)) as Item).itemName + "(x" + (recipe.GetComponent(typeof(Recipe)) as Recipe).IngredientsAmount[j] + ")" + ", ";
 					j++;
 				}
 				GUI.Box(new Rect(176, ((i - 1) * 80) + 16, 128, 64), "" + items);
 				// Shows the associated skill and the required level for this recipe next to its
 				// ingredient list.
-				GUI.Box(new Rect(176 + 128, ((i - 1) * 80) + 16, 128, 64), "" + (gameObject1.GetComponent(typeof(Recipe)) as Recipe).AssociatedSkill + " req:" + (gameObject1.GetComponent(typeof(Recipe)) as Recipe).AssociatedSkill_req);
+				GUI.Box(new Rect(176 + 128, ((i - 1) * 80) + 16, 128, 64), "" + (recipe.GetComponent(typeof(Recipe)) as Recipe).AssociatedSkill + " req:" + (recipe.GetComponent(typeof(Recipe)) as Recipe).AssociatedSkill_req);
 			}
 			// i advances for null entries too, so recipe k always sits at (k-1)*80+16 and an empty
 			// slot leaves a gap.

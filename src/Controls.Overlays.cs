@@ -39,14 +39,13 @@ public partial class Controls : MonoBehaviour
 	/// </summary>
 	public virtual void  drawNearbyEnemy (){
  		GameObject[] targets = GameObject.FindGameObjectsWithTag("Enemy");
- 		float closestDist = 0.0f;
+ 		float distance = 0.0f;
  		foreach (GameObject target in targets){
-            // Despite its name this is just the distance to the current target; each enemy within
-            // 100 units and in front of the camera is drawn, not only the closest.
-            closestDist = Vector3.Distance(target.transform.position, transform.position);	
+            // Each enemy within 100 units and in front of the camera is drawn, not only the closest.
+            distance = Vector3.Distance(target.transform.position, transform.position);	
             Vector3 screenPos = cam.camera.WorldToScreenPoint(target.transform.position);
 
-            if(closestDist <= 100 && screenPos.z > 0){
+            if(distance <= 100 && screenPos.z > 0){
 				if(target.GetComponent(typeof(EnemyAI)) && ((EnemyAI)target.GetComponent(typeof(EnemyAI))).bShowGUIPlacard==true){	
 					// draw enemy name and health bar
 		     		float healthBarLength = (((EnemyAI)target.GetComponent(typeof(EnemyAI))).health/((EnemyAI)target.GetComponent(typeof(EnemyAI))).healthMax)*128;
@@ -104,12 +103,12 @@ public partial class Controls : MonoBehaviour
  		// NPCs and pickups are merged into one list so both get labels within the same 32-unit
  		// radius.
  		targets = targets.Concat(GameObject.FindGameObjectsWithTag("Pickup")).ToArray();
- 		float closestDist = 0.0f;
+ 		float distance = 0.0f;
  		foreach (GameObject target in targets){
-            closestDist = Vector3.Distance(target.transform.position, transform.position);	
+            distance = Vector3.Distance(target.transform.position, transform.position);	
             Vector3 screenPos = cam.camera.WorldToScreenPoint(target.transform.position);
 
-            if(closestDist <= 32 && screenPos.z > 0){
+            if(distance <= 32 && screenPos.z > 0){
 	   	     if(target.GetComponent(typeof(NPC))){
 		        GUI.Label(new Rect(screenPos.x-127, Screen.height-screenPos.y+62, 256, 32), ((NPC)target.GetComponent(typeof(NPC))).myName, hudStyle2);
 		        GUI.Label(new Rect(screenPos.x-129, Screen.height-screenPos.y+62, 256, 32), ((NPC)target.GetComponent(typeof(NPC))).myName, hudStyle2);
@@ -197,14 +196,14 @@ public partial class Controls : MonoBehaviour
 			yield return new WaitForSeconds (1.0f);
 			// Integer division: reaching level 4 or 5 both give 2 + 3 = 5 points of mana, and the
 			// stamina loop below uses the same count.
-			for (var e= 0; e < (level/2)+3; e++) {
+			for (var i= 0; i < (level/2)+3; i++) {
 				manaMax++;
 				mana += 1;
 				audio.clip = soundFX_Ding;
 				audio.Play();	
 				yield return new WaitForSeconds (0.05f);
 			}	
-			for (var u= 0; u < (level/2)+3; u++) {
+			for (var i= 0; i < (level/2)+3; i++) {
 				stat_stamina += 1;
 				stat_stamina_current += 1;
 				audio.clip = soundFX_Ding;
@@ -234,11 +233,11 @@ public partial class Controls : MonoBehaviour
 	/// </summary>
 	public virtual void  SetClosestRespawnPoint (){
 		GameObject[] targets = GameObject.FindGameObjectsWithTag("RessurectSpot");
- 		float closestDist = 0.0f;
+ 		float distance = 0.0f;
  		foreach (GameObject target in targets){
             
-            closestDist = Vector3.Distance(target.transform.position, transform.position);
-          	if(closestDist < Vector3.Distance(transform.position, respawnPoint.transform.position)) respawnPoint = target;
+            distance = Vector3.Distance(target.transform.position, transform.position);
+          	if(distance < Vector3.Distance(transform.position, respawnPoint.transform.position)) respawnPoint = target;
 		}
 	}
 	

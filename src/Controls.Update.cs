@@ -62,7 +62,7 @@ public partial class Controls : MonoBehaviour
 			SetClosestRespawnPoint();
 			
 			//Hide objects
-			((MeshRenderer) meshRenderer).enabled = false;
+			meshRenderer.enabled = false;
 			ClothingAttachment.SetActive(false);
 			WeaponAttachment.SetActive(false);
 			HeadAttachment.SetActive(false);
@@ -304,8 +304,8 @@ public partial class Controls : MonoBehaviour
 					// The texture is compared before assigning, so a material is set only when the
 					// frame set actually changes. Reading Renderer.material yields a per-renderer
 					// instance.
-					if (((MeshRenderer) meshRenderer).material.mainTexture != material_idle_backward.mainTexture) 
-						((MeshRenderer) meshRenderer).material = material_idle_backward;
+					if (meshRenderer.material.mainTexture != material_idle_backward.mainTexture) 
+						meshRenderer.material = material_idle_backward;
 					if (Inventory_Chest && (((MeshRenderer) ClothingAttachment.GetComponent(typeof(MeshRenderer))).material.mainTexture 
 															!= ((Item)Inventory_Chest.GetComponent(typeof(Item))).material_idle_backward.mainTexture))
 						((MeshRenderer) ClothingAttachment.GetComponent(typeof(MeshRenderer))).material =
@@ -323,8 +323,8 @@ public partial class Controls : MonoBehaviour
 				{
 					// The body uses its idle-forward material. Equipment uses material_down when
 					// idle facing down.
-					if (((MeshRenderer) meshRenderer).material.mainTexture != material_idle_forward.mainTexture) 
-						((MeshRenderer) meshRenderer).material = material_idle_forward;
+					if (meshRenderer.material.mainTexture != material_idle_forward.mainTexture) 
+						meshRenderer.material = material_idle_forward;
 					if (Inventory_Chest && (((MeshRenderer) ClothingAttachment.GetComponent(typeof(MeshRenderer))).material.mainTexture 
 															!= ((Item)Inventory_Chest.GetComponent(typeof(Item))).material_down.mainTexture))
 						((MeshRenderer) ClothingAttachment.GetComponent(typeof(MeshRenderer))).material =
@@ -341,8 +341,8 @@ public partial class Controls : MonoBehaviour
 				// Left reuses the right-facing materials. No mirroring happens in this method.
 				if (lastMoveKey == "right" || lastMoveKey == "left")
 				{
-					if (((MeshRenderer) meshRenderer).material.mainTexture != material_idle_right.mainTexture) 
-						((MeshRenderer) meshRenderer).material = material_idle_right;
+					if (meshRenderer.material.mainTexture != material_idle_right.mainTexture) 
+						meshRenderer.material = material_idle_right;
 					if (Inventory_Chest && (((MeshRenderer) ClothingAttachment.GetComponent(typeof(MeshRenderer))).material.mainTexture 
 															!= ((Item)Inventory_Chest.GetComponent(typeof(Item))).material_idle_right.mainTexture))
 						((MeshRenderer) ClothingAttachment.GetComponent(typeof(MeshRenderer))).material =
@@ -363,8 +363,8 @@ public partial class Controls : MonoBehaviour
 			{
 					if (lastMoveKey == "up")
 					{
-						if (((MeshRenderer) meshRenderer).material.mainTexture != material_walk_backward.mainTexture) 
-							((MeshRenderer) meshRenderer).material = material_walk_backward;
+						if (meshRenderer.material.mainTexture != material_walk_backward.mainTexture) 
+							meshRenderer.material = material_walk_backward;
 						if (Inventory_Weapon && (((MeshRenderer) WeaponAttachment.GetComponent(typeof(MeshRenderer))).material.mainTexture 
 																!= ((Item)Inventory_Weapon.GetComponent(typeof(Item))).material_walk_backward.mainTexture))
 						{
@@ -393,8 +393,8 @@ public partial class Controls : MonoBehaviour
 					}
 					if (lastMoveKey == "down")
 					{
-						if (((MeshRenderer) meshRenderer).material.mainTexture != material_walk_forward.mainTexture) 
-							((MeshRenderer) meshRenderer).material = material_walk_forward;
+						if (meshRenderer.material.mainTexture != material_walk_forward.mainTexture) 
+							meshRenderer.material = material_walk_forward;
 						if (Inventory_Weapon && (((MeshRenderer) WeaponAttachment.GetComponent(typeof(MeshRenderer))).material.mainTexture 
 																!= ((Item)Inventory_Weapon.GetComponent(typeof(Item))).material_down_run.mainTexture))
 						{
@@ -420,8 +420,8 @@ public partial class Controls : MonoBehaviour
 					}
 					if (lastMoveKey == "right" || lastMoveKey == "left")
 					{
-						if (((MeshRenderer) meshRenderer).material.mainTexture != material_walk_right.mainTexture) 
-							((MeshRenderer) meshRenderer).material = material_walk_right;
+						if (meshRenderer.material.mainTexture != material_walk_right.mainTexture) 
+							meshRenderer.material = material_walk_right;
 						if (Inventory_Weapon && (((MeshRenderer) WeaponAttachment.GetComponent(typeof(MeshRenderer))).material.mainTexture 
 																!= ((Item)Inventory_Weapon.GetComponent(typeof(Item))).material_walk_right.mainTexture))
 							((MeshRenderer) WeaponAttachment.GetComponent(typeof(MeshRenderer))).material =
@@ -439,7 +439,7 @@ public partial class Controls : MonoBehaviour
 			//reset animations
 			if (!bAttacking)
 			{
-				((TextureAnimation1x2)(((MeshRenderer)meshRenderer).gameObject.GetComponent(typeof(TextureAnimation1x2)))).framesPerSecond = 8;
+				((TextureAnimation1x2)(meshRenderer.gameObject.GetComponent(typeof(TextureAnimation1x2)))).framesPerSecond = 8;
 				((TextureAnimation1x2) WeaponAttachment.GetComponent(typeof(TextureAnimation1x2))).framesPerSecond = 8;
 				((TextureAnimation1x2) ClothingAttachment.GetComponent(typeof(TextureAnimation1x2))).framesPerSecond = 8;
 				((TextureAnimation1x2) HeadAttachment.GetComponent(typeof(TextureAnimation1x2))).framesPerSecond = 8;
@@ -461,11 +461,11 @@ public partial class Controls : MonoBehaviour
 	}
 	
 	
-	public virtual IEnumerator DrawStatusUpdate(string input)
+	public virtual IEnumerator DrawStatusUpdate(string message)
 	{
 		//Prepend each on screen message to the CenterScreenLog string.
 		
-		CenterScreenLog = input + "\n\n" + CenterScreenLog;
+		CenterScreenLog = message + "\n\n" + CenterScreenLog;
 		// New messages go to the front, so the newest shows first. The wait ends the coroutine and
 		// has no other effect.
 		yield return new WaitForSeconds(2);
@@ -519,43 +519,43 @@ public partial class Controls : MonoBehaviour
 				//Animation.
 				bAttacking = true;
 				
-				GameObject ln_arrow = null;
+				GameObject arrow = null;
 				
-				if ( (bool) Inventory_Ammo && !(Time.time < (LastBowAttackTime + stat_bowSpeed)) )
+				if ( Inventory_Ammo && !(Time.time < (LastBowAttackTime + stat_bowSpeed)) )
 				{
 				LastBowAttackTime = Time.time;
 					// Amount must be above 0 to fire, so the last arrow of a stack fires too.
 					if (((Item)Inventory_Ammo.GetComponent(typeof(Item))).Amount > 0)
 					{
-						GameObject ln_Cam = GameObject.Find("Main Camera");
+						GameObject mainCamera = GameObject.Find("Main Camera");
 						
 						// Get a ray going from the camera to the mouse position (down the z axis really)
-						Ray ray = ((Camera)ln_Cam.camera).ScreenPointToRay(new Vector3(Input.mousePosition.x, Input.mousePosition.y, ln_Cam.transform.position.z));
+						Ray ray = mainCamera.camera.ScreenPointToRay(new Vector3(Input.mousePosition.x, Input.mousePosition.y, mainCamera.transform.position.z));
 						// If the ray hits nothing, hit.point stays at the origin and the arrow
 						// looks toward world zero.
 						RaycastHit hit = new RaycastHit();
 						// Raycast toward the mouse position
 						Physics.Raycast(ray.origin, ray.direction, out hit);
 						
-						ln_arrow = (GameObject)Instantiate(projectile, transform.position, transform.rotation);
+						arrow = (GameObject)Instantiate(projectile, transform.position, transform.rotation);
 						
 						// Projectile equals player damage
-						((Projectile_arrow)ln_arrow.GetComponent(typeof(Projectile_arrow))).Damage = (int)stat_bowPower;
+						((Projectile_arrow)arrow.GetComponent(typeof(Projectile_arrow))).Damage = (int)stat_bowPower;
 						
 						// Make projectile look at mouse direction
-						ln_arrow.transform.LookAt(hit.point);
+						arrow.transform.LookAt(hit.point);
 						// Never shoot upwards
-						Quaternion lr = ln_arrow.transform.rotation;
+						Quaternion lr = arrow.transform.rotation;
 						// Zeroing the x and z quaternion parts is meant to keep only the turn
 						// around the vertical axis.
 						lr.x = 0;
-						ln_arrow.transform.rotation = lr;
-						lr = ln_arrow.transform.rotation;
+						arrow.transform.rotation = lr;
+						lr = arrow.transform.rotation;
 						lr.z = 0;
-						ln_arrow.transform.rotation = lr;
+						arrow.transform.rotation = lr;
 						
 						// Arrows leave at 50 units per second along their facing.
-						ln_arrow.rigidbody.velocity = ln_arrow.transform.forward * 50; 
+						arrow.rigidbody.velocity = arrow.transform.forward * 50; 
 						// Play sound
 						audio.clip = soundFX_Bow;
 						audio.Play();

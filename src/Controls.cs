@@ -467,10 +467,10 @@ public partial class Controls : MonoBehaviour {
 	/// Only stackable items with a matching name are reduced, and every matching stack loses the
 	/// full amount. If two stacks share a name, both are reduced.
 	/// </summary>
-	public void InventoryRemove(string item, int amount){//Remove Stackable Items
+	public void InventoryRemove(string itemName, int amount){//Remove Stackable Items
 		
 		foreach (GameObject inItem in Inventory){
-			if (inItem != null) if(inItem.GetComponent<Item>().itemName == item && inItem.GetComponent<Item>().bStackable) {
+			if (inItem != null) if(inItem.GetComponent<Item>().itemName == itemName && inItem.GetComponent<Item>().bStackable) {
 				inItem.GetComponent<Item>().Amount = inItem.GetComponent<Item>().Amount - amount;//Reduce Stack By Amount
 				// The item is destroyed only when the count lands on exactly 0. A count pushed
 				// below zero leaves the item in place with a negative amount. Destroy takes effect
