@@ -18,17 +18,17 @@ public class ChatNode
 
 	public virtual void Start()
 	{
-		if ((UnityEngine.Object)triggerScript != (UnityEngine.Object)null)
+		if (triggerScript != null)
 		{
-			Debug.Log((object)"TRIGGER script");
+			Debug.Log("TRIGGER script");
 		}
 	}
 
 	public virtual void Update()
 	{
-		if ((UnityEngine.Object)triggerScript != (UnityEngine.Object)null)
+		if (triggerScript != null)
 		{
-			Debug.Log((object)"TRIGGER script");
+			Debug.Log("TRIGGER script");
 		}
 	}
 }

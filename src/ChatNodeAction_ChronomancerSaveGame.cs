@@ -22,6 +22,6 @@ public class ChatNodeAction_ChronomancerSaveGame : ChatNodeAction
 
 	public override void ActionStart()
 	{
-		((Controls)((Controls)player.GetComponent(typeof(Controls)))).SaveControls.SaveGame();
+		((Controls)player.GetComponent(typeof(Controls))).SaveControls.SaveGame();
 	}
 }

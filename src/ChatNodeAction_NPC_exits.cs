@@ -22,7 +22,7 @@ public class ChatNodeAction_NPC_exits : ChatNodeAction
 	/// </summary>
 	public override void ActionStart()
 	{
-		UnityEngine.Object.Destroy(((Component)this).gameObject);
+		UnityEngine.Object.Destroy(gameObject);
 		player.SendMessage("EndDialogue");
 	}
 }

@@ -39,11 +39,11 @@ public class ChatNodeAction_PathWalk : ChatNodeAction
 		}
 		if (bFinished)
 		{
-			if ((bool)deleteObject)
+			if (deleteObject)
 			{
-				UnityEngine.Object.Destroy((UnityEngine.Object)deleteObject);
+				UnityEngine.Object.Destroy(deleteObject);
 			}
-			if ((bool)NextQuestObject)
+			if (NextQuestObject)
 			{
 				NextQuestObject.SetActive(true);
 			}
@@ -54,7 +54,7 @@ public class ChatNodeAction_PathWalk : ChatNodeAction
 
 	public override void ActionStart()
 	{
-		Debug.Log((object)"Starting PATH");
+		Debug.Log("Starting PATH");
 		bStartWalking = true;
 	}
 
@@ -67,20 +67,20 @@ public class ChatNodeAction_PathWalk : ChatNodeAction
 		if (!(distance <= 2))
 		{
 			MyEyes.transform.LookAt(PathNodes[PathNodesIndex].transform.position);
-			((CharacterController)((Component)this).GetComponent(typeof(CharacterController))).Move(MyEyes.transform.forward * Time.deltaTime * WalkSpeed);
+			((CharacterController)GetComponent(typeof(CharacterController))).Move(MyEyes.transform.forward * Time.deltaTime * WalkSpeed);
 			// This is always false inside the outer branch, so the index advances only in the else
 			// branch.
 			if (!(distance > 2))
 			{
 				PathNodesIndex++;
-				Debug.Log((object)distance.ToString());
+				Debug.Log(distance.ToString());
 			}
 		}
 		else
 		{
 			PathNodesIndex++;
 			// Finishes once the last node is reached.
-			if (PathNodesIndex == ((System.Array)PathNodes).Length)
+			if (PathNodesIndex == PathNodes.Length)
 			{
 				bFinished = true;
 			}

@@ -22,7 +22,7 @@ public class ChatNodeAction_healPlayer : ChatNodeAction
 
 	public override void ActionStart()
 	{
-		((Controls)((Controls)player.GetComponent(typeof(Controls)))).health = ((Controls)((Controls)player.GetComponent(typeof(Controls)))).healthMax;
-		Debug.Log((object)"healing player");
+		((Controls)player.GetComponent(typeof(Controls))).health = ((Controls)player.GetComponent(typeof(Controls))).healthMax;
+		Debug.Log("healing player");
 	}
 }

@@ -21,6 +21,6 @@ public class ChatNodeAction_openVendor : ChatNodeAction
 
 	public override void ActionStart()
 	{
-		((Vendor)((UnityEngine.Component)this).GetComponent(typeof(Vendor))).SendMessage("ToggleActivate");
+		((Vendor)GetComponent(typeof(Vendor))).SendMessage("ToggleActivate");
 	}
 }

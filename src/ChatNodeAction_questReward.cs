@@ -25,13 +25,13 @@ public class ChatNodeAction_questReward : ChatNodeAction
 
 	public override void ActionStart()
 	{
-		((Controls)((Controls)player.GetComponent(typeof(Controls)))).coins = ((Controls)((Controls)player.GetComponent(typeof(Controls)))).coins + QuestReward_Gold;
-		for (int i = 0; i < ((System.Array)QuestReward_items).Length; i++)
+		((Controls)player.GetComponent(typeof(Controls))).coins = ((Controls)player.GetComponent(typeof(Controls))).coins + QuestReward_Gold;
+		for (int i = 0; i < QuestReward_items.Length; i++)
 		{
 			// Items are instantiated at this object before InventoryAdd, so each reward creates a
 			// new scene object.
-			GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(QuestReward_items[i], transform.position, transform.rotation);
-			((Controls)((Controls)player.GetComponent(typeof(Controls)))).InventoryAdd(gameObject);
+			GameObject itemInstance = (GameObject)UnityEngine.Object.Instantiate(QuestReward_items[i], transform.position, transform.rotation);
+			((Controls)player.GetComponent(typeof(Controls))).InventoryAdd(itemInstance);
 		}
 	}
 }

@@ -24,7 +24,7 @@ public class ChatNodeAction_startQuest : ChatNodeAction
 
 	public override void ActionStart()
 	{
-		Debug.Log(RuntimeServices.op_Addition("Starting quest", (object)QuestObject));
+		Debug.Log(RuntimeServices.op_Addition("Starting quest", QuestObject));
 		QuestObject.SetActive(true);
 	}
 }

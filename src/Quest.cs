@@ -77,8 +77,6 @@ public class Quest : MonoBehaviour {
 		
 		GUI.Box(new Rect( 16, 16, 352, QuestFinishedRect.height - 32 ),"");
 		
-		int inventoryLengthCount = 1;
-		
 		// The content height allows 80 pixels per reward, though rows are 64 high and hold five
 		// items each.
 		RewardScrollPosition = GUI.BeginScrollView(new Rect(16, 16, 352, 352), RewardScrollPosition, new Rect(16, 16, 192, (RewardInventory.Length * 80) + 16));
@@ -115,8 +113,6 @@ public class Quest : MonoBehaviour {
 				}
 			}
 			
-			inventoryLengthCount++;
-			
 			// Five slots per row: the sixth reward (index 5) wraps to column 0 of row 1, drawn 64
 			// pixels lower.
 			uiwidthcount++;
@@ -152,18 +148,18 @@ public class Quest : MonoBehaviour {
 			
 			// Clamps the 512x512 tooltip box so it stays on screen; screen Y is flipped because
 			// mouse Y counts from the bottom.
-			float mousex = Input.mousePosition.x - QuestFinishedRect.x + 48;
-			float mousey = Screen.height - Input.mousePosition.y - QuestFinishedRect.y;
-			if (!(mousex + 512 <= Screen.width)){
-				mousex = Screen.width - 512;
+			float tooltipX = Input.mousePosition.x - QuestFinishedRect.x + 48;
+			float tooltipY = Screen.height - Input.mousePosition.y - QuestFinishedRect.y;
+			if (!(tooltipX + 512 <= Screen.width)){
+				tooltipX = Screen.width - 512;
 			}
 			
-			if (!(mousey + 512 <= Screen.height)){
-				mousey = Screen.height - 512;
+			if (!(tooltipY + 512 <= Screen.height)){
+				tooltipY = Screen.height - 512;
 			}
 			
-			GUI.Box( new Rect( mousex, mousey, 512, 512 ), "" );
-			GUI.Label( new Rect( mousex + 16 , mousey + 16 , 480 , 480 ), GUI.tooltip );
+			GUI.Box( new Rect( tooltipX, tooltipY, 512, 512 ), "" );
+			GUI.Label( new Rect( tooltipX + 16 , tooltipY + 16 , 480 , 480 ), GUI.tooltip );
 		}
 		
 		GUI.DragWindow();

@@ -88,10 +88,10 @@ public partial class TextWindow  : MonoBehaviour {
 		StartDialogue();
 	}
 	
-	public virtual void SetChatPartnerName (String myName)
+	public virtual void SetChatPartnerName (String chatPartnerName)
 	{
 		
-		npcName = myName;
+		npcName = chatPartnerName;
 		
 	}
 	
@@ -228,7 +228,6 @@ public partial class TextWindow  : MonoBehaviour {
 
 	public virtual void OnGUI () {
 		GUI.skin = mySkin;
-		Controls playa = (Controls)(this.GetComponent(typeof(Controls)));
 		
 		if(chat_active)
 		{		

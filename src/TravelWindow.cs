@@ -82,7 +82,7 @@ public class TravelWindow : ChatNodeAction
 		audio.clip = soundFX_ShipBell;
 		audio.Play();
 		// Sent upwards from the player so that an ancestor holding the dialogue can close it.
-		Player.gameObject.SendMessageUpwards("EndDialogue");
+		Player.SendMessageUpwards("EndDialogue");
 	}
 	
 	public void OnTriggerExit(Collider other)
