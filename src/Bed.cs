@@ -44,25 +44,25 @@ public class Bed : MonoBehaviour
 	public virtual IEnumerator DimLights(int amt)
 	{
 		bool goingDown = false;
-		if (!(amt >= ((Light)((Light)Sun.GetComponent(typeof(Light)))).intensity))
+		if (!(amt >= ((Light)Sun.GetComponent(typeof(Light))).intensity))
 		{
 			goingDown = true;
 		}
 		if (goingDown)
 		{
 			// Using <= means it keeps going until the intensity falls below amt.
-			while (amt <= ((Light)((Light)Sun.GetComponent(typeof(Light)))).intensity)
+			while (amt <= ((Light)Sun.GetComponent(typeof(Light))).intensity)
 			{
-				((Light)((Light)Sun.GetComponent(typeof(Light)))).intensity = ((Light)((Light)Sun.GetComponent(typeof(Light)))).intensity - Time.deltaTime;
-				yield return (object)null;
+				((Light)Sun.GetComponent(typeof(Light))).intensity = ((Light)Sun.GetComponent(typeof(Light))).intensity - Time.deltaTime;
+				yield return null;
 			}
 		}
 		else
 		{
-			while (amt > ((Light)((Light)Sun.GetComponent(typeof(Light)))).intensity)
+			while (amt > ((Light)Sun.GetComponent(typeof(Light))).intensity)
 			{
-				((Light)((Light)Sun.GetComponent(typeof(Light)))).intensity = ((Light)((Light)Sun.GetComponent(typeof(Light)))).intensity + Time.deltaTime;
-				yield return (object)null;
+				((Light)Sun.GetComponent(typeof(Light))).intensity = ((Light)Sun.GetComponent(typeof(Light))).intensity + Time.deltaTime;
+				yield return null;
 			}
 		}
 	}
@@ -72,16 +72,16 @@ public class Bed : MonoBehaviour
 	/// </summary>
 	public virtual IEnumerator Sleep()
 	{
-		((Controls)((Controls)player.GetComponent(typeof(Controls)))).SaveControls.SaveGame();
-		((Controls)((Controls)player.GetComponent(typeof(Controls)))).health = ((Controls)((Controls)player.GetComponent(typeof(Controls)))).healthMax;
-		((Controls)((Controls)player.GetComponent(typeof(Controls)))).mana = ((Controls)((Controls)player.GetComponent(typeof(Controls)))).manaMax;
-		((Controls)((Controls)player.GetComponent(typeof(Controls)))).stat_stamina_current = ((Controls)((Controls)player.GetComponent(typeof(Controls)))).stat_stamina;
-		((Controls)((Controls)player.GetComponent(typeof(Controls)))).skill_Sleeping = ((Controls)((Controls)player.GetComponent(typeof(Controls)))).skill_Sleeping + 0.4f / Mathf.Max(1, ((Controls)((Controls)player.GetComponent(typeof(Controls)))).skill_Sleeping);
+		((Controls)player.GetComponent(typeof(Controls))).SaveControls.SaveGame();
+		((Controls)player.GetComponent(typeof(Controls))).health = ((Controls)player.GetComponent(typeof(Controls))).healthMax;
+		((Controls)player.GetComponent(typeof(Controls))).mana = ((Controls)player.GetComponent(typeof(Controls))).manaMax;
+		((Controls)player.GetComponent(typeof(Controls))).stat_stamina_current = ((Controls)player.GetComponent(typeof(Controls))).stat_stamina;
+		((Controls)player.GetComponent(typeof(Controls))).skill_Sleeping = ((Controls)player.GetComponent(typeof(Controls))).skill_Sleeping + 0.4f / Mathf.Max(1, ((Controls)player.GetComponent(typeof(Controls))).skill_Sleeping);
 		// The window closes only after the fade to dark finishes; after that the light comes back
 		// to 1.
-		yield return (object)StartCoroutine(DimLights(0));
+		yield return StartCoroutine(DimLights(0));
 		bActive = false;
-		yield return (object)StartCoroutine(DimLights(1));
+		yield return StartCoroutine(DimLights(1));
 	}
 
 	public virtual void DoBedWindow(int windowID)
@@ -91,7 +91,7 @@ public class Bed : MonoBehaviour
 			// Pressing this again while a sleep is running starts another coroutine.
 			StartCoroutine(Sleep());
 		}
-		GUI.DrawTexture(new Rect(windowRect.width / 2 - 128, 16f, 256f, 256f), (Texture)(object)BedTexture);
+		GUI.DrawTexture(new Rect(windowRect.width / 2 - 128, 16f, 256f, 256f), BedTexture);
 		if (GUI.Button(new Rect(16f, windowRect.height - 48f, 96f, 32f), "Close"))
 		{
 			bActive = false;
@@ -105,14 +105,14 @@ public class Bed : MonoBehaviour
 	public virtual void OnTriggerStay(Collider other)
 	{
 		// Needs both the Player tag and the name AvatarContainer.
-		if (((Component)other).tag == "Player" && ((UnityEngine.Object)other).name == "AvatarContainer")
+		if (other.tag == "Player" && other.name == "AvatarContainer")
 		{
 			// Input is ignored while the game is paused, but the prompt is still sent.
-			if (Input.GetButton("Activate") && !((Controls)((Controls)player.GetComponent(typeof(Controls)))).bPausedGame)
+			if (Input.GetButton("Activate") && !((Controls)player.GetComponent(typeof(Controls))).bPausedGame)
 			{
 				bActive = true;
 			}
-			((Component)other).SendMessage("Notify_ActivateButton", (object)"Press 'E' to use bed.");
+			other.SendMessage("Notify_ActivateButton", "Press 'E' to use bed.");
 		}
 	}
 
@@ -120,9 +120,9 @@ public class Bed : MonoBehaviour
 	{
 		// Any collider leaving the trigger closes the window, not just the player.
 		bActive = false;
-		if ((bool)(Controls)((Controls)((Component)other).GetComponent(typeof(Controls))))
+		if ((Controls)other.GetComponent(typeof(Controls)))
 		{
-			((Component)other).SendMessage("Notify_ActivateButton", (object)string.Empty);
+			other.SendMessage("Notify_ActivateButton", string.Empty);
 		}
 	}
 }

@@ -52,11 +52,11 @@ public class Vendor : MonoBehaviour
 	public virtual void DrawVendorStock()
 	{
 		Controls controls = (Controls)player.GetComponent(typeof(Controls));
-		GUI.DrawTexture(new Rect((float)24, (float)24, (float)128, (float)128), (Texture)MyPortrait);
-		GUI.Label(new Rect((float)160, (float)16, (float)256, (float)256), RuntimeServices.op_Addition(RuntimeServices.op_Addition(myName, " the "), myMerchantType));
-		GUI.Label(new Rect((float)160, (float)32, (float)512, (float)128), myGreeting, GUI.skin.customStyles[0]);
-		GUI.Label(new Rect((float)160, (float)128, (float)256, (float)256), RuntimeServices.op_Addition((object)VendorGold, "GP"));
-		VendorInventoryScrollPosition = GUI.BeginScrollView(new Rect((float)16, (float)160, (float)(Screen.width / 2 - 128), (float)(Screen.height - 256)), VendorInventoryScrollPosition, new Rect((float)16, (float)16, (float)368, (float)(Stock.Length * 80 + 16)));
+		GUI.DrawTexture(new Rect(24, 24, 128, 128), MyPortrait);
+		GUI.Label(new Rect(160, 16, 256, 256), RuntimeServices.op_Addition(RuntimeServices.op_Addition(myName, " the "), myMerchantType));
+		GUI.Label(new Rect(160, 32, 512, 128), myGreeting, GUI.skin.customStyles[0]);
+		GUI.Label(new Rect(160, 128, 256, 256), RuntimeServices.op_Addition(VendorGold, "GP"));
+		VendorInventoryScrollPosition = GUI.BeginScrollView(new Rect(16, 160, Screen.width / 2 - 128, Screen.height - 256), VendorInventoryScrollPosition, new Rect(16, 16, 368, Stock.Length * 80 + 16));
 		GUI.skin.box.wordWrap = true;
 
 		// Column count leaves one 64 pixel cell of margin inside the half-screen scroll view.
@@ -72,7 +72,7 @@ public class Vendor : MonoBehaviour
 			{
 				Item item = (Item)stock[i].GetComponent(typeof(Item));
 				string tooltip = item.itemName + "\n" + "x" + item.Amount + "\n\n " + item.ArmorAmount + " AR\n " + item.Attack + " ATK\n " + item.bowAttack + " BOW\n " + item.stat_attackSpeed + " SPD\n " + item.stat_bowSpeed + " BOW SPD\n " + item.stat_attackSpeed_inc + " ATK SPD INC\n " + item.stat_bowSpeed_inc + " BOW SPD INC\n " + item.stat_intelligence + " INT\n " + item.stat_spirituality + " SPI\n " + item.stat_charisma + " CHA\n " + item.stat_wisdom + " WIS\n " + item.stat_dexterity + " DEX\n " + item.stat_stamina + " STA\n " + item.GoldValue + "G\n" + item.itemDescription + "\n\n\n";
-				if (GUI.Button(new Rect((float)(16 + 64 * column), (float)(row * 64 + 16), (float)64, (float)64), new GUIContent(string.Empty, tooltip)))
+				if (GUI.Button(new Rect(16 + 64 * column, row * 64 + 16, 64, 64), new GUIContent(string.Empty, tooltip)))
 				{
 					// Bartering lowers the price by skill/200 of the value, e.g. value 100 with
 					// skill 50 gives 100 - 0.25 * 100 = 75.
@@ -81,10 +81,10 @@ public class Vendor : MonoBehaviour
 					{
 						// The bought item is a new instance, so the stock entry stays available
 						// for later buys.
-						itemInstance = (GameObject)Object.Instantiate((Object)stock[i]);
+						itemInstance = (GameObject)Object.Instantiate(stock[i]);
 						// Gold and coins are ints, so a fractional price is truncated when stored.
 						VendorGold = (int)(VendorGold + price);
-						myGreeting = RuntimeServices.op_Addition(RuntimeServices.op_Addition("I can go as low as ", (object)price), "...");
+						myGreeting = RuntimeServices.op_Addition(RuntimeServices.op_Addition("I can go as low as ", price), "...");
 						// Each purchase raises bartering by a thousandth of the price paid, so a
 						// 75 coin buy adds 0.075.
 						controls.skill_bartering = controls.skill_bartering + 0.001f * price;
@@ -94,7 +94,7 @@ public class Vendor : MonoBehaviour
 						player.audio.Play();
 					}
 				}
-				GUI.DrawTexture(new Rect((float)(16 + 64 * column), (float)(row * 64 + 16), (float)64, (float)64), item.Icon);
+				GUI.DrawTexture(new Rect(16 + 64 * column, row * 64 + 16, 64, 64), item.Icon);
 				column++;
 				if (column >= columns)
 				{
@@ -105,10 +105,10 @@ public class Vendor : MonoBehaviour
 		}
 		GUI.EndScrollView();
 
-		GUI.DrawTexture(new Rect((float)(Screen.width - 184), (float)24, (float)128, (float)128), (Texture)controls.PlayerPortrait);
-		GUI.Label(new Rect((float)(Screen.width - 256), (float)16, (float)256, (float)256), controls.playerName);
-		GUI.Label(new Rect((float)(Screen.width - 256), (float)32, (float)256, (float)256), RuntimeServices.op_Addition((object)controls.coins, "GP"));
-		InventoryScrollPosition = GUI.BeginScrollView(new Rect((float)(Screen.width / 2 + 64), (float)160, (float)(Screen.width / 2 - 128), (float)(Screen.height - 256)), InventoryScrollPosition, new Rect((float)16, (float)16, (float)368, (float)(controls.Inventory.Length * 80 + 16)));
+		GUI.DrawTexture(new Rect(Screen.width - 184, 24, 128, 128), controls.PlayerPortrait);
+		GUI.Label(new Rect(Screen.width - 256, 16, 256, 256), controls.playerName);
+		GUI.Label(new Rect(Screen.width - 256, 32, 256, 256), RuntimeServices.op_Addition(controls.coins, "GP"));
+		InventoryScrollPosition = GUI.BeginScrollView(new Rect(Screen.width / 2 + 64, 160, Screen.width / 2 - 128, Screen.height - 256), InventoryScrollPosition, new Rect(16, 16, 368, controls.Inventory.Length * 80 + 16));
 
 		int inventoryColumns = (Screen.width / 2 - 128) / 64 - 1;
 		int inventoryRow = 0;
@@ -122,7 +122,7 @@ public class Vendor : MonoBehaviour
 				string tooltip = item.itemName + "\n" + "x" + item.Amount + "\n\n " + item.ArmorAmount + " AR\n " + item.Attack + " ATK\n " + item.bowAttack + " BOW\n " + item.stat_attackSpeed + " SPD\n " + item.stat_bowSpeed + " BOW SPD\n " + item.stat_attackSpeed_inc + " ATK SPD INC\n " + item.stat_bowSpeed_inc + " BOW SPD INC\n " + item.stat_intelligence + " INT\n " + item.stat_spirituality + " SPI\n " + item.stat_charisma + " CHA\n " + item.stat_wisdom + " WIS\n " + item.stat_dexterity + " DEX\n " + item.stat_stamina + " STA\n " + item.GoldValue + "G\n" + item.itemDescription + "\n\n\n";
 				// A slot can be sold only if it is stackable and holds at least one full stack, or
 				// at least one unit when the stack size is 1.
-				if (GUI.Button(new Rect((float)(16 + 64 * inventoryColumn), (float)(inventoryRow * 64 + 16), (float)64, (float)64), new GUIContent(string.Empty, tooltip)) && item.bStackable && ((item.Amount >= item.StackAmount && item.StackAmount > 1) || (item.Amount > 0 && item.StackAmount == 1)))
+				if (GUI.Button(new Rect(16 + 64 * inventoryColumn, inventoryRow * 64 + 16, 64, 64), new GUIContent(string.Empty, tooltip)) && item.bStackable && ((item.Amount >= item.StackAmount && item.StackAmount > 1) || (item.Amount > 0 && item.StackAmount == 1)))
 				{
 					// The offer is half of the full value plus a random bonus of up to skill/400 of
 					// it, e.g. value 100 with skill 40 offers between 50 and 55.
@@ -137,7 +137,7 @@ public class Vendor : MonoBehaviour
 							controls.Inventory[i] = null;
 						}
 						VendorGold = (int)(VendorGold - offer);
-						myGreeting = RuntimeServices.op_Addition(RuntimeServices.op_Addition("I can give you as much as ", (object)offer), "...");
+						myGreeting = RuntimeServices.op_Addition(RuntimeServices.op_Addition("I can give you as much as ", offer), "...");
 						controls.coins = (int)(controls.coins + offer);
 						player.audio.clip = controls.soundFX_Menu_Negative;
 						player.audio.Play();
@@ -151,9 +151,9 @@ public class Vendor : MonoBehaviour
 				// checked again before drawing.
 				if (inventory[i] != null)
 				{
-					GUI.DrawTexture(new Rect((float)(16 + 64 * inventoryColumn), (float)(inventoryRow * 64 + 16), (float)64, (float)64), item.Icon);
-					GUI.Label(new Rect((float)(16 + 64 * inventoryColumn), (float)(inventoryRow * 64 + 16), (float)64, (float)64), RuntimeServices.op_Addition((object)item.GoldValue, "G"));
-					GUI.Label(new Rect((float)(16 + 64 * inventoryColumn), (float)(inventoryRow * 64 + 64), (float)64, (float)64), RuntimeServices.op_Addition("x", (object)item.Amount));
+					GUI.DrawTexture(new Rect(16 + 64 * inventoryColumn, inventoryRow * 64 + 16, 64, 64), item.Icon);
+					GUI.Label(new Rect(16 + 64 * inventoryColumn, inventoryRow * 64 + 16, 64, 64), RuntimeServices.op_Addition(item.GoldValue, "G"));
+					GUI.Label(new Rect(16 + 64 * inventoryColumn, inventoryRow * 64 + 64, 64, 64), RuntimeServices.op_Addition("x", item.Amount));
 				}
 			}
 			// Empty inventory slots still take a grid cell, so each item keeps its position by
@@ -167,7 +167,7 @@ public class Vendor : MonoBehaviour
 		}
 		GUI.EndScrollView();
 
-		if (GUI.Button(new Rect((float)16, (float)(Screen.height - 96), (float)96, (float)32), "Close"))
+		if (GUI.Button(new Rect(16, Screen.height - 96, 96, 32), "Close"))
 		{
 			player.audio.clip = controls.soundFX_Menu_Negative;
 			player.audio.Play();
@@ -191,8 +191,8 @@ public class Vendor : MonoBehaviour
 			{
 				tooltipY = Screen.height - 512;
 			}
-			GUI.Box(new Rect(tooltipX, tooltipY, (float)256, (float)512), string.Empty);
-			GUI.Label(new Rect(tooltipX + 16, tooltipY + 16, (float)224, (float)464), GUI.tooltip);
+			GUI.Box(new Rect(tooltipX, tooltipY, 256, 512), string.Empty);
+			GUI.Label(new Rect(tooltipX + 16, tooltipY + 16, 224, 464), GUI.tooltip);
 		}
 	}
 
@@ -211,25 +211,25 @@ public class Vendor : MonoBehaviour
 	public virtual void Start()
 	{
 		// The stock window fills the screen as it was sized at start.
-		VendorStockRect = new Rect((float)0, (float)0, (float)Screen.width, (float)Screen.height);
-		PlayerInventoryRect = new Rect((float)478, (float)16, (float)464, (float)512);
+		VendorStockRect = new Rect(0, 0, Screen.width, Screen.height);
+		PlayerInventoryRect = new Rect(478, 16, 464, 512);
 		if (bHasEverything)
 		{
 			// Every asset under the Items resources folder is appended, then any from StockFolder,
 			// so items in both appear twice.
 			object[] items = Resources.LoadAll("Items");
-			for (int num = default(int); num < items.Length; num++)
+			for (int i = 0; i < items.Length; i++)
 			{
 				// Stock grows one element per asset, each append making a new array.
-				Stock = (GameObject[])RuntimeServices.AddArrays(typeof(GameObject), (Array)Stock, (Array)new GameObject[1] { items[num] as GameObject });
+				Stock = (GameObject[])RuntimeServices.AddArrays(typeof(GameObject), Stock, new GameObject[1] { items[i] as GameObject });
 			}
 		}
 		if (!string.IsNullOrEmpty(StockFolder))
 		{
 			object[] folderItems = Resources.LoadAll(StockFolder);
-			for (int num2 = default(int); num2 < folderItems.Length; num2++)
+			for (int i = 0; i < folderItems.Length; i++)
 			{
-				Stock = (GameObject[])RuntimeServices.AddArrays(typeof(GameObject), (Array)Stock, (Array)new GameObject[1] { folderItems[num2] as GameObject });
+				Stock = (GameObject[])RuntimeServices.AddArrays(typeof(GameObject), Stock, new GameObject[1] { folderItems[i] as GameObject });
 			}
 		}
 	}
@@ -242,39 +242,39 @@ public class Vendor : MonoBehaviour
 	public virtual void OnTriggerEnter(Collider other)
 	{
 		// Opening on entry needs the button to go down in the very frame the trigger is entered.
-		if (((Component)other).tag == "Player" && ((Object)other).name == "AvatarContainer" && Input.GetButtonDown("Activate"))
+		if (other.tag == "Player" && other.name == "AvatarContainer" && Input.GetButtonDown("Activate"))
 		{
-			player = ((Component)other).gameObject;
+			player = other.gameObject;
 			bActivated = true;
 		}
 	}
 
 	public virtual void OnTriggerStay(Collider other)
 	{
-		if (((Component)other).tag == "Player")
+		if (other.tag == "Player")
 		{
 			// Holding the button while inside the trigger also opens the shop, which covers
 			// presses after entry.
-			if (((Object)other).name == "AvatarContainer" && Input.GetButton("Activate"))
+			if (other.name == "AvatarContainer" && Input.GetButton("Activate"))
 			{
-				player = ((Component)other).gameObject;
+				player = other.gameObject;
 				bActivated = true;
 			}
-			((Component)other).SendMessage("Notify_ActivateButton", (object)RuntimeServices.op_Addition("Press 'E' to TALK to ", myName));
+			other.SendMessage("Notify_ActivateButton", RuntimeServices.op_Addition("Press 'E' to TALK to ", myName));
 		}
 	}
 
 	public virtual void OnTriggerExit(Collider other)
 	{
-		if (((Component)other).tag == "Player")
+		if (other.tag == "Player")
 		{
-			if (((Object)other).name == "AvatarContainer")
+			if (other.name == "AvatarContainer")
 			{
 				// Leaving the trigger closes the shop without clearing the paused flag, which only
 				// the Close button resets.
 				bActivated = false;
 			}
-			((Component)other).SendMessage("Notify_ActivateButton", (object)string.Empty);
+			other.SendMessage("Notify_ActivateButton", string.Empty);
 		}
 	}
 

@@ -19,23 +19,22 @@ public class VendorSpells : Vendor
 		VendorInventoryScrollPosition = GUI.BeginScrollView(new Rect(16, 160, (Screen.width/2)-128, Screen.height-256), VendorInventoryScrollPosition, new Rect(16,16,368,(Stock.Length * 80) + 16));
 							GUI.skin.box.wordWrap = true;
 						
-			int InventoryItemNo = 1;
 						// One cell fewer than fits in half the screen width minus 128, at 64
 						// pixels each; e.g. a 1280 wide screen gives 512/64 - 1 = 7 cells per row.
 						int CellsPerRow = (((Screen.width/2)-128) / 64) - 1;
 						
 			int rowNo = 0;
-			int itemNo = 0;
+			int column = 0;
 						
-			int PriceToDisplay;
+			int price;
 			foreach (GameObject thisStockItem in Stock)
 			{		
 				if (thisStockItem)
 				{
 					// The price is read once before the button so the affordability check and the
 					// charge use the same value.
-					PriceToDisplay = ((Spell)thisStockItem.GetComponent(typeof(Spell))).GoldValue;			
-					if (GUI.Button(new Rect(16 + (64 * itemNo), (rowNo*64) +16, 64, 64), new GUIContent("", ("\n" +((Spell)thisStockItem.GetComponent(typeof(Spell))).SpellName +"\n\n"+      
+					price = ((Spell)thisStockItem.GetComponent(typeof(Spell))).GoldValue;			
+					if (GUI.Button(new Rect(16 + (64 * column), (rowNo*64) +16, 64, 64), new GUIContent("", ("\n" +((Spell)thisStockItem.GetComponent(typeof(Spell))).SpellName +"\n\n"+      
 					                        	 "Magik School: " + ((Spell)thisStockItem.GetComponent(typeof(Spell))).MagicType + "\n" +     
 					                        	 ((Spell)thisStockItem.GetComponent(typeof(Spell))).ManaCost + " Mana to cast\n" +
 					                        	 ((Spell)thisStockItem.GetComponent(typeof(Spell))).Damage + " Damage\n" +
@@ -59,16 +58,16 @@ public class VendorSpells : Vendor
 					{
 						// Gold is checked before a spell copy is instantiated, so a failed
 						// purchase spawns nothing.
-						if (((Controls)player.GetComponent(typeof(Controls))).coins >= PriceToDisplay)
+						if (((Controls)player.GetComponent(typeof(Controls))).coins >= price)
 						{
 							itemInstance = (GameObject)Instantiate(thisStockItem);			
 							// Gold changes hands only when SpellAdd accepts the instance; a false
 							// return leaves both purses untouched.
 							if (((Controls)player.GetComponent(typeof(Controls))).SpellAdd(itemInstance))
 							{
-								VendorGold = VendorGold + PriceToDisplay;
+								VendorGold = VendorGold + price;
 								myGreeting = ("Thank you for your patronage.");
-								((Controls)player.GetComponent(typeof(Controls))).coins = ((Controls)player.GetComponent(typeof(Controls))).coins - PriceToDisplay;
+								((Controls)player.GetComponent(typeof(Controls))).coins = ((Controls)player.GetComponent(typeof(Controls))).coins - price;
 								player.audio.clip = ((Controls)player.GetComponent(typeof(Controls))).soundFX_Menu_Negative;
 								player.audio.Play();
 							}
@@ -87,17 +86,16 @@ public class VendorSpells : Vendor
 										
 					// The icon is drawn after the button so it shows on top of the empty button
 					// face.
-					GUI.DrawTexture(new Rect(16 + (64 * itemNo), (rowNo*64) +16, 64, 64), ((Spell)thisStockItem.GetComponent(typeof(Spell))).Icon);
+					GUI.DrawTexture(new Rect(16 + (64 * column), (rowNo*64) +16, 64, 64), ((Spell)thisStockItem.GetComponent(typeof(Spell))).Icon);
 
 					
 					// NEXT COLUMNS/ROW/ITEM
-					InventoryItemNo = InventoryItemNo + 1;
-					itemNo = itemNo + 1;
+					column = column + 1;
 					// Wraps to the next row once the column index reaches CellsPerRow, keeping
-					// itemNo in 0..CellsPerRow-1.
-					if (itemNo >= CellsPerRow)
+					// column in 0..CellsPerRow-1.
+					if (column >= CellsPerRow)
 					{
-						itemNo = 0;
+						column = 0;
 						rowNo = rowNo + 1;
 					}
 					

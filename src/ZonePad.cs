@@ -89,7 +89,7 @@ public class ZonePad : MonoBehaviour
 	public virtual IEnumerator LerpAmbientLightColor(Color col1, Color col2, int rate)
 	{
 		float t = 0;
-		Color sunOldIntensity = ((Light)Sun.GetComponent(typeof(Light))).color;
+		Color sunOldColor = ((Light)Sun.GetComponent(typeof(Light))).color;
 		while( t < 1)
 		{
 			// rate scales speed: at rate 2 the fade takes about half a second; t may overshoot 1
@@ -122,7 +122,7 @@ public class ZonePad : MonoBehaviour
 		GUI.skin = mySkin;	
 		if ((bLockPickWindow) && (bLocked))
 		{
-			windowRect = GUI.Window(0, windowRect, (GUI.WindowFunction) DoLockPickWindow, containerName);		
+			windowRect = GUI.Window(0, windowRect, DoLockPickWindow, containerName);		
 		}
 	}
 
