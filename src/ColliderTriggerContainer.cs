@@ -48,47 +48,43 @@ public class ColliderTriggerContainer : MonoBehaviour
 		}
 
 		// tier specific stuff, ugh
-		UnityEngine.Object[] AItem1 = Resources.LoadAll("Items/Armor/Tier " + Tier, typeof(object));
-		for(int X=0; X<AItem1.Length; X++)
-			Inventory = Inventory.Concat(new GameObject[]{AItem1[X] as GameObject}).ToArray();
-		UnityEngine.Object[] AItem2 = Resources.LoadAll("Items/Weapons/Tier " + Tier, typeof(object));
-		for(int Y=0; Y<AItem2.Length; Y++)
-			Inventory = Inventory.Concat(new GameObject[]{AItem2[Y] as GameObject}).ToArray();
-		UnityEngine.Object[] AItem3 = Resources.LoadAll("Items/Potions/Tier " + Tier, typeof(object));
-		for(int Z=0; Z<AItem3.Length; Z++)
-			Inventory = Inventory.Concat(new GameObject[]{AItem3[Z] as GameObject}).ToArray();
-		UnityEngine.Object[] AItem4 = Resources.LoadAll("Items/Ammunition/Tier " + Tier, typeof(object));
-		for(int AA=0; AA<AItem4.Length; AA++)
-			Inventory = Inventory.Concat(new GameObject[]{AItem4[AA] as GameObject}).ToArray();
+		UnityEngine.Object[] armorItems = Resources.LoadAll("Items/Armor/Tier " + Tier, typeof(object));
+		for(int i=0; i<armorItems.Length; i++)
+			Inventory = Inventory.Concat(new GameObject[]{armorItems[i] as GameObject}).ToArray();
+		UnityEngine.Object[] weaponItems = Resources.LoadAll("Items/Weapons/Tier " + Tier, typeof(object));
+		for(int i=0; i<weaponItems.Length; i++)
+			Inventory = Inventory.Concat(new GameObject[]{weaponItems[i] as GameObject}).ToArray();
+		UnityEngine.Object[] potionItems = Resources.LoadAll("Items/Potions/Tier " + Tier, typeof(object));
+		for(int i=0; i<potionItems.Length; i++)
+			Inventory = Inventory.Concat(new GameObject[]{potionItems[i] as GameObject}).ToArray();
+		UnityEngine.Object[] ammunitionItems = Resources.LoadAll("Items/Ammunition/Tier " + Tier, typeof(object));
+		for(int i=0; i<ammunitionItems.Length; i++)
+			Inventory = Inventory.Concat(new GameObject[]{ammunitionItems[i] as GameObject}).ToArray();
 
 		// The per-item roll runs after all four tier folders are appended, so hand-placed
 		// Inventory entries are also subject to it when bRandomLoot is set.
 		for(int I=0; I<Inventory.Length; I++) // 97% chance of no loot for each item
 				if(bRandomLoot)
 				{
-					float R = UnityEngine.Random.value;
 					// Only draws of 0.97 or above keep an item, so with 40 tiered items about one
 					// survives on average.
-					if(R < 0.97f)
+					if(UnityEngine.Random.value < 0.97f)
 						Inventory[I] = null;
 				}
 
-		int RareLootAmt = 1;
 		for(int J=0; J<RareInventory.Length; J++) // 10% chance for each rare item
 				if(bRandomLoot)
 				{
-					float Rare = UnityEngine.Random.value;
 					// Random.value lies in [0,1], so a value under 0.9 drops the item. For
 					// example, 0.95 keeps it. That gives each rare entry roughly a 10% chance of
 					// surviving.
-					if(Rare < 0.9f)
+					if(UnityEngine.Random.value < 0.9f)
 						RareInventory[J] = null;
 					else
 					{
 						// Each rare item that survives is appended to Inventory, after the tiered
 						// items.
 						Inventory = Inventory.Concat(new GameObject[]{RareInventory[J]}).ToArray();
-						RareLootAmt++;
 					}
 				}
 	}
@@ -210,13 +206,13 @@ public class ColliderTriggerContainer : MonoBehaviour
 		GUI.skin.box.wordWrap = true;
 		// This is the number of 64-pixel columns that fit in the scroll view minus one. For
 		// example, a 1280-wide screen gives (640-128)/64-1 = 7.
-		int MaxPane = (int)(Screen.width/2 - 128)/64 - 1;
+		int columns = (Screen.width/2 - 128)/64 - 1;
 		int row=0;
 		int col=0;
 		// Empty slots do not advance col, so the remaining items pack together with no gaps.
-		for(int Removed=0; Removed<Inventory.Length; Removed++)
+		for(int i=0; i<Inventory.Length; i++)
 		{
-			GameObject go = Inventory[Removed];
+			GameObject go = Inventory[i];
 			if(go)
 			{
 				if(GUI.Button(new Rect(16 + 64 * col, (row*64 + 16), 64, 64), new GUIContent(string.Empty, (go.GetComponent(typeof(Item)) as Item).itemName + "\n" + "x" + (go.GetComponent(typeof(Item)) as Item).Amount 
@@ -241,7 +237,7 @@ public class ColliderTriggerContainer : MonoBehaviour
 					audio.Play();
 					// Clearing go stops the icon being drawn for the slot that was just taken,
 					// within the same frame.
-					Inventory[Removed] = null;
+					Inventory[i] = null;
 					go = null;
 				}
 				if(go)
@@ -250,7 +246,7 @@ public class ColliderTriggerContainer : MonoBehaviour
 					GUI.Label(new Rect(16 + 64 * col, (row*64 + 16), 64, 64), "x" + (go.GetComponent(typeof(Item)) as Item).Amount);
 				}
 				col++;
-				if(col >= MaxPane)
+				if(col >= columns)
 				{
 					col = 0; row++;
 				}
@@ -276,7 +272,7 @@ public class ColliderTriggerContainer : MonoBehaviour
 		// the first frame every slot is already null, so repeats add nothing.
 		if(Input.GetButton("Fire2") || Input.GetKey("r") || GUI.Button(new Rect(128, Screen.height-80, 128, 32), "Take All ('R')"))
 		{
-			int EmptyRemoval = 0;
+			int takenCount = 0;
 			for(int I=0; I<Inventory.Length; I++)
 			{
 				GameObject go = Inventory[I];
@@ -286,12 +282,12 @@ public class ColliderTriggerContainer : MonoBehaviour
 					(player.GetComponent(typeof(Controls)) as Controls).InventoryAdd(itemInstance);
 					audio.clip = (go.GetComponent(typeof(Item)) as Item).PickupSound;
 					audio.Play();
-					// EmptyRemoval counts taken items and nulls that low slot as well as slot I.
+					// takenCount counts taken items and nulls that low slot as well as slot I.
 					// Since every earlier slot has already been visited and cleared, this leaves
 					// the whole array empty after the loop.
-					Inventory[EmptyRemoval] = null;
+					Inventory[takenCount] = null;
 					Inventory[I] = null;
-					EmptyRemoval++;
+					takenCount++;
 				}
 			}
 			
@@ -309,16 +305,16 @@ public class ColliderTriggerContainer : MonoBehaviour
 		// tooltip overlay
 		if(!string.IsNullOrEmpty(GUI.tooltip)) 
 		{
-			float TooX = Input.mousePosition.x + 48;
+			float tooltipX = Input.mousePosition.x + 48;
 			// Mouse y counts up from the bottom of the screen while GUI y counts down from the
 			// top, so it is flipped here.
-			float TooY = Screen.height - Input.mousePosition.y;
+			float tooltipY = Screen.height - Input.mousePosition.y;
 			// The tooltip box is kept fully on screen by clamping its 256-pixel box against the
 			// right and bottom edges.
-			if (TooX + 256 > Screen.width) TooX = Screen.width - 256;
-			if (TooY + 256 > Screen.height) TooY = Screen.height - 256;
-			GUI.Box(new Rect(TooX,TooY,256,256), string.Empty);
-			GUI.Label(new Rect(TooX, TooY, 224, 224), GUI.tooltip);
+			if (tooltipX + 256 > Screen.width) tooltipX = Screen.width - 256;
+			if (tooltipY + 256 > Screen.height) tooltipY = Screen.height - 256;
+			GUI.Box(new Rect(tooltipX,tooltipY,256,256), string.Empty);
+			GUI.Label(new Rect(tooltipX, tooltipY, 224, 224), GUI.tooltip);
 		}
 	}
 
@@ -334,13 +330,13 @@ public class ColliderTriggerContainer : MonoBehaviour
 
 		if(GUI.Button(new Rect(16, 128, 256, 32), "Attempt to pick the lock"))
 		{
-			float R = UnityEngine.Random.value;
-			float S = (player.GetComponent(typeof(Controls)) as Controls).skill_lockpicking;
+			float rand = UnityEngine.Random.value;
+			float skill = (player.GetComponent(typeof(Controls)) as Controls).skill_lockpicking;
 			if((player.GetComponent(typeof(Controls)) as Controls).LockPicks <= 0)
 				{	StartCoroutine((player.GetComponent(typeof(Controls)) as Controls).CenterScreenMessage("You are out of lockpicks.")); return;	}
 			// Skill is scaled by 1/100 and added to the roll. With skill 20 the attempt succeeds
 			// whenever the roll is above 0.3, about 70% of the time.
-			if(R + S/100 > 0.5f) // succeeded, the lock opens and the skill improves
+			if(rand + skill/100 > 0.5f) // succeeded, the lock opens and the skill improves
 			{
 				bLocked = false;
 				(player.GetComponent(typeof(Controls)) as Controls).skill_lockpicking = (player.GetComponent(typeof(Controls)) as Controls).skill_lockpicking + (0.5f/Mathf.Max(1,(player.GetComponent(typeof(Controls)) as Controls).skill_lockpicking));
