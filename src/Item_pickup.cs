@@ -14,7 +14,7 @@ public class Item_pickup : MonoBehaviour
 	{
 		// The inventory copy is made once at Start, before any pickup, and is the object handed to
 		// InventoryAdd.
-		ItemInstance = (GameObject)GameObject.Instantiate(myItem.gameObject);
+		ItemInstance = (GameObject)GameObject.Instantiate(myItem);
 	}
 
 	public virtual void Update()
@@ -30,7 +30,7 @@ public class Item_pickup : MonoBehaviour
 			// cannot collect the item.
 			if(other.name == "AvatarContainer")
 			{
-				if((Controls)(other.GetComponent(typeof(Controls))))
+				if(other.GetComponent(typeof(Controls)))
 				{
 					StartCoroutine(((Controls)(other.GetComponent(typeof(Controls)))).DrawStatusUpdate("Picked up: " + ((Item)(myItem.GetComponent(typeof(Item)))).itemName));
 					((Controls)(other.GetComponent(typeof(Controls)))).InventoryAdd(ItemInstance);

@@ -53,10 +53,10 @@ public virtual  void SaveGame (){
 			PlayerPrefs.SetFloat("Spirituality",UnityScript.Lang.UnityBuiltins.parseFloat(GetComponent<Controls>().stat_spirituality));
 			
 			//Save Player Attributes
-			PlayerPrefs.SetFloat("PlayerHealth",UnityScript.Lang.UnityBuiltins.parseFloat(Mathf.RoundToInt((float)GetComponent<Controls>().healthMax)));
+			PlayerPrefs.SetFloat("PlayerHealth",UnityScript.Lang.UnityBuiltins.parseFloat(Mathf.RoundToInt(GetComponent<Controls>().healthMax)));
 			// The maximum values are saved, not the current ones, so a reload refills health and
 			// mana.
-			PlayerPrefs.SetFloat("PlayerMana",UnityScript.Lang.UnityBuiltins.parseFloat(Mathf.RoundToInt((float)GetComponent<Controls>().manaMax)));
+			PlayerPrefs.SetFloat("PlayerMana",UnityScript.Lang.UnityBuiltins.parseFloat(Mathf.RoundToInt(GetComponent<Controls>().manaMax)));
 			PlayerPrefs.SetFloat("StatPoints",UnityScript.Lang.UnityBuiltins.parseFloat(Mathf.RoundToInt(GetComponent<Controls>().StatPoints)));
 			
 			//Save Player Name
@@ -239,7 +239,7 @@ public virtual  void OnLevelWasLoaded (int level){//load the Player Header in th
 			// Hair is only shown when the head slot is empty, but its color is restored either
 			// way.
 			if(!GetComponent<Controls>().Inventory_Head)//only wear the hair when nothing is on the head
-			(GetComponent<Controls>().HairObject.GetComponent<Item>() as Item ).Equip();//equip it on the player
+			GetComponent<Controls>().HairObject.GetComponent<Item>().Equip();//equip it on the player
 			
 			GetComponent<Controls>().HairColor.a=PlayerPrefs.GetFloat("Hair_Alpha");
 			GetComponent<Controls>().HairColor.r=PlayerPrefs.GetFloat("Hair_Red");

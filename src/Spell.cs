@@ -89,12 +89,10 @@ public class Spell : MonoBehaviour
 			if (activeBuffClones != null)
 			{
 				int index = 0;
-				UnityEngine.Object[] array = activeBuffClones;
-				int count = array.Length;
-				while (index < count)
+				while (index < activeBuffClones.Length)
 				{
-					GameObject val = (GameObject)array[index];
-					if ((bool)val.transform.parent && val.transform.parent.tag == "Player" && (bool)(StatusEffect)val.GetComponent(typeof(StatusEffect)) && ((StatusEffect)val.GetComponent(typeof(StatusEffect))).statusName == ((StatusEffect)StatusEffect_buff.GetComponent(typeof(StatusEffect))).statusName)
+					GameObject sceneObject = (GameObject)activeBuffClones[index];
+					if (sceneObject.transform.parent && sceneObject.transform.parent.tag == "Player" && sceneObject.GetComponent(typeof(StatusEffect)) && ((StatusEffect)sceneObject.GetComponent(typeof(StatusEffect))).statusName == ((StatusEffect)StatusEffect_buff.GetComponent(typeof(StatusEffect))).statusName)
 					{
 						StartCoroutine_Auto(playaControls.CenterScreenMessage("Effect already active"));
 						yield break;
@@ -350,7 +348,7 @@ public class Spell : MonoBehaviour
 			// The heal effect follows the player because it is parented to it, and it is removed
 			// after 1.5 seconds.
 			GameObject healFx = (GameObject)UnityEngine.Object.Instantiate(FX_spellEffect, playa.transform.position, playa.transform.rotation);
-			healFx.transform.parent = playa.gameObject.transform;
+			healFx.transform.parent = playa.transform;
 			UnityEngine.Object.Destroy(healFx, 1.5f);
 		}
 		if (bCureSpell)

@@ -196,7 +196,7 @@ public class Spell_EnergyBeam : Spell {
 				// from an earlier cast.
 				Physics.Raycast(ray.origin, ray.direction, out hit, Mathf.Infinity, layerMask);
 				
-				GameObject bolt2 = null;
+				GameObject twinBolt = null;
 				Quaternion rot;
 				var i=0;
 				// Fires projectileAmount/2 - 1 mirrored pairs plus one centre bolt, using integer
@@ -217,34 +217,34 @@ public class Spell_EnergyBeam : Spell {
 					// Each step moves the side offset another quarter of transform.right, left for
 					// this bolt and right for its twin.
 					bolt.rigidbody.velocity = (bolt.transform.forward + ((-i)*bolt.transform.right/4))*projectileSpeed;
-					bolt2 = (GameObject)Instantiate(Projectile, playa.transform.position, playa.transform.rotation);
-					bolt2.transform.LookAt(hit.point);
-					rot = bolt2.transform.rotation;
+					twinBolt = (GameObject)Instantiate(Projectile, playa.transform.position, playa.transform.rotation);
+					twinBolt.transform.LookAt(hit.point);
+					rot = twinBolt.transform.rotation;
 					rot.x = 0;
-					bolt2.transform.rotation = rot;
-					rot = bolt2.transform.rotation;
+					twinBolt.transform.rotation = rot;
+					rot = twinBolt.transform.rotation;
 					rot.z = 0;
-					bolt2.transform.rotation = rot;
-					bolt2.rigidbody.velocity = (bolt2.transform.forward + (i*bolt2.transform.right/4))*projectileSpeed;
+					twinBolt.transform.rotation = rot;
+					twinBolt.rigidbody.velocity = (twinBolt.transform.forward + (i*twinBolt.transform.right/4))*projectileSpeed;
 					Destroy(bolt, ProjectileLifetime);
-					Destroy(bolt2, ProjectileLifetime);
+					Destroy(twinBolt, ProjectileLifetime);
 					i +=1;
 				}
-				GameObject bolt3;
-				bolt3 = (GameObject)(Instantiate(Projectile, playa.transform.position, playa.transform.rotation));
-				bolt3.transform.LookAt(hit.point);
-				rot = bolt3.transform.rotation;
+				GameObject centreBolt;
+				centreBolt = (GameObject)(Instantiate(Projectile, playa.transform.position, playa.transform.rotation));
+				centreBolt.transform.LookAt(hit.point);
+				rot = centreBolt.transform.rotation;
 				rot.x = 0;
-				bolt3.transform.rotation = rot;
-				rot = bolt3.transform.rotation;
+				centreBolt.transform.rotation = rot;
+				rot = centreBolt.transform.rotation;
 				rot.z = 0;
-				bolt3.transform.rotation = rot;
-			    bolt3.rigidbody.velocity = bolt3.transform.forward* projectileSpeed;
+				centreBolt.transform.rotation = rot;
+			    centreBolt.rigidbody.velocity = centreBolt.transform.forward* projectileSpeed;
 				
 				// Skill gain shrinks as skill rises. At skill 4 it adds 0.1, and below 1 it always
 				// adds the full 0.4.
 				playaControls.skill_destructionMagic += 0.4f/Mathf.Max(1,playaControls.skill_destructionMagic);
-			    Destroy(bolt3, ProjectileLifetime);
+			    Destroy(centreBolt, ProjectileLifetime);
 				
 				playaControls.bAttacking = true;
 				// Spawn the cast FX and parent it to my character

@@ -37,21 +37,20 @@ public class Spell_Explosion : Spell
 
             // Looked up again at cast time rather than relying on the reference cached in Start.
             Playa = GameObject.Find("AvatarContainer");
-            var expLoc = Playa.transform.position;
 
-            var exp = (GameObject)Instantiate(ExplosionObject, expLoc, ExplosionObject.transform.rotation);
-            if (exp != null)
+            var explosion = (GameObject)Instantiate(ExplosionObject, Playa.transform.position, ExplosionObject.transform.rotation);
+            if (explosion != null)
             {
                 // Scale goes from the prefab's size to five times it. At a rate of 20, t reaches 1
                 // after about 0.05 s of frame time, which is about three frames at 60 fps.
                 StartCoroutine(
-                    LerpExplosionScale(exp, exp.transform.localScale, exp.transform.localScale * 5, 20)
+                    LerpExplosionScale(explosion, explosion.transform.localScale, explosion.transform.localScale * 5, 20)
                 );
             }
 
             // Lifetime may end before the scale-up finishes, which is why LerpExplosionScale
             // checks for a destroyed object.
-            Destroy(exp, Lifetime);
+            Destroy(explosion, Lifetime);
 
             playaControls.bAttacking = true;
             // bAttacking stays true for the reduced cast delay, then is cleared here.
@@ -77,7 +76,7 @@ public class Spell_Explosion : Spell
     }
 
     public IEnumerator LerpExplosionScale(
-        GameObject @object,
+        GameObject explosion,
         Vector3 size1,
         Vector3 size2,
         int rate
@@ -87,7 +86,7 @@ public class Spell_Explosion : Spell
         while (t < 1.0)
         {
             // Stop once the explosion has been destroyed, so the loop never touches a dead object.
-            if (@object == null)
+            if (explosion == null)
             {
                 yield break;
             }
@@ -95,20 +94,19 @@ public class Spell_Explosion : Spell
             // Mathf.Lerp clamps t to 0..1, so overshooting on the last frame lands exactly on
             // size2.
             t += Time.deltaTime * rate;
-            @object.transform.localScale = new Vector3(
+            explosion.transform.localScale = new Vector3(
                 Mathf.Lerp(size1.x, size2.x, t),
-                @object.transform.localScale.y,
-                @object.transform.localScale.z
+                explosion.transform.localScale.y,
+                explosion.transform.localScale.z
             );
-            @object.transform.localScale = new Vector3(
-                @object.transform.localScale.x,
+            explosion.transform.localScale = new Vector3(
+                explosion.transform.localScale.x,
                 Mathf.Lerp(size1.y, size2.y, t),
-                @object.transform.localScale.z
+                explosion.transform.localScale.z
             );
-            var e = Mathf.Lerp(size1.z, size2.z, t);
-            var vector3 = @object.transform.localScale;
-            vector3.z = e;
-            @object.transform.localScale = vector3;
+            var scale = explosion.transform.localScale;
+            scale.z = Mathf.Lerp(size1.z, size2.z, t);
+            explosion.transform.localScale = scale;
 
             yield return null;
         }

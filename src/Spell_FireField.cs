@@ -17,7 +17,7 @@ public class Spell_FireField : Spell
     /// in CastSpell keeps it alive that long.
     /// </summary>
     public IEnumerator LerpFlameMovement(
-        GameObject @object,
+        GameObject flame,
         Vector3 pos1,
         Vector3 pos2,
         int rate
@@ -27,14 +27,14 @@ public class Spell_FireField : Spell
         while (t < 1.0)
         {
             t += Time.deltaTime * rate;
-            @object.transform.position = new Vector3(
+            flame.transform.position = new Vector3(
                 Mathf.Lerp(pos1.x, pos2.x, t),
-                @object.transform.position.y,
-                @object.transform.position.z
+                flame.transform.position.y,
+                flame.transform.position.z
             );
-            @object.transform.position = new Vector3(
-                @object.transform.position.x,
-                @object.transform.position.y,
+            flame.transform.position = new Vector3(
+                flame.transform.position.x,
+                flame.transform.position.y,
                 Mathf.Lerp(pos1.z, pos2.z, t)
             );
             yield return null;

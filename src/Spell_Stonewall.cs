@@ -42,7 +42,7 @@ public class Spell_Stonewall  : Spell {
 		
 
 		//clone spell game object and activate it
-		GameObject fieldClone = null;
+		GameObject wallClone = null;
 		
 		// position it in front of the player
 		if(playaControls.lastMoveKey == "right")
@@ -50,31 +50,31 @@ public class Spell_Stonewall  : Spell {
 			// The wall goes on the side of the last move key, 8 units out and offset 2 on the
 			// other axis. Left/right walls are turned 90 degrees so they run across the movement
 			// direction.
-			fieldClone = (GameObject)Instantiate(stoneWallObject,playa.transform.position+new Vector3(-8,0,-2),transform.rotation);
+			wallClone = (GameObject)Instantiate(stoneWallObject,playa.transform.position+new Vector3(-8,0,-2),transform.rotation);
 
-			fieldClone.transform.localEulerAngles = new Vector3(0,90,0);
+			wallClone.transform.localEulerAngles = new Vector3(0,90,0);
 		}
 		
 		if(playaControls.lastMoveKey == "left")
 		{		
-			fieldClone = (GameObject)Instantiate(stoneWallObject,playa.transform.position+new Vector3(8,0,-2),transform.rotation);
+			wallClone = (GameObject)Instantiate(stoneWallObject,playa.transform.position+new Vector3(8,0,-2),transform.rotation);
 
-			fieldClone.transform.localEulerAngles = new Vector3(0,90,0);
+			wallClone.transform.localEulerAngles = new Vector3(0,90,0);
 		}
 		
 		if(playaControls.lastMoveKey == "up")
 		{		
-			fieldClone = (GameObject)Instantiate(stoneWallObject,playa.transform.position+new Vector3(-2,0,-8),transform.rotation);
+			wallClone = (GameObject)Instantiate(stoneWallObject,playa.transform.position+new Vector3(-2,0,-8),transform.rotation);
 		}
 		
 		if(playaControls.lastMoveKey == "down")
 		{		
-			fieldClone = (GameObject)Instantiate(stoneWallObject,playa.transform.position +new Vector3(-2,0,8),transform.rotation);
+			wallClone = (GameObject)Instantiate(stoneWallObject,playa.transform.position +new Vector3(-2,0,8),transform.rotation);
 		}
 
 
 		// The wall lasts 15 seconds whatever the cast speed.
-		Destroy(fieldClone,15);
+		Destroy(wallClone,15);
 
 		//prevent the player from attacking normally while in spellcasting animation
 		playaControls.bAttacking = true;
