@@ -37,9 +37,9 @@ public class AttackCollider : MonoBehaviour
 	/// A single contact can reach DamageEvent through both the collision and the trigger entry
 	/// points.
 	/// </summary>
-	public virtual void OnCollisionEnter(Collision collider)
+	public virtual void OnCollisionEnter(Collision collision)
 	{
-		DamageEvent(collider.collider);
+		DamageEvent(collision.collider);
 	}
 
 	public virtual void OnTriggerStay(Collider other)
@@ -61,32 +61,32 @@ public class AttackCollider : MonoBehaviour
 	{
 		if (PlayerOwned)
 		{
-			if (((Component)other).tag == "Player" || ((Component)other).tag == "PlayerProjectile")
+			if (other.tag == "Player" || other.tag == "PlayerProjectile")
 			{
 				return;
 			}
-			if (((Component)other).tag == "Enemy")
+			if (other.tag == "Enemy")
 			{
 				if (bSpellAttackCollider)
 				{
 					// Spell damage is random × SpellDamage × intelligence × (1 + level/8). With
 					// spell 10, intelligence 5, level 16 and random 0.5, that gives 0.5·10·5·3 =
 					// 75.
-					if ((bool)(EnemyAI)((Component)other).GetComponent(typeof(EnemyAI)))
+					if ((EnemyAI)other.GetComponent(typeof(EnemyAI)))
 					{
-						((Component)other).SendMessageUpwards("ApplyDamage", (object)(int)(UnityEngine.Random.value * SpellDamage * ((Controls)((Controls)player.GetComponent(typeof(Controls)))).stat_intelligence * (1 + ((Controls)((Controls)player.GetComponent(typeof(Controls)))).level / 8)));
+						other.SendMessageUpwards("ApplyDamage", (int)(UnityEngine.Random.value * SpellDamage * ((Controls)player.GetComponent(typeof(Controls))).stat_intelligence * (1 + ((Controls)player.GetComponent(typeof(Controls))).level / 8)));
 					}
-					if ((bool)(Rigidbody)((Component)other).GetComponent(typeof(Rigidbody)))
+					if ((Rigidbody)other.GetComponent(typeof(Rigidbody)))
 					{
-						((Component)(Rigidbody)((Component)other).GetComponent(typeof(Rigidbody))).rigidbody.AddExplosionForce(10f * ((Controls)((Controls)player.GetComponent(typeof(Controls)))).stat_intelligence, transform.position, 50, 0, ForceMode.Force);
+						((Rigidbody)other.GetComponent(typeof(Rigidbody))).rigidbody.AddExplosionForce(10f * ((Controls)player.GetComponent(typeof(Controls))).stat_intelligence, transform.position, 50, 0, ForceMode.Force);
 					}
 				}
-				else if ((bool)(EnemyAI)((Component)other).GetComponent(typeof(EnemyAI)))
+				else if ((EnemyAI)other.GetComponent(typeof(EnemyAI)))
 				{
-					((Component)other).SendMessageUpwards("ApplyDamage", (object)(int)(((Controls)((Controls)player.GetComponent(typeof(Controls)))).stat_attackPower + ((Controls)((Controls)player.GetComponent(typeof(Controls)))).stat_strength * 2));
-					if ((bool)(Rigidbody)((Component)other).GetComponent(typeof(Rigidbody)))
+					other.SendMessageUpwards("ApplyDamage", (int)(((Controls)player.GetComponent(typeof(Controls))).stat_attackPower + ((Controls)player.GetComponent(typeof(Controls))).stat_strength * 2));
+					if ((Rigidbody)other.GetComponent(typeof(Rigidbody)))
 					{
-						((Component)(Rigidbody)((Component)other).GetComponent(typeof(Rigidbody))).rigidbody.AddExplosionForce(10f * ((Controls)((Controls)player.GetComponent(typeof(Controls)))).stat_attackPower, transform.position, 10f, 0, ForceMode.Force);
+						((Rigidbody)other.GetComponent(typeof(Rigidbody))).rigidbody.AddExplosionForce(10f * ((Controls)player.GetComponent(typeof(Controls))).stat_attackPower, transform.position, 10f, 0, ForceMode.Force);
 					}
 				}
 				// Status effects are parented to the target so they move with it and are destroyed
@@ -96,41 +96,41 @@ public class AttackCollider : MonoBehaviour
 				int count = statusEffects.Length;
 				while (i < count)
 				{
-					GameObject effect = (GameObject)UnityEngine.Object.Instantiate(statusEffects[i], ((Component)other).transform.position, ((Component)other).transform.rotation);
-					effect.transform.parent = ((Component)other).transform;
+					GameObject effect = (GameObject)UnityEngine.Object.Instantiate(statusEffects[i], other.transform.position, other.transform.rotation);
+					effect.transform.parent = other.transform;
 					i++;
 				}
 			}
 			// Damageable objects are handled apart from enemies; an enemy with EnemyAI that also
 			// has Damageable already took the hit above, which reaches every ApplyDamage.
-			if (((Component)other).tag != "Player" && ((Component)other).tag != "PlayerProjectile" && (bool)(Damageable)((Component)other).GetComponent(typeof(Damageable)) && !(((Component)other).tag == "Enemy" && (bool)(EnemyAI)((Component)other).GetComponent(typeof(EnemyAI))))
+			if (other.tag != "Player" && other.tag != "PlayerProjectile" && (Damageable)other.GetComponent(typeof(Damageable)) && !(other.tag == "Enemy" && (EnemyAI)other.GetComponent(typeof(EnemyAI))))
 			{
-				((Component)other).SendMessage("ApplyDamage", (object)(int)((Controls)((Controls)player.GetComponent(typeof(Controls)))).stat_attackPower);
-				GameObject[] statusEffects2 = StatusEffects;
-				int j = 0;
-				int count2 = statusEffects2.Length;
-				while (j < count2)
+				other.SendMessage("ApplyDamage", (int)((Controls)player.GetComponent(typeof(Controls))).stat_attackPower);
+				GameObject[] statusEffects = StatusEffects;
+				int i = 0;
+				int count = statusEffects.Length;
+				while (i < count)
 				{
-					GameObject effect2 = (GameObject)UnityEngine.Object.Instantiate(statusEffects2[j], ((Component)other).transform.position, ((Component)other).transform.rotation);
-					effect2.transform.parent = ((Component)other).transform;
-					j++;
+					GameObject effect = (GameObject)UnityEngine.Object.Instantiate(statusEffects[i], other.transform.position, other.transform.rotation);
+					effect.transform.parent = other.transform;
+					i++;
 				}
 			}
 		}
-		else if (((Component)other).tag == "Player")
+		else if (other.tag == "Player")
 		{
-			((Component)other).SendMessage("ApplyDamage", (object)(float)Damage);
+			other.SendMessage("ApplyDamage", (float)Damage);
 		}
-		if ((bool)destroyEffect)
+		if (destroyEffect)
 		{
-			GameObject obj = (GameObject)UnityEngine.Object.Instantiate(destroyEffect, transform.position, transform.rotation);
-			UnityEngine.Object.Destroy(obj, 0.5f);
+			GameObject effect = (GameObject)UnityEngine.Object.Instantiate(destroyEffect, transform.position, transform.rotation);
+			UnityEngine.Object.Destroy(effect, 0.5f);
 		}
 		// Runs after the damage and the effect spawn, so the effect still uses this object's
 		// position.
 		if (bDestroyOnImpact)
 		{
-			UnityEngine.Object.Destroy(((Component)this).gameObject);
+			UnityEngine.Object.Destroy(gameObject);
 		}
 	}
 

@@ -27,36 +27,36 @@ public class Blob : MonoBehaviour
 	public virtual void Update()
 	{
 		// Needs an EnemyAI on the same object.
-		if (!(Vector3.Distance(transform.position, Player.transform.position) <= ((EnemyAI)((EnemyAI)((Component)this).GetComponent(typeof(EnemyAI)))).EyesightDistance) || Time.time <= LastProjectileTime + ProjectileTick)
+		if (!(Vector3.Distance(transform.position, Player.transform.position) <= ((EnemyAI)GetComponent(typeof(EnemyAI))).EyesightDistance) || Time.time <= LastProjectileTime + ProjectileTick)
 		{
 			return;
 		}
-		if ((bool)projectile)
+		if (projectile)
 		{
 			// Spawned 2 units above the object's origin.
 			UnityEngine.Object.Instantiate(projectile, transform.position + new Vector3(0, 2, 0), transform.rotation);
-			if ((bool)abilityEffect)
+			if (abilityEffect)
 			{
 				GameObject effect = (GameObject)UnityEngine.Object.Instantiate(abilityEffect, transform.position, transform.rotation);
 				UnityEngine.Object.Destroy(effect, 0.5f);
 			}
 			LastProjectileTime = Time.time;
-			if ((bool)soundFX_Attack)
+			if (soundFX_Attack)
 			{
 				audio.clip = soundFX_Attack;
 				audio.Play();
 			}
 		}
-		if ((bool)projectile2)
+		if (projectile2)
 		{
 			UnityEngine.Object.Instantiate(projectile2, transform.position + new Vector3(0, 2, 0), transform.rotation);
-			if ((bool)abilityEffect)
+			if (abilityEffect)
 			{
-				GameObject obj = (GameObject)UnityEngine.Object.Instantiate(abilityEffect, transform.position, transform.rotation);
-				UnityEngine.Object.Destroy(obj, 0.5f);
+				GameObject effect = (GameObject)UnityEngine.Object.Instantiate(abilityEffect, transform.position, transform.rotation);
+				UnityEngine.Object.Destroy(effect, 0.5f);
 			}
 			LastProjectileTime = Time.time;
-			if ((bool)soundFX_Attack)
+			if (soundFX_Attack)
 			{
 				audio.clip = soundFX_Attack;
 				audio.Play();

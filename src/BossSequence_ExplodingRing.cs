@@ -41,9 +41,8 @@ public class BossSequence_ExplodingRing : MonoBehaviour
 		{
 			// Every node spawns at the same point and only spreads out because of the spawn delay
 			// and the orbit.
-			GameObject newNode = (GameObject)UnityEngine.Object.Instantiate(NodePrefab, transform.position + new Vector3(0f, 0f, RingRadius), transform.rotation);
-			Ring[i] = newNode;
-			yield return (object)new WaitForSeconds(0.2f);
+			Ring[i] = (GameObject)UnityEngine.Object.Instantiate(NodePrefab, transform.position + new Vector3(0f, 0f, RingRadius), transform.rotation);
+			yield return new WaitForSeconds(0.2f);
 			i++;
 		}
 	}
@@ -56,7 +55,7 @@ public class BossSequence_ExplodingRing : MonoBehaviour
 		while (i < count)
 		{
 			GameObject node = ring[i];
-			if ((bool)node)
+			if (node)
 			{
 				node.transform.RotateAround(transform.position, transform.up, Time.deltaTime * RingSpeed);
 			}
@@ -85,12 +84,12 @@ public class BossSequence_ExplodingRing : MonoBehaviour
 		while (i < count)
 		{
 			GameObject node = ring[i];
-			if ((bool)node)
+			if (node)
 			{
-				((Projectile_blob)((Projectile_blob)node.GetComponent(typeof(Projectile_blob)))).ProjectileSpeed = 50;
+				((Projectile_blob)node.GetComponent(typeof(Projectile_blob))).ProjectileSpeed = 50;
 				node.transform.LookAt(Player.transform.position);
-				node.rigidbody.velocity = node.transform.forward * ((Projectile_blob)((Projectile_blob)node.GetComponent(typeof(Projectile_blob)))).ProjectileSpeed;
-				yield return (object)new WaitForSeconds(0.35f);
+				node.rigidbody.velocity = node.transform.forward * ((Projectile_blob)node.GetComponent(typeof(Projectile_blob))).ProjectileSpeed;
+				yield return new WaitForSeconds(0.35f);
 			}
 			i++;
 		}

@@ -29,7 +29,7 @@ public class Footsteps : MonoBehaviour
 		{
 			audio.Stop();
 			audio.loop = false;
-			((ParticleSystem)((ParticleSystem)((MonoBehaviour)this).GetComponent(typeof(ParticleSystem)))).Stop();
+			((ParticleSystem)GetComponent(typeof(ParticleSystem))).Stop();
 		}
 		else
 		{
@@ -38,7 +38,7 @@ public class Footsteps : MonoBehaviour
 				audio.Play();
 			}
 			audio.loop = true;
-			((ParticleSystem)((ParticleSystem)((MonoBehaviour)this).GetComponent(typeof(ParticleSystem)))).Play();
+			((ParticleSystem)GetComponent(typeof(ParticleSystem))).Play();
 		}
 		// Pause is checked again here so that audio and dust stay stopped while paused, even when
 		// input is held.
@@ -46,7 +46,7 @@ public class Footsteps : MonoBehaviour
 		{
 			audio.Stop();
 			audio.loop = false;
-			((ParticleSystem)((ParticleSystem)((MonoBehaviour)this).GetComponent(typeof(ParticleSystem)))).Stop();
+			((ParticleSystem)GetComponent(typeof(ParticleSystem))).Stop();
 		}
 	}
 
@@ -55,7 +55,7 @@ public class Footsteps : MonoBehaviour
 		if (!audioPlaying)
 		{
 			audio.Play();
-			((ParticleSystem)((ParticleSystem)((MonoBehaviour)this).GetComponent(typeof(ParticleSystem)))).Play();
+			((ParticleSystem)GetComponent(typeof(ParticleSystem))).Play();
 		}
 	}
 }
