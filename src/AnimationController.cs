@@ -25,9 +25,8 @@ public class AnimationController : MonoBehaviour
 		{
 			if (!movingLeft)
 			{
-				float flippedX = avatarSprite.transform.localScale.x * -1;
 				Vector3 scale = avatarSprite.transform.localScale;
-				scale.x = flippedX;
+				scale.x = avatarSprite.transform.localScale.x * -1;
 				avatarSprite.transform.localScale = scale;
 			}
 			movingLeft = true;
@@ -36,10 +35,9 @@ public class AnimationController : MonoBehaviour
 		{
 			if (movingLeft)
 			{
-				float flippedX2 = avatarSprite.transform.localScale.x * -1;
-				Vector3 scale2 = avatarSprite.transform.localScale;
-				scale2.x = flippedX2;
-				avatarSprite.transform.localScale = scale2;
+				Vector3 scale = avatarSprite.transform.localScale;
+				scale.x = avatarSprite.transform.localScale.x * -1;
+				avatarSprite.transform.localScale = scale;
 			}
 			movingLeft = false;
 		}

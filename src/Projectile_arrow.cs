@@ -35,10 +35,9 @@ public class Projectile_arrow : MonoBehaviour
 		// player's horizontal plane.
 		if(transform.position.y != player.transform.position.y)
 		{
-			float newY = player.transform.position.y;
-			Vector3 tempPos = transform.position;
-			tempPos.y = newY;
-			transform.position = tempPos;
+			Vector3 arrowPosition = transform.position;
+			arrowPosition.y = player.transform.position.y;
+			transform.position = arrowPosition;
 		}
 	}
 
@@ -79,7 +78,7 @@ public class Projectile_arrow : MonoBehaviour
 			{
 				other.SendMessage("ApplyDamage", (int)((Controls)(player.GetComponent(typeof(Controls)))).stat_bowPower);
 				// Assumes a Rigidbody on the arrow; stopping it keeps it at the impact point.
-				rigidbody.velocity = new Vector3(0, 0 , 0);
+				rigidbody.velocity = Vector3.zero;
 				
 				int i = 0;
 				while (i < StatusEffects.Length)

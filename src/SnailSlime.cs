@@ -16,7 +16,7 @@ return;
 // gaps of 2 to 3 seconds.
 if(!(Time.time-LastSlimeTime<(SlimeTick+Random.value)))
 {
-GameObject slimeclone=((Instantiate(SlimeObject, transform.position+new Vector3(0,0,0), SlimeObject.transform.rotation) as GameObject));//make
+GameObject slimeclone=((Instantiate(SlimeObject, transform.position, SlimeObject.transform.rotation) as GameObject));//make
 // Each axis grows by up to half a unit so the puddles differ.
 slimeclone.transform.localScale=slimeclone.transform.localScale+(new Vector3(Random.value/2,Random.value/2,Random.value/2));
 Destroy(slimeclone,3);

@@ -5,7 +5,7 @@ Unity UV animation for a non uniform t2d file. eg 1024x512 file with
 four frames of tiles animation which is 256x256
 This code is based on the uv animation in the unity documentation for 
 the shuriken particle system.
-With uniform t2d files don't forget to check Tile Mode of your texture
+With uniform t2d files don't forget to check Wrap Mode of your texture
  to repeat in Import Settings in Inspector
 */
 
