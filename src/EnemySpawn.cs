@@ -113,7 +113,6 @@ public class EnemySpawn : MonoBehaviour
 	public virtual IEnumerator Spawn()
 	{
 		Vector3 randomPosition = transform.position;
-		GameObject ene = null;
         int playerLevel = player.GetComponent<Controls>().level;
         
         yield return null;
@@ -128,7 +127,7 @@ public class EnemySpawn : MonoBehaviour
 				randomPosition.x += i * 10 * Random.value;
 				randomPosition.z += i * 10 * Random.value;		
 				
-				ene = (GameObject)Instantiate(enemy, randomPosition, transform.rotation);
+				Instantiate(enemy, randomPosition, transform.rotation);
 			} else {
 				Instantiate(enemy, transform.position, transform.rotation);
 			}
