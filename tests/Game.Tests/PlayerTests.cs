@@ -5,7 +5,7 @@ using Xunit;
 
 public class PlayerTests
 {
-	// P1: walk with the axes, sprint with "Sprint" (stamina drains, athletics rises), regeneration.
+	// Walk with the axes, sprint with "Sprint" (stamina drains, athletics rises), regeneration.
 	[Fact]
 	public void WalkSprintAndRegenerate()
 	{
@@ -39,7 +39,7 @@ public class PlayerTests
 		Assert.InRange(p.stat_stamina_current, 11.5f, 12.5f);
 	}
 
-	// P4: experience past ExperienceNextLevel levels up and opens "Level Up"; "+" spends points; "c" toggles it.
+	// Experience past ExperienceNextLevel levels up and opens "Level Up"; "+" spends points; "c" toggles it.
 	[Fact]
 	public void LevelUpOpensWindowWhosePlusButtonsSpendPoints()
 	{
@@ -66,7 +66,7 @@ public class PlayerTests
 		Assert.True(Play.Shows("Congratulations on Level 2. You have 0 Stat points left."));
 	}
 
-	// P6: the HUD windows pause the game; Options sets the volume and zoom; the Journal keeps the dialogue;
+	// The HUD windows pause the game; Options sets the volume and zoom; the Journal keeps the dialogue;
 	// "Map" steps through three states; the "Console" toggle shows the log; "Fire3" closes every window.
 	[Fact]
 	public void HudWindowsAndFire3ClosesThemAll()
@@ -117,7 +117,7 @@ public class PlayerTests
 		Assert.True(Play.Shows("Elder Maren: Slimes plague the road east."));
 	}
 
-	// V1: footsteps and dust while moving, the sprite sheet's frames and mirroring, the lights, the moving
+	// Footsteps and dust while moving, the sprite sheet's frames and mirroring, the lights, the moving
 	// scenery and the FPS counter.
 	[Fact]
 	public void PresentationFollowsMovementAndTime()
