@@ -30,7 +30,7 @@ public class Item_pickup : MonoBehaviour
 			// cannot collect the item.
 			if(other.name == "AvatarContainer")
 			{
-				if(other.GetComponent(typeof(Controls)))
+				if((Controls)(other.GetComponent(typeof(Controls))))
 				{
 					StartCoroutine(((Controls)(other.GetComponent(typeof(Controls)))).DrawStatusUpdate("Picked up: " + ((Item)(myItem.GetComponent(typeof(Item)))).itemName));
 					((Controls)(other.GetComponent(typeof(Controls)))).InventoryAdd(ItemInstance);

@@ -92,7 +92,7 @@ public class Spell : MonoBehaviour
 				while (index < activeBuffClones.Length)
 				{
 					GameObject sceneObject = (GameObject)activeBuffClones[index];
-					if (sceneObject.transform.parent && sceneObject.transform.parent.tag == "Player" && sceneObject.GetComponent(typeof(StatusEffect)) && ((StatusEffect)sceneObject.GetComponent(typeof(StatusEffect))).statusName == ((StatusEffect)StatusEffect_buff.GetComponent(typeof(StatusEffect))).statusName)
+					if (sceneObject.transform.parent && sceneObject.transform.parent.tag == "Player" && (StatusEffect)sceneObject.GetComponent(typeof(StatusEffect)) && ((StatusEffect)sceneObject.GetComponent(typeof(StatusEffect))).statusName == ((StatusEffect)StatusEffect_buff.GetComponent(typeof(StatusEffect))).statusName)
 					{
 						StartCoroutine_Auto(playaControls.CenterScreenMessage("Effect already active"));
 						yield break;
